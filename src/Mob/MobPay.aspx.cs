@@ -1,0 +1,35 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+public class Mob_MobPay : System.Web.UI.Page
+{
+    protected string userid;
+    protected Bar_Header Header1;
+    protected Bar_CopyRight copyright;
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        userid = "testuser01";
+        int memberid = 56815768;
+        if (memberid == 0 && userid == string.Empty)
+        {
+            Response.Redirect("/loginpage.aspx?sourceurl=/Mob/MobPay.aspx", true);
+        }
+    }
+    /// <summary> 返回已登录用户的信息 </summary>
+    new protected global::System.Web.Profile.DefaultProfile Profile
+    {
+        get
+        { return (global::System.Web.Profile.DefaultProfile)this.Context.Profile; }
+    }
+    /// <summary> 返回包含此页的应用程序实例 </summary>
+    protected global::ASP.global_asax ApplicationInstance
+    {
+        get
+        { return (global::ASP.global_asax)this.Context.ApplicationInstance; }
+    }
+}

@@ -1,0 +1,594 @@
+namespace valsania
+{
+    using Common;
+    using Facade;
+    using DataAccess;
+    using System;
+    using System.Data;
+    using System.Text;
+    using System.Text.RegularExpressions;
+    using System.Web;
+    using System.Web.Caching;
+    using System.Web.SessionState;
+    using System.Web.UI;
+    using System.Web.UI.HtmlControls;
+    using System.Web.UI.WebControls;
+
+    public class NewRank : Page, System.Web.SessionState.IRequiresSessionState
+    {
+        public string strdtItemTop1Rank1 = string.Empty;
+        public string strdtItemTop1Rank2 = string.Empty;
+        public string strdtItemTop1Rank21 = string.Empty;
+        public string strdtItemTop1Rank3 = string.Empty;
+        public string strdtItemTop1Rank35 = string.Empty;
+        public string strdtItemTop1Rank37 = string.Empty;
+        public string strdtItemTop1Rank4 = string.Empty;
+        public string strdtItemTop1Rank5 = string.Empty;
+        public string strdtItemTop1Rank8 = string.Empty;
+        public string strdtItemTop1Rank9 = string.Empty;
+        public string strThreeRank40 = string.Empty;
+        public string strThreeRank42 = string.Empty;
+        public string strThreeRank46 = string.Empty;
+        protected Bar_Header header1;
+        protected Repeater rptGifts;
+        protected Repeater rptRoom;
+        protected Repeater rptConsume;
+        protected Bar_CopyRight copyright;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            this.GetRank();
+        }
+
+        private void GetRank()
+        {
+            DataTable specialTable = new DataTable();
+            if (base.Cache["rank_ThreeRank"] == null)
+            {
+                specialTable = Mail.GiftTopInItemByGiftId("42,40,46", 3);
+                this.setCache("ThreeRank", specialTable);
+            }
+            else
+            {
+                specialTable = (DataTable)base.Cache["rank_ThreeRank"];
+            }
+            StringBuilder builder = new StringBuilder();
+            StringBuilder builder2 = new StringBuilder();
+            StringBuilder builder3 = new StringBuilder();
+
+            if ((specialTable != null) && (specialTable.Rows.Count > 0))
+            {
+                for (int j = 0; j < specialTable.Rows.Count; j++)
+                {
+                    switch (System.Convert.ToInt32(specialTable.Rows[j]["gift_id"].ToString()))
+                    {
+                        case 42:
+                            builder2.Append("<div class='cell1-1-1'>");
+                            builder2.Append("<div class='qingqiqiu'><img src='http://sr.show.example/images/rank/qingqiqiu.gif' /></div>");
+                            builder2.Append("<div class='font1'><strong>氢气球</strong></div>");
+                            builder2.AppendFormat("<div class='sanguanwang1'><a href='live.aspx?roomid={0}' target='_blank' title='{0}'><img style='width:120px; height:96px' src='http://{1}' /></a></div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["picurl"]);
+                            builder2.AppendFormat("<div class='font2'>玩家：<a href='live.aspx?roomid={0}' target='_blank'  title='{0}'>{1}</a><br />数量：{2}</div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["nickname"], specialTable.Rows[j]["giftcount"]);
+                            builder2.Append("</div>");
+                            break;
+
+                        case 40:
+                            builder.Append("<div class='cell1-1-2'>");
+                            builder.Append("<div class='daoyu'><img src='http://sr.show.example/images/rank/daoyu.jpg' /></div>");
+                            builder.Append("<div class='font4'><strong>岛屿</strong></div>");
+                            builder.AppendFormat("<div class='sanguanwang2'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:120px; height:96px' src='http://{1}' /></a></div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["picurl"]);
+                            builder.AppendFormat("<div class='font2'>玩家：<a href='live.aspx?roomid={0}' title='{0}' target='_blank' >{1}</a><br />数量：{2}</div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["nickname"], specialTable.Rows[j]["giftcount"]);
+                            builder.Append("</div>");
+                            break;
+
+                        case 46:
+                            builder3.Append("<div class='cell1-1-3'>");
+                            builder3.Append("<div class='feiji'><img src='http://sr.show.example/images/rank/feiji.gif' /></div>");
+                            builder3.Append("<div class='font3'><strong>飞机</strong></div>");
+                            builder3.AppendFormat("<div class='sanguanwang2'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:120px; height:96px' src='http://{1}' /></a></div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["picurl"]);
+                            builder3.AppendFormat("<div class='font2'>玩家：<a  href='live.aspx?roomid={0}' title='{0}' target='_blank' >{1}</a><br />数量：{2}</div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["nickname"], specialTable.Rows[j]["giftcount"]);
+                            builder3.Append("</div>");
+                            break;
+                    }
+                }
+            }
+            this.strThreeRank40 = builder.ToString();
+            this.strThreeRank42 = builder2.ToString();
+            this.strThreeRank46 = builder3.ToString();
+
+            DataTable dtItemTop1Rank = new DataTable();
+            if (base.Cache["rank_dtItemTop1Rank"] == null)
+            {
+                dtItemTop1Rank = Mail.GiftTopInItemByGiftId("1,2,3,4,5,8,9,21,35,37", 10);
+
+                this.setCache("dtItemTop1Rank", dtItemTop1Rank);
+            }
+            else
+            {
+                dtItemTop1Rank = (DataTable)base.Cache["rank_dtItemTop1Rank"];
+            }
+            StringBuilder sb1 = new StringBuilder();
+            StringBuilder sb2 = new StringBuilder();
+            StringBuilder sb3 = new StringBuilder();
+            StringBuilder sb4 = new StringBuilder();
+            StringBuilder sb5 = new StringBuilder();
+            StringBuilder sb8 = new StringBuilder();
+            StringBuilder sb9 = new StringBuilder();
+            StringBuilder sb21 = new StringBuilder();
+            StringBuilder sb35 = new StringBuilder();
+            StringBuilder sb37 = new StringBuilder();
+            if ((dtItemTop1Rank != null) && (dtItemTop1Rank.Rows.Count > 0))
+            {
+                String tmpidx = "";
+                String tmpgift_id = "";
+                for (int count = 0; count < dtItemTop1Rank.Rows.Count; count++)
+                {
+                    tmpidx = dtItemTop1Rank.Rows[count]["toidx"].ToString();
+                    tmpgift_id = dtItemTop1Rank.Rows[count]["gift_id"].ToString();
+                    switch (System.Convert.ToInt32(dtItemTop1Rank.Rows[count]["gift_id"].ToString()))
+                    {
+                        case 1:
+                            {
+                                sb1.Append("<div class='cell2-1'>");
+                                sb1.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
+                                sb1.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb1.Append(Shows(tmpidx, 1));
+                                break;
+                            }
+                        case 8:
+                            {
+                                sb8.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
+                                sb8.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb8.Append(Shows(tmpidx, 8));
+                                sb8.Append("</div>");
+                                break;
+                            }
+                        case 2:
+                            {
+                                sb2.Append("<div class='cell2-2'>");
+                                sb2.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
+                                sb2.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb2.Append(Shows(tmpidx, 2));
+                                break;
+                            }
+                        case 21:
+                            {
+                                sb21.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
+                                sb21.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb21.Append(Shows(tmpidx, 21));
+                                sb21.Append("</div>");
+                                break;
+                            }
+                        case 4:
+                            {
+
+                                sb4.Append("<div class='cell2-2'>");
+                                sb4.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
+                                sb4.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb4.Append(Shows(tmpidx, 4));
+                                break;
+                            }
+                        case 3:
+                            {
+
+                                sb3.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
+                                sb3.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb3.Append(Shows(tmpidx, 3));
+                                sb3.Append("</div>");
+                                break;
+                            }
+                        case 9:
+                            {
+                                sb9.Append("<div class='cell2-2'>");
+                                sb9.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
+                                sb9.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb9.Append(Shows(tmpidx, 9));
+                                break;
+                            }
+                        case 35:
+                            {
+                                sb35.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
+                                sb35.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb35.Append(Shows(tmpidx, 35));
+                                sb35.Append("</div>");
+                                break;
+                            }
+                        case 5:
+                            {
+                                sb5.Append("<div class='cell2-2'>");
+                                sb5.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
+                                sb5.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb5.Append(Shows(tmpidx, 5));
+                                break;
+                            }
+                        case 37:
+                            {
+                                sb37.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
+                                sb37.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb37.Append(Shows(tmpidx, 37));
+                                sb37.Append("</div>");
+                                break;
+                            }
+                    }
+                }
+            }
+            this.strdtItemTop1Rank1 = sb1.ToString();
+            this.strdtItemTop1Rank2 = sb2.ToString();
+            this.strdtItemTop1Rank3 = sb3.ToString();
+            this.strdtItemTop1Rank4 = sb4.ToString();
+            this.strdtItemTop1Rank5 = sb5.ToString();
+            this.strdtItemTop1Rank8 = sb8.ToString();
+            this.strdtItemTop1Rank9 = sb9.ToString();
+            this.strdtItemTop1Rank21 = sb21.ToString();
+            this.strdtItemTop1Rank35 = sb35.ToString();
+            this.strdtItemTop1Rank37 = sb37.ToString();
+
+            DataTable dtSpecialTable = new DataTable();
+            if (base.Cache["rank_dtRoom"] == null)
+            {
+                dtSpecialTable = Mail.GiftSelect_RoomRank();
+                this.setCache("dtRoom", dtSpecialTable);
+            }
+            else
+            {
+                dtSpecialTable = (DataTable)base.Cache["rank_dtRoom"];
+            }
+            this.rptRoom.DataSource = dtSpecialTable;
+            this.rptRoom.DataBind();
+            DataTable dtSpecialConsumeTable = new DataTable();
+            if (base.Cache["rank_dtConsume"] == null)
+            {
+                dtSpecialConsumeTable = Mail.GiftSelect_ConsumeRank();
+                this.setCache("dtConsume", dtSpecialConsumeTable);
+            }
+            else
+            {
+                dtSpecialConsumeTable = (DataTable)base.Cache["rank_dtConsume"];
+            }
+            this.rptConsume.DataSource = dtSpecialConsumeTable;
+            this.rptConsume.DataBind();
+            DataTable giftBestUserTable = new DataTable();
+            if (base.Cache["rank_dtGifts"] == null)
+            {
+                giftBestUserTable = Mail.GiftSelect_GiftRank();
+                this.setCache("dtGifts", giftBestUserTable);
+            }
+            else
+            {
+                giftBestUserTable = (DataTable)base.Cache["rank_dtGifts"];
+            }
+            this.rptGifts.DataSource = giftBestUserTable;
+            this.rptGifts.DataBind();
+        }
+
+        private void setCache(string cacheName, DataTable sourceData)
+        {
+            string key = "rank_" + cacheName;
+            if (base.Cache[key] == null)
+            {
+                base.Cache.Insert(key, sourceData, null, DateTime.Now.AddMinutes(5.0), System.Web.Caching.Cache.NoSlidingExpiration);
+            }
+        }
+
+       
+        public string show(object obj)
+        {
+            int num = System.Convert.ToInt32(obj.ToString());
+            num += 300;
+            return num.ToString();
+        }
+
+        private void Inserttop()
+        {
+            string gift = "1,2,3,4,5,8,9,21,35,37";
+            DataTable first = new DataTable();
+            DataTable dt = new DataTable();
+            int day = System.Convert.ToInt32(System.DateTime.Now.Day.ToString());
+            int hour = System.Convert.ToInt32(System.DateTime.Now.Hour.ToString());
+            if (!((day == 1) || (day == 11) || (day == 21) || (day == 31)) && (hour == 10) && (base.Cache["rank_top1byitem"] == null))
+            {
+                this.setCache("top1byitem", dt);
+                first = Mail.GiftTopInItemByGiftId(gift, 10);
+                string store = System.DateTime.Now.ToString();
+                string id = "";
+                for (int i = 0; i < first.Rows.Count; i++)
+                {
+                    if (i < (first.Rows.Count - 1))
+                    {
+                        id = id + first.Rows[i]["toidx"].ToString() + "," + first.Rows[i]["gift_id"].ToString() + ",";
+                    }
+                    else
+                    {
+                        id = id + first.Rows[i]["toidx"].ToString() + "," + first.Rows[i]["gift_id"].ToString();
+                    }
+                }
+                Mail.InsertTop(id, store);
+            }
+        }
+
+        public int Selecttop(string uid, int giftid)
+        {
+            DateTime time = DateTime.Now;
+            int day = System.Convert.ToInt32(time.Day);
+            DateTime now = DateTime.Now;
+            if ((day >= 1) && (day <= 10))
+            {
+                time = DateTime.Now;
+                now = time.AddDays((double)((-System.DateTime.Now.Day + 1)));
+            }
+            if ((day >= 11) && (day <= 20))
+            {
+                time = DateTime.Now;
+                now = time.AddDays((double)((-System.DateTime.Now.Day + 11)));
+            }
+            if ((day >= 21) && (day <= 31))
+            {
+                time = DateTime.Now;
+                now = time.AddDays((double)((-System.DateTime.Now.Day + 21)));
+            }
+            DateTime time3 = now;
+            time = DateTime.Now;
+            DataTable first = Mail.SelectTop(time3.ToString("yyyy-MM-dd"), time.ToString("yyyy-MM-dd") + " 23:59:59");
+            DateTime date = now.AddDays(-10.0);
+            DateTime time5 = now.AddDays(-1.0);
+            DateTime d = now.AddDays(-20.0);
+            DateTime time7 = now.AddDays(-11.0);
+            DateTime time9 = now.AddDays(-30.0);
+            DateTime time11 = now.AddDays(-21.0);
+            DateTime time13 = now.AddDays(-40.0);
+            DateTime time15 = now.AddDays(-31.0);
+            DateTime time17 = now.AddDays(-50.0);
+            DateTime time19 = now.AddDays(-41.0);
+            DateTime time21 = now.AddDays(-60.0);
+            DateTime time23 = now.AddDays(-31.0);
+            DataTable dt1 = Mail.SelectTop(date.ToString("yyyy-MM-dd"), time5.ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable dt2 = Mail.SelectTop(d.ToString("yyyy-MM-dd"), time7.ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable dt3 = Mail.SelectTop(time9.ToString("yyyy-MM-dd"), time11.ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable dt4 = Mail.SelectTop(time13.ToString("yyyy-MM-dd"), time15.ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable dt5 = Mail.SelectTop(time17.ToString("yyyy-MM-dd"), time19.ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable dt6 = Mail.SelectTop(time21.ToString("yyyy-MM-dd"), time23.ToString("yyyy-MM-dd") + " 23:59:59");
+            return this.Selecttop2(uid, giftid, dt1, dt2, dt3, first, dt4, dt5, dt6);
+        }
+
+        private int Selecttop2(string uid, int giftid, DataTable dt1, DataTable dt2, DataTable dt3, DataTable dtfirst, DataTable dt4, DataTable dt5, DataTable dt6)
+        {
+            int num = 0;
+            int num2 = 0;
+            int num3 = 0;
+            int num4 = 0;
+            int num5 = 0;
+            int num6 = 0;
+            int num7 = 0;
+            int num8 = 0;
+            if ((dtfirst != null) && (dtfirst.Rows.Count > 0))
+            {
+                string input = dtfirst.Rows[0]["name"].ToString();
+                char[] separator = new char[] { System.Convert.ToChar(",") };
+                string[] strArray = input.Split(separator);
+                int index = 0;
+                int num10 = 1;
+                for (int i = 0; i < (strArray.Length / 2); i++)
+                {
+                    if (System.Convert.ToInt32(strArray[num10].ToString()) == giftid)
+                    {
+                        if (uid == strArray[index].ToString())
+                        {
+                            num5++;
+                        }
+                        break;
+                    }
+                    index += 2;
+                    num10 += 2;
+                }
+            }
+            if ((dt1 != null) && (dt1.Rows.Count > 0))
+            {
+                string str2 = dt1.Rows[0]["name"].ToString();
+                char[] chArray2 = new char[] { System.Convert.ToChar(",") };
+                string[] strArray2 = str2.Split(chArray2);
+                int num13 = 0;
+                int num14 = 1;
+                for (int j = 0; j < (strArray2.Length / 2); j++)
+                {
+                    if (System.Convert.ToInt32(strArray2[num14].ToString()) == giftid)
+                    {
+                        if (uid == strArray2[num13].ToString())
+                        {
+                            num2++;
+                        }
+                        break;
+                    }
+                    num13 += 2;
+                    num14 += 2;
+                }
+            }
+            if ((dt2 != null) && (dt2.Rows.Count > 0))
+            {
+                string str3 = dt2.Rows[0]["name"].ToString();
+                char[] chArray3 = new char[] { System.Convert.ToChar(",") };
+                string[] strArray3 = str3.Split(chArray3);
+                int num16 = 0;
+                int num17 = 1;
+                for (int k = 0; k < (strArray3.Length / 2); k++)
+                {
+                    if (System.Convert.ToInt32(strArray3[num17].ToString()) == giftid)
+                    {
+                        if (uid == strArray3[num16].ToString())
+                        {
+                            num3++;
+                        }
+                        break;
+                    }
+                    num16 += 2;
+                    num17 += 2;
+                }
+            }
+            if ((dt3 != null) && (dt3.Rows.Count > 0))
+            {
+                string str4 = dt3.Rows[0]["name"].ToString();
+                char[] chArray4 = new char[] { System.Convert.ToChar(",") };
+                string[] strArray4 = str4.Split(chArray4);
+                int num19 = 0;
+                int num20 = 1;
+                for (int m = 0; m < (strArray4.Length / 2); m++)
+                {
+                    if (System.Convert.ToInt32(strArray4[num20].ToString()) == giftid)
+                    {
+                        if (uid == strArray4[num19].ToString())
+                        {
+                            num4++;
+                        }
+                        break;
+                    }
+                    num19 += 2;
+                    num20 += 2;
+                }
+            }
+            if ((dt4 != null) && (dt4.Rows.Count > 0))
+            {
+                string str5 = dt4.Rows[0]["name"].ToString();
+                char[] chArray5 = new char[] { System.Convert.ToChar(",") };
+                string[] strArray5 = str5.Split(chArray5);
+                int num22 = 0;
+                int num23 = 1;
+                for (int n = 0; n < (strArray5.Length / 2); n++)
+                {
+                    if (System.Convert.ToInt32(strArray5[num23].ToString()) == giftid)
+                    {
+                        if (uid == strArray5[num22].ToString())
+                        {
+                            num5++;
+                        }
+                        break;
+                    }
+                    num22 += 2;
+                    num23 += 2;
+                }
+            }
+            if ((dt5 != null) && (dt5.Rows.Count > 0))
+            {
+                string str7 = dt5.Rows[0]["name"].ToString();
+                char[] chArray6 = new char[] { System.Convert.ToChar(",") };
+                string[] strArray6 = str7.Split(chArray6);
+                int num25 = 0;
+                int num26 = 1;
+                for (int num27 = 0; num27 < (strArray6.Length / 2); num27++)
+                {
+                    if (System.Convert.ToInt32(strArray6[num26].ToString()) == giftid)
+                    {
+                        if (uid == strArray6[num25].ToString())
+                        {
+                            num6++;
+                        }
+                        break;
+                    }
+                    num25 += 2;
+                    num26 += 2;
+                }
+            }
+            if ((dt6 != null) && (dt6.Rows.Count > 0))
+            {
+                string str9 = dt6.Rows[0]["name"].ToString();
+                char[] chArray7 = new char[] { System.Convert.ToChar(",") };
+                string[] strArray7 = str9.Split(chArray7);
+                int num28 = 0;
+                int num29 = 1;
+                for (int num30 = 0; num30 < (strArray7.Length / 2); num30++)
+                {
+                    if (System.Convert.ToInt32(strArray7[num29].ToString()) == giftid)
+                    {
+                        if (uid == strArray7[num28].ToString())
+                        {
+                            num7++;
+                        }
+                        break;
+                    }
+                    num28 += 2;
+                    num29 += 2;
+                }
+            }
+            if (num5 > 0)
+            {
+                num = 1;
+            }
+            if ((num2 > 0) && (num5 > 0))
+            {
+                num = 2;
+            }
+            if (((num2 > 0) && (num3 > 0)) && (num5 > 0))
+            {
+                num = 3;
+            }
+            if (((num2 > 0) && (num3 > 0)) && ((num4 > 0) && (num5 > 0)))
+            {
+                num = 1;
+            }
+            if ((((num2 > 0) && (num3 > 0)) && ((num4 > 0) && (num5 > 0))) && (num6 > 0))
+            {
+                num = 2;
+            }
+            if (((((num2 > 0) && (num3 > 0)) && ((num4 > 0) && (num5 > 0))) && (num6 > 0)) && (num8 > 0))
+            {
+                num = 3;
+            }
+            if (((((num2 > 0) && (num3 > 0)) && (((num4 > 0) && (num5 > 0)) && ((num6 > 0) && (num8 > 0)))) && (num7 > 0)) && (num8 > 0))
+            {
+                num = 1;
+            }
+            return num;
+        }
+
+        private string Show(int i)
+        {
+            string str = "";
+            str = "<div class='jiangbei'>";
+            for (int j = 0; j < i; j++)
+            {
+                str = str + "<img src='http://sr.show.example/images/rank/jiangbei.gif' />";
+            }
+            return (str + "</div>");
+        }
+
+        private string Shows(string idx, int giftid)
+        {
+            DataTable table = Mail.Select_MemberStateOfStar(System.Convert.ToInt32(idx), giftid);
+            int num = 1;
+            if ((table != null) && (table.Rows.Count > 0))
+            {
+                num = System.Convert.ToInt32(table.Rows[0]["idxstate"].ToString());
+            }
+            string str = "";
+            str = "<div class='jiangbei'>";
+            for (int i = 0; i < num; i++)
+            {
+                str = str + "<img src='http://sr.show.example/images/rank/jiangbei.gif' />";
+            }
+            return (str + "</div>");
+        }
+
+        public string RoomName(object obj)
+        {
+            string str = obj.ToString();
+            int length = str.Length;
+            if (length < 6)
+            {
+                return str;
+            }
+            return (str.Substring(0, 6) + "...");
+        }
+
+        public int RoomName2(string name)
+        {
+            Regex regex = new Regex("^[a-zA-Z]|[0-9]$");
+            int num = 0;
+            for (int i = 0; i < name.Length; i++)
+            {
+                string input = name.Substring(i, 1);
+                if (regex.IsMatch(input))
+                {
+                    num++;
+                }
+            }
+            return num;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using Common;
+using System.Web.SessionState;
+public partial class Room_apply : System.Web.UI.Page, IRequiresSessionState
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        string userID = MediaUtil.ReturnUserID();//取出userid
+        int memberId = MediaUtil.ReturnMemberId();//取出用户Idx
+        if (userID != "" && memberId != 0)
+        {
+        }
+        else
+        {
+            Response.Redirect("/loginpage.aspx?sourceurl=" + HttpContext.Current.Request.Url.PathAndQuery);
+        }
+    }
+}

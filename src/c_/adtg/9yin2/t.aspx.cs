@@ -1,0 +1,15 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Common;
+using Facade;
+
+public partial class zt_adtg_9yin2_t : System.Web.UI.Page
+{
+    protected string url = "";
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        url = Request.QueryString["url"];
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+
+public partial class Bar_Bottom : System.Web.UI.UserControl
+{
+    #region 页面加载
+    protected void Page_Load(object sender, EventArgs e)
+	{
+
+	}
+	#endregion 页面加载
+}
