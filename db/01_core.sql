@@ -1,0 +1,142 @@
+-- The site's database on MariaDB: core tables shared by all parts of the site, and the account procedures.
+-- Files in db/ load in name order into a new database.
+
+CREATE TABLE member (
+  idx INT AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL UNIQUE,
+  password CHAR(32) NOT NULL,
+  nickname VARCHAR(50) NOT NULL DEFAULT '',
+  sex SMALLINT NOT NULL DEFAULT 0,
+  birthday VARCHAR(20) NOT NULL DEFAULT '',
+  email VARCHAR(100) NOT NULL DEFAULT '',
+  introducer VARCHAR(50) NOT NULL DEFAULT '',
+  province INT NOT NULL DEFAULT 0,
+  city INT NOT NULL DEFAULT 0,
+  ip VARCHAR(50) NOT NULL DEFAULT '',
+  regsource INT NOT NULL DEFAULT 10,
+  regcookie VARCHAR(100) NOT NULL DEFAULT '',
+  regtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  picurl VARCHAR(255) NOT NULL DEFAULT '',
+  intro VARCHAR(500) NOT NULL DEFAULT '',
+  level INT NOT NULL DEFAULT 0,
+  ownbill INT NOT NULL DEFAULT 0,          -- coins
+  vip INT NOT NULL DEFAULT 0,
+  viptime DATETIME NULL
+) AUTO_INCREMENT = 10000;
+
+-- guest idx: a new one for each visitor without a login
+CREATE TABLE guest (idx INT AUTO_INCREMENT PRIMARY KEY, createtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP) AUTO_INCREMENT = 100000000;
+
+CREATE TABLE province (pid INT PRIMARY KEY, provincename VARCHAR(20) NOT NULL);
+CREATE TABLE city (id INT PRIMARY KEY, pid INT NOT NULL, cityname VARCHAR(20) NOT NULL, KEY (pid));
+-- IP ranges (as numbers) to province and city
+CREATE TABLE iparea (startip BIGINT NOT NULL, endip BIGINT NOT NULL, pid INT NOT NULL, cid INT NOT NULL, KEY (startip));
+
+-- live rooms; a room's idx is the one the room pages take
+CREATE TABLE room (
+  idx INT AUTO_INCREMENT PRIMARY KEY,
+  memberidx INT NOT NULL,
+  roomname VARCHAR(100) NOT NULL DEFAULT '',
+  roomtype INT NOT NULL DEFAULT 1,
+  chatServer VARCHAR(200) NOT NULL DEFAULT '127.0.0.1:5000',
+  videoServer VARCHAR(200) NOT NULL DEFAULT '127.0.0.1:8080',
+  pubchat INT NOT NULL DEFAULT 1,
+  danmu INT NOT NULL DEFAULT 1,
+  bgimage VARCHAR(255) NOT NULL DEFAULT '',
+  is_state INT NOT NULL DEFAULT 0,
+  vWidth INT NOT NULL DEFAULT 320,
+  vHeight INT NOT NULL DEFAULT 240,
+  vQuality INT NOT NULL DEFAULT 80,
+  province INT NOT NULL DEFAULT 0,
+  city INT NOT NULL DEFAULT 0,
+  createtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (memberidx)
+) AUTO_INCREMENT = 1000;
+
+-- gifts and who sent what to whom
+CREATE TABLE gift (id INT PRIMARY KEY, name VARCHAR(50) NOT NULL, price INT NOT NULL, picurl VARCHAR(255) NOT NULL DEFAULT '');
+CREATE TABLE giftlog (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  fromidx INT NOT NULL,
+  toidx INT NOT NULL,
+  roomidx INT NOT NULL DEFAULT 0,
+  gift_id INT NOT NULL,
+  num INT NOT NULL DEFAULT 1,
+  coins INT NOT NULL DEFAULT 0,             -- price * num, at the time sent
+  sendtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (fromidx, sendtime), KEY (toidx, sendtime), KEY (gift_id, sendtime)
+);
+
+-- payment orders
+CREATE TABLE payorder (
+  orderid VARCHAR(50) PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  amount INT NOT NULL,
+  paytype VARCHAR(20) NOT NULL DEFAULT '',
+  state INT NOT NULL DEFAULT 0,             -- 0 unpaid, 1 paid
+  createtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  paytime DATETIME NULL,
+  KEY (userid)
+);
+
+DELIMITER $$
+
+CREATE PROCEDURE Valvizo_Member_Register(IN userid VARCHAR(50), IN password CHAR(32), IN nickname VARCHAR(50), IN sex SMALLINT,
+  IN birthday VARCHAR(20), IN email VARCHAR(100), IN introducer VARCHAR(50), IN province INT, IN city INT, IN ip VARCHAR(50),
+  IN regsource INT, IN cookie VARCHAR(100))
+BEGIN
+  IF EXISTS (SELECT 1 FROM member m WHERE m.userid = userid) OR userid = '' THEN
+    SELECT 0 AS idx;
+  ELSE
+    INSERT INTO member (userid, password, nickname, sex, birthday, email, introducer, province, city, ip, regsource, regcookie)
+    VALUES (userid, password, nickname, sex, birthday, email, introducer, province, city, ip, regsource, cookie);
+    SELECT LAST_INSERT_ID() AS idx;
+  END IF;
+END$$
+
+CREATE PROCEDURE Valvizo_Member_Login(IN userid VARCHAR(50), IN password CHAR(32))
+BEGIN
+  SELECT m.idx, m.userid, m.password FROM member m WHERE m.userid = userid AND m.password = password;
+END$$
+
+CREATE PROCEDURE Valvizo_Member_CheckUserid(IN userid VARCHAR(50))
+BEGIN
+  SELECT CASE WHEN EXISTS (SELECT 1 FROM member m WHERE m.userid = userid) THEN 0 ELSE 1 END;
+END$$
+
+CREATE PROCEDURE Valvizo_Select_PidCidByIP(IN ip BIGINT)
+BEGIN
+  SELECT pid, cid FROM iparea WHERE ip BETWEEN startip AND endip ORDER BY startip DESC LIMIT 1;
+END$$
+
+CREATE PROCEDURE Valvizo_Select_ProvinceList()
+BEGIN
+  SELECT pid, provincename FROM province ORDER BY pid;
+END$$
+
+CREATE PROCEDURE Valvizo_Select_CityList(IN pid INT)
+BEGIN
+  SELECT c.id, c.cityname FROM city c WHERE c.pid = pid ORDER BY c.id;
+END$$
+
+CREATE PROCEDURE Valvizo_Insert_Guest()
+BEGIN
+  INSERT INTO guest () VALUES ();
+  SELECT LAST_INSERT_ID() AS idx;
+END$$
+
+CREATE PROCEDURE Valvizo_Select_MemberInfo(IN idx INT)
+BEGIN
+  SELECT m.* FROM member m WHERE m.idx = idx;
+END$$
+
+DELIMITER ;
+
+INSERT INTO province VALUES (1,'北京'),(2,'天津'),(3,'河北'),(4,'山西'),(5,'内蒙古'),(6,'辽宁'),(7,'吉林'),(8,'黑龙江'),
+ (9,'上海'),(10,'江苏'),(11,'浙江'),(12,'安徽'),(13,'福建'),(14,'江西'),(15,'山东'),(16,'河南'),(17,'湖北'),(18,'湖南'),
+ (19,'广东'),(20,'广西'),(21,'海南'),(22,'重庆'),(23,'四川'),(24,'贵州'),(25,'云南'),(26,'西藏'),(27,'陕西'),(28,'甘肃'),
+ (29,'青海'),(30,'宁夏'),(31,'新疆'),(32,'台湾'),(33,'香港'),(34,'澳门');
+INSERT INTO city VALUES (1,1,'北京'),(2,2,'天津'),(3,3,'石家庄'),(20,9,'上海'),(30,10,'南京'),(31,10,'苏州'),
+ (69,11,'杭州'),(70,11,'宁波'),(71,11,'温州'),(100,19,'广州'),(101,19,'深圳'),(110,23,'成都');
+-- this machine's own addresses (127.x.x.x) stand for Hangzhou
+INSERT INTO iparea VALUES (2130706432, 2147483647, 11, 69);

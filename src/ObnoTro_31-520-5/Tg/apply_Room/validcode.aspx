@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="validcode.aspx.cs" Inherits="Tg_Room_apply_Validcode" %>

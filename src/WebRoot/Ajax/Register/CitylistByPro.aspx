@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Src="CitylistByPro.aspx.cs" Inherits="Ajax_Register_CitylistByPro" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_Login.aspx.cs" Inherits="Ajax_Login" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="LoginEx.aspx.cs" Inherits="LoginEx" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="LoginResult.aspx.cs" Inherits="Ajax_LoginResult" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Logout.aspx.cs" Inherits="Ajax_Logout" %>

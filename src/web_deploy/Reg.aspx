@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Reg.aspx.cs" Inherits="Reg" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="ValidateNum.aspx.cs" Inherits="ValidateNum" %>

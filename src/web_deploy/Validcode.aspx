@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Validcode.aspx.cs" Inherits="Validcode" %>
