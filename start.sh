@@ -81,5 +81,5 @@ http {
 }
 CONF
 nginx -c "$RUN_DIR/nginx.conf" -p "$RUN_DIR"
-for i in $(seq 60); do curl -s -o /dev/null "http://127.0.0.1:$PORT/" && break; sleep 1; done
+for i in $(seq 60); do case $(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$PORT/") in 000|502) sleep 1;; *) break;; esac; done
 echo "site: http://127.0.0.1:$PORT/"

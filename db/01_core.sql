@@ -32,7 +32,7 @@ CREATE TABLE city (id INT PRIMARY KEY, pid INT NOT NULL, cityname VARCHAR(20) NO
 -- IP ranges (as numbers) to province and city
 CREATE TABLE iparea (startip BIGINT NOT NULL, endip BIGINT NOT NULL, pid INT NOT NULL, cid INT NOT NULL, KEY (startip));
 
--- live rooms; a room's idx is the one the room pages take
+-- live rooms (is_state > 0: live now; roomtype: the category 0-6); a room's idx is the one the room pages take
 CREATE TABLE room (
   idx INT AUTO_INCREMENT PRIMARY KEY,
   memberidx INT NOT NULL,
@@ -47,6 +47,8 @@ CREATE TABLE room (
   vWidth INT NOT NULL DEFAULT 320,
   vHeight INT NOT NULL DEFAULT 240,
   vQuality INT NOT NULL DEFAULT 80,
+  popularity INT NOT NULL DEFAULT 0,
+  onlinenum INT NOT NULL DEFAULT 0,
   province INT NOT NULL DEFAULT 0,
   city INT NOT NULL DEFAULT 0,
   createtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
@@ -67,17 +69,38 @@ CREATE TABLE giftlog (
   KEY (fromidx, sendtime), KEY (toidx, sendtime), KEY (gift_id, sendtime)
 );
 
--- payment orders
+-- payment orders (all channels); a paid order gives its coins, or the VIP, once
 CREATE TABLE payorder (
-  orderid VARCHAR(50) PRIMARY KEY,
+  orderid INT AUTO_INCREMENT PRIMARY KEY,
   userid VARCHAR(50) NOT NULL,
-  amount INT NOT NULL,
+  amount INT NOT NULL,                      -- money
+  coins INT NOT NULL DEFAULT 0,
   paytype VARCHAR(20) NOT NULL DEFAULT '',
   state INT NOT NULL DEFAULT 0,             -- 0 unpaid, 1 paid
   createtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   paytime DATETIME NULL,
   KEY (userid)
+) AUTO_INCREMENT = 100000;
+
+-- the shows: each time a host goes live in a room; a recorded show has a live_url
+CREATE TABLE live (
+  liveid INT AUTO_INCREMENT PRIMARY KEY,
+  roomidx INT NOT NULL,
+  memberidx INT NOT NULL,
+  liveTitle VARCHAR(100) NOT NULL DEFAULT '',
+  type INT NOT NULL DEFAULT 1,              -- 1 public, 2 private, 3 fee
+  starttime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  endtime DATETIME NULL,
+  live_url VARCHAR(255) NOT NULL DEFAULT '',
+  livePicurl VARCHAR(255) NOT NULL DEFAULT '',
+  popularity INT NOT NULL DEFAULT 0,
+  resumeCount INT NOT NULL DEFAULT 0,
+  KEY (roomidx), KEY (memberidx)
 );
+
+-- a member's favourite rooms, and the rooms the member has watched
+CREATE TABLE room_favorite (memberidx INT NOT NULL, roomidx INT NOT NULL, addtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, PRIMARY KEY (memberidx, roomidx));
+CREATE TABLE room_track (memberidx INT NOT NULL, roomidx INT NOT NULL, tracktime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, PRIMARY KEY (memberidx, roomidx));
 
 DELIMITER $$
 
@@ -125,6 +148,12 @@ BEGIN
   SELECT LAST_INSERT_ID() AS idx;
 END$$
 
+-- live popularity per room category
+CREATE PROCEDURE Valvizo_Select_LiveStat2()
+BEGIN
+  SELECT roomtype AS type, SUM(popularity) AS sumPopularity FROM room WHERE is_state > 0 GROUP BY roomtype;
+END$$
+
 CREATE PROCEDURE Valvizo_Select_MemberInfo(IN idx INT)
 BEGIN
   SELECT m.* FROM member m WHERE m.idx = idx;
@@ -138,5 +167,7 @@ INSERT INTO province VALUES (1,'北京'),(2,'天津'),(3,'河北'),(4,'山西'),
  (29,'青海'),(30,'宁夏'),(31,'新疆'),(32,'台湾'),(33,'香港'),(34,'澳门');
 INSERT INTO city VALUES (1,1,'北京'),(2,2,'天津'),(3,3,'石家庄'),(20,9,'上海'),(30,10,'南京'),(31,10,'苏州'),
  (69,11,'杭州'),(70,11,'宁波'),(71,11,'温州'),(100,19,'广州'),(101,19,'深圳'),(110,23,'成都');
+INSERT INTO gift (id, name, price, picurl) VALUES (1,'鲜花',1,'/images/gift/1.gif'),(2,'掌声',2,'/images/gift/2.gif'),(3,'香吻',5,'/images/gift/3.gif'),
+ (4,'跑车',100,'/images/gift/4.gif'),(5,'游艇',500,'/images/gift/5.gif'),(6,'城堡',1000,'/images/gift/6.gif');
 -- this machine's own addresses (127.x.x.x) stand for Hangzhou
 INSERT INTO iparea VALUES (2130706432, 2147483647, 11, 69);

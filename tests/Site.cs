@@ -13,7 +13,7 @@ namespace Site.Tests
     /// <summary>Starts the site once with the README's start script, on a new database, for all tests.</summary>
     public sealed class SiteFixture : IDisposable
     {
-        public const int Port = 8200;
+        public static readonly int Port = int.Parse(Environment.GetEnvironmentVariable("TEST_PORT") ?? "8200");
         public static readonly string Root = FindRoot();
         public readonly string RunDir = Path.Combine(Root, "run", "test");
 

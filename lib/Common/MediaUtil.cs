@@ -4,7 +4,7 @@ using System.Web;
 namespace Common
 {
     /// <summary>Who is on the page: the member of the L_info login cookie, or the guest of the guestInfo cookie.</summary>
-    public static class MediaUtil
+    public static partial class MediaUtil
     {
         private static string LoginValue(string name)
         {

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 
 using System.Data.Common;
-using com.obsavik.biz.component.members;
 
 public partial class Bar_CopyRight : System.Web.UI.UserControl
 {

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using com.obsavik.biz.component.interactive;
 
 public partial class Bar_Header : System.Web.UI.UserControl
 {

@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using com.obsavik.biz.component.interactive;
-using com.obsavik.biz.component.xmldata;
 
 public partial class Bar_TopActivity : System.Web.UI.UserControl
 {

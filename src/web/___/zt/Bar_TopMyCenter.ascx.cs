@@ -6,8 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
-using com.obsavik.biz.component.interactive;
-using com.obsavik.biz.component.members;
 
 public partial class Bar_TopMyCenter : System.Web.UI.UserControl
 {

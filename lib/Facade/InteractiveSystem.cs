@@ -1,0 +1,15 @@
+using System.Data;
+using DataAccess;
+
+namespace Facade
+{
+    /// <summary>What happens in the rooms: live statistics, gifts, comments.</summary>
+    public static partial class InteractiveSystem
+    {
+        /// <summary>Tables[0]: the live popularity per room category (type, sumPopularity).</summary>
+        public static DataSet LiveStat2()
+        {
+            return SqlHelper.ExecuteDataSet(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Select_LiveStat2", null);
+        }
+    }
+}
