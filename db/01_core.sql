@@ -154,6 +154,13 @@ BEGIN
   SELECT roomtype AS type, SUM(popularity) AS sumPopularity FROM room WHERE is_state > 0 GROUP BY roomtype;
 END$$
 
+-- live rooms and popularity: in all, then per room category
+CREATE PROCEDURE Valvizo_Select_LiveStat()
+BEGIN
+  SELECT COUNT(*) AS liveCount, IFNULL(SUM(popularity), 0) AS sumPopularity FROM room WHERE is_state > 0;
+  SELECT roomtype AS type, COUNT(*) AS liveCount, SUM(popularity) AS sumPopularity FROM room WHERE is_state > 0 GROUP BY roomtype;
+END$$
+
 CREATE PROCEDURE Valvizo_Select_MemberInfo(IN idx INT)
 BEGIN
   SELECT m.* FROM member m WHERE m.idx = idx;

@@ -6,6 +6,12 @@ namespace Facade
     /// <summary>What happens in the rooms: live statistics, gifts, comments.</summary>
     public static partial class InteractiveSystem
     {
+        /// <summary>Tables[0]: live rooms and popularity in all (liveCount, sumPopularity); Tables[1]: the same per room category (type, ...).</summary>
+        public static DataSet LiveStat()
+        {
+            return SqlHelper.ExecuteDataSet(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Select_LiveStat", null);
+        }
+
         /// <summary>Tables[0]: the live popularity per room category (type, sumPopularity).</summary>
         public static DataSet LiveStat2()
         {
