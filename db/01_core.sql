@@ -142,6 +142,18 @@ BEGIN
   SELECT c.id, c.cityname FROM city c WHERE c.pid = pid ORDER BY c.id;
 END$$
 
+-- every city, with its province's name
+CREATE PROCEDURE Valvizo_Select_AllCity()
+BEGIN
+  SELECT c.id, c.pid, c.cityname, p.provincename FROM city c JOIN province p ON p.pid = c.pid ORDER BY c.id;
+END$$
+
+-- the gifts: gift_id, gift_name, price, pic_url
+CREATE PROCEDURE Valvizo_Select_Gift()
+BEGIN
+  SELECT id AS gift_id, name AS gift_name, price, picurl AS pic_url FROM gift ORDER BY id;
+END$$
+
 CREATE PROCEDURE Valvizo_Insert_Guest()
 BEGIN
   INSERT INTO guest () VALUES ();

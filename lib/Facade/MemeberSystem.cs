@@ -107,6 +107,12 @@ namespace Facade
                 SqlHelper.MakeInParam("@pid", SqlDbType.Int, 4, pid) });
         }
 
+        /// <summary>Every city: id, pid, cityname, provincename.</summary>
+        public static DataTable CityList()
+        {
+            return SqlHelper.ExecuteDataTable(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Select_AllCity");
+        }
+
         /// <summary>A new guest idx, a new one each call.</summary>
         public static int GetGusetIdx()
         {
