@@ -95,6 +95,7 @@ CREATE TABLE live (
   livePicurl VARCHAR(255) NOT NULL DEFAULT '',
   popularity INT NOT NULL DEFAULT 0,
   resumeCount INT NOT NULL DEFAULT 0,
+  description VARCHAR(500) NOT NULL DEFAULT '', pwd VARCHAR(50) NOT NULL DEFAULT '', price INT NOT NULL DEFAULT 0,   -- the host's words, and a private show's password, a fee show's price
   KEY (roomidx), KEY (memberidx)
 );
 
@@ -175,7 +176,7 @@ END$$
 
 CREATE PROCEDURE Valvizo_Select_MemberInfo(IN idx INT)
 BEGIN
-  SELECT m.* FROM member m WHERE m.idx = idx;
+  SELECT m.*, m.vip AS isvip FROM member m WHERE m.idx = idx;
 END$$
 
 DELIMITER ;

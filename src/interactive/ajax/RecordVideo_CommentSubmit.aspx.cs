@@ -29,8 +29,8 @@ public partial class Ajax_RecordVideo_CommentSubmit : System.Web.UI.Page
             result = InteractiveSystem.InsertComment(liveid, commentContext, userid);
             if (result > 0)
             {
-                if (Cache["RecorVideoList_dtComment_" + liveid] != null)                      
-                    Cache.Remove("RecorVideoList_dtComment_" + liveid);
+                if (Cache["RecordVideoList_dtComment_" + liveid] != null)                      
+                    Cache.Remove("RecordVideoList_dtComment_" + liveid);
                 Response.Write("发表成功");
             }
             else

@@ -21,7 +21,7 @@ public partial class Ajax_Room_Danmu : System.Web.UI.Page
         }
         else
         {
-            int isPub = int.Parse(Request["idx"].Trim());
+            int isPub = int.Parse(Request["isPub"].Trim());
             RoomSystem.Pubchat(roomIdx, isPub);
             Response.Write("1");
         }

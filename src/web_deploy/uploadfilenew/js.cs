@@ -111,7 +111,7 @@ public class js
             { 320,320}
         };
 
-        string strFilePath = string.Format(@"\\10.191.231.224\dynamic\fire2\{1}", fid, filePrefix);
+        string strFilePath = string.Format(HttpRuntime.AppDomainAppPath + System.Configuration.ConfigurationManager.AppSettings["fire2Dir"] + "{1}", fid, filePrefix);
 
         if (System.IO.File.Exists(strFilePath))
         {

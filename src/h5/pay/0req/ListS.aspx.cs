@@ -39,12 +39,12 @@ public partial class ListS : System.Web.UI.Page
         DataSet ds_Rank = new DataSet();
            
         //所有type的统计数据
-        if (Cache["default_dsLiveStat"] == null)
+        if (Cache["list_dsLiveStat"] == null)
         {
             DataSet dsLiveStat = InteractiveSystem.LiveStat();   
-            Cache.Insert("default_dsLiveStat", dsLiveStat, null, DateTime.Now.AddMinutes(1), System.Web.Caching.Cache.NoSlidingExpiration);
+            Cache.Insert("list_dsLiveStat", dsLiveStat, null, DateTime.Now.AddMinutes(1), System.Web.Caching.Cache.NoSlidingExpiration);
         }
-        ds_Rank = (DataSet)Cache["default_dsLiveStat"];
+        ds_Rank = (DataSet)Cache["list_dsLiveStat"];
 
         if (ds_Rank.Tables.Count > 1)
         {

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
-using com.obsavik.biz.component.members;
 
 public partial class Ajax_Change_ChangeNow : System.Web.UI.Page
 {

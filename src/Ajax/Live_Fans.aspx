@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Live_Fans.aspx.cs" Inherits="Ajax_Live_Fans" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="List.Deprecated.aspx.cs" Inherits="Ajax_List_List" %>

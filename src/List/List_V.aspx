@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="List_V.aspx.cs" Inherits="Ajax_List_ListV" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="List_VV.aspx.cs" Inherits="Ajax_List_ListS" %>

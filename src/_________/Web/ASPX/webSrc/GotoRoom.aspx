@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="GotoRoom.aspx.cs" Inherits="GoRoom" %>

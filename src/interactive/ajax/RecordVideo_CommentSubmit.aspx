@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="RecordVideo_CommentSubmit.aspx.cs" Inherits="Ajax_RecordVideo_CommentSubmit" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="RecordVideo_GiftList.aspx.cs" Inherits="Ajax_RecordVideo_GiftList" %>

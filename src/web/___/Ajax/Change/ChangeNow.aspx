@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="ChangeNow.aspx.cs" Inherits="Ajax_Change_ChangeNow" %>

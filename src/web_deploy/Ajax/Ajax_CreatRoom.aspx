@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_CreatRoom.aspx.cs" Inherits="Ajax_CreatRoom" %>

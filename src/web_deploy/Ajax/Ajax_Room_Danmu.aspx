@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_Room_Danmu.aspx.cs" Inherits="Ajax_Room_Danmu" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_SaveImage.aspx.cs" Inherits="Ajax_SaveImage" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_Search.aspx.cs" Inherits="Ajax_Search" %>

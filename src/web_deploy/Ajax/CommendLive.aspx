@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="CommendLive.aspx.cs" Inherits="Ajax_CommendLive" %>

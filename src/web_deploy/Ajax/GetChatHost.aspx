@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="GetChatHost.aspx.cs" Inherits="Ajax_GetChatHost" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="SaveLive.aspx.cs" Inherits="Ajax_SaveLive" %>

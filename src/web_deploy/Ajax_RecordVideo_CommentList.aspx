@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_RecordVideo_CommentList.aspx.cs" Inherits="Ajax_RecordVideo_CommentList" %>
