@@ -19,6 +19,8 @@ static class VideoServer
             bool found = ctx.Request.Url.AbsolutePath == "/copy.aspx" && liveid != null;
             ctx.Response.StatusCode = found ? 200 : 404;
             byte[] body = Encoding.ASCII.GetBytes(found ? "record/" + liveid + ".flv\r\n" : "");
+            ctx.Response.KeepAlive = false;
+            ctx.Response.ContentLength64 = body.Length;
             ctx.Response.OutputStream.Write(body, 0, body.Length);
             ctx.Response.Close();
         }

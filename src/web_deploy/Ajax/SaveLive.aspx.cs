@@ -56,6 +56,7 @@ public partial class Ajax_SaveLive : System.Web.UI.Page
                 }
                 readSize = objReader.Read(cData, 0, 256);
             }
+            resp.Close();
 
             if (result == null)
                 result = "-1";
