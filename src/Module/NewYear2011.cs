@@ -280,6 +280,29 @@ public class NewYear2011
     }
     #endregion
 
+    /// <summary>
+    /// 剩余锤子数（三档合计）
+    /// </summary>
+    public int GetUserReTime(int uidx)
+    {
+        int n = 0;
+        foreach (string s in GetCuiZi(uidx, "").Split('|'))
+            n += Convert.ToInt32(s);
+        return n;
+    }
+
+    /// <summary>
+    /// 记录当前登录会员的游戏得分，返回写入行数
+    /// </summary>
+    public int addScore(int score)
+    {
+        SqlParameter[] param ={
+            SqlHelper.MakeInParam("@uidx",SqlDbType.Int,4,Common.MediaUtil.ReturnMemberId()),
+            SqlHelper.MakeInParam("@score",SqlDbType.Int,4,score)
+        };
+        return SqlHelper.ExecuteNonQuery(sqlCon, CommandType.StoredProcedure, "Valvizo_ZT_NewYear2011_AddScore", param);
+    }
+
     public void SendMsg(string nickName, string count)
     {
         nickName = nickName.Replace('@', ' ');

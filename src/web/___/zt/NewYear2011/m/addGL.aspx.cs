@@ -2,8 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using com.obsavik.biz.component.members;
-using com.obsavik.biz.component.interactive;
 using System.Data;
 
 public partial class zt_NewYear2011_m_addGL : System.Web.UI.Page

@@ -1,0 +1,102 @@
+-- Campaigns and promotions: the New Year 2011 firecracker game, the festival gift boards, the singing contest,
+-- the landing pages, feedback, the activity centre and click counts.
+-- Windows end before EDate: a date alone is its midnight.
+
+INSERT IGNORE INTO gift (id, name, price, picurl) VALUES (17,'财神',10,'/images/gift/17.gif'),(106,'麦克风',1,'/images/gift/106.gif'),
+ (214,'玫瑰',2,'/images/gift/214.gif'),(215,'巧克力',5,'/images/gift/215.gif'),(216,'钻戒',100,'/images/gift/216.gif'),
+ (217,'元宵',1,'/images/gift/217.gif'),(308,'康乃馨',2,'/images/gift/308.gif'),(601,'kitty猫',5,'/images/gift/601.gif'),
+ (602,'机器猫',5,'/images/gift/602.gif'),(605,'粽子',1,'/images/gift/605.gif');
+
+-- the broadcast: every message Message.SendMessage sends to the site
+CREATE TABLE broadcast (id INT AUTO_INCREMENT PRIMARY KEY, content VARCHAR(500) NOT NULL, sendtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP);
+
+-- New Year 2011: the prizes, the draw (per hammer tier 1-3, gailu in percent, ZhongjiangDengJi = the prize id),
+-- each hit, and the scores of the game of GailuHandler
+CREATE TABLE ny2011_jiangpin (id INT PRIMARY KEY, miaoshu VARCHAR(200) NOT NULL, bi INT NOT NULL DEFAULT 0);
+CREATE TABLE ny2011_gailu (id INT AUTO_INCREMENT PRIMARY KEY, cuizi INT NOT NULL, gailu VARCHAR(20) NOT NULL, ZhongjiangDengJi INT NOT NULL);
+CREATE TABLE ny2011_yizadan (id INT AUTO_INCREMENT PRIMARY KEY, uidx INT NOT NULL, userid VARCHAR(50) NOT NULL, bi INT NOT NULL,
+  cuizi INT NOT NULL, jiangpin VARCHAR(200) NOT NULL, zatime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, KEY (uidx));
+CREATE TABLE ny2011_score (id INT AUTO_INCREMENT PRIMARY KEY, uidx INT NOT NULL, score INT NOT NULL, addtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP);
+INSERT INTO ny2011_jiangpin VALUES (1,'10000币',10000),(2,'2000币',2000),(3,'500币',500),(4,'100币',100),(5,'20币',20);
+INSERT INTO ny2011_gailu (cuizi, gailu, ZhongjiangDengJi) VALUES (1,'30',1),(1,'70',2),(2,'40',2),(2,'60',3),(3,'20',3),(3,'30',4),(3,'50',5);
+
+DELIMITER $$
+
+CREATE PROCEDURE Valvizo_Insert_Broadcast(IN msg VARCHAR(500))
+BEGIN
+  INSERT INTO broadcast (content) VALUES (msg);
+END$$
+
+-- how many times the member sent the gift in a quantity from SendMinNum to SendMaxNum in the window
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_SelectUserGiftByFrom(IN UIdx INT, IN GiftId INT, IN SendMinNum INT, IN SendMaxNum INT, IN SDate VARCHAR(20), IN EDate VARCHAR(20))
+BEGIN
+  SELECT COUNT(*) FROM giftlog g WHERE g.fromidx = UIdx AND g.gift_id = GiftId AND g.num BETWEEN SendMinNum AND SendMaxNum
+    AND g.sendtime >= SDate AND g.sendtime < EDate;
+END$$
+
+-- the member's paid money in the window
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_SelectUserPayByUserId(IN UserId VARCHAR(50), IN SDate VARCHAR(20), IN EDate VARCHAR(20))
+BEGIN
+  SELECT IFNULL(SUM(p.amount), 0) FROM payorder p WHERE p.userid = UserId AND p.state = 1 AND p.createtime >= SDate AND p.createtime < EDate;
+END$$
+
+-- the hammers the member has used, per tier: one row always
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_GetYiZaDanByUidx(IN uidx INT)
+BEGIN
+  SELECT SUM(y.cuizi = 1) AS cuizi1, SUM(y.cuizi = 2) AS cuizi2, SUM(y.cuizi = 3) AS cuizi3 FROM ny2011_yizadan y WHERE y.uidx = uidx;
+END$$
+
+-- a hit: its prize is recorded and its coins (bi) go to the member
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_AddYiZaDan(IN uidx INT, IN userid VARCHAR(50), IN bi INT, IN cuizi INT, IN jiangpin VARCHAR(200))
+BEGIN
+  INSERT INTO ny2011_yizadan (uidx, userid, bi, cuizi, jiangpin) VALUES (uidx, userid, bi, cuizi, jiangpin);
+  UPDATE member m SET m.ownbill = m.ownbill + bi WHERE m.idx = uidx;
+END$$
+
+-- a VIP7 account's hit: recorded without coins
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_updateVIPAddLevel1(IN uidx INT, IN userId VARCHAR(50), IN cuizi INT, IN jiangpin VARCHAR(200))
+BEGIN
+  INSERT INTO ny2011_yizadan (uidx, userid, bi, cuizi, jiangpin) VALUES (uidx, userId, 0, cuizi, jiangpin);
+END$$
+
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_SelectZhongJiangGaiLuByCuiZi(IN cuizi INT)
+BEGIN
+  SELECT g.id, g.cuizi, g.gailu, g.ZhongjiangDengJi FROM ny2011_gailu g WHERE g.cuizi = cuizi ORDER BY g.id;
+END$$
+
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_SelectAllGaiLu()
+BEGIN
+  SELECT g.id, g.cuizi, g.gailu, g.ZhongjiangDengJi, j.miaoshu, j.bi FROM ny2011_gailu g LEFT JOIN ny2011_jiangpin j ON j.id = g.ZhongjiangDengJi ORDER BY g.cuizi, g.id;
+END$$
+
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_SelectZhongJiangGaiLuByid(IN id INT)
+BEGIN
+  SELECT g.id, g.cuizi, g.gailu, g.ZhongjiangDengJi FROM ny2011_gailu g WHERE g.id = id;
+END$$
+
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_UpdateZhongJiangGaiLuByid(IN id INT, IN cuizi INT, IN gailu VARCHAR(20), IN dengJi INT)
+BEGIN
+  UPDATE ny2011_gailu g SET g.cuizi = cuizi, g.gailu = gailu, g.ZhongjiangDengJi = dengJi WHERE g.id = id;
+END$$
+
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_AddGaiLu(IN cuizi INT, IN gailu VARCHAR(20), IN ZhongjiangDengJi INT)
+BEGIN
+  INSERT INTO ny2011_gailu (cuizi, gailu, ZhongjiangDengJi) VALUES (cuizi, gailu, ZhongjiangDengJi);
+END$$
+
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_SelectJiangPinByID(IN id INT)
+BEGIN
+  SELECT j.id, j.miaoshu, j.bi FROM ny2011_jiangpin j WHERE j.id = id;
+END$$
+
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_SelectJiangPin()
+BEGIN
+  SELECT id, miaoshu, bi FROM ny2011_jiangpin ORDER BY id;
+END$$
+
+CREATE PROCEDURE Valvizo_ZT_NewYear2011_AddScore(IN uidx INT, IN score INT)
+BEGIN
+  INSERT INTO ny2011_score (uidx, score) VALUES (uidx, score);
+END$$
+
+DELIMITER ;

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="egg_hit.aspx.cs" Inherits="zt_NewYear2011_egg_hit" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="userinfo.aspx.cs" Inherits="zt_NewYear2011_userinfo" %>

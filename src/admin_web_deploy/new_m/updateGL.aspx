@@ -1,0 +1,10 @@
+<%@ Page Language="C#" CodeFile="updateGL.aspx.cs" Inherits="zt_NewYear2011_m_updateGL" %>
+<html><head><title>修改概率</title></head><body>
+<form runat="server">
+编号 <asp:Label ID="Label_id" runat="server" /><br />
+锤子 <asp:DropDownList ID="DropDownList_cuizi" runat="server"><asp:ListItem Value="1">一等锤</asp:ListItem><asp:ListItem Value="2">二等锤</asp:ListItem><asp:ListItem Value="3">三等锤</asp:ListItem></asp:DropDownList><br />
+概率(%) <asp:TextBox ID="TextBox_gailu" runat="server" /><br />
+奖品 <asp:DropDownList ID="DropDownList1" runat="server" /><br />
+<asp:Button ID="Button1" runat="server" Text="保存" OnClick="Button1_Click" />
+</form>
+</body></html>
