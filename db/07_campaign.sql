@@ -100,3 +100,67 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+DELIMITER $$
+
+-- a gift board: the senders (tofrom 0) or receivers (tofrom 1) of the gifts listed by id or name ('' = every gift),
+-- sent in [sdate, edate), members of one registration source only unless platform is 0; most gifts first
+CREATE PROCEDURE Valvizo_ZT_Select_GiftBoard(IN gifts VARCHAR(200), IN sdate VARCHAR(20), IN edate VARCHAR(20), IN topN INT, IN tofrom INT, IN platform INT)
+BEGIN
+  SELECT ROW_NUMBER() OVER (ORDER BY t.gif_num DESC, t.idx) AS rowNum, t.idx, m.nickname AS nickName, t.gif_num, t.coins
+  FROM (SELECT IF(tofrom = 1, g.toidx, g.fromidx) AS idx, SUM(g.num) AS gif_num, SUM(g.coins) AS coins
+        FROM giftlog g JOIN gift gf ON gf.id = g.gift_id
+        WHERE (gifts = '' OR FIND_IN_SET(g.gift_id, gifts) OR FIND_IN_SET(gf.name, gifts)) AND g.sendtime >= sdate AND g.sendtime < edate
+        GROUP BY 1) t
+  JOIN member m ON m.idx = t.idx
+  WHERE platform = 0 OR m.regsource = platform
+  ORDER BY rowNum LIMIT topN;
+END$$
+
+-- one gift's board (Gift_Id 0: every gift); ToOrFrome 0 the senders, 1 the receivers
+CREATE PROCEDURE Valvizo_ZT_GetBangByAll(IN SDate VARCHAR(20), IN EDate VARCHAR(20), IN Gift_Id INT, IN topN INT, IN ToOrFrome INT)
+BEGIN
+  CALL Valvizo_ZT_Select_GiftBoard(IF(Gift_Id = 0, '', Gift_Id), SDate, EDate, topN, ToOrFrome, 0);
+END$$
+
+-- Valentine's Day 2011 (write): the roses' receivers, then their senders
+CREATE PROCEDURE Valvizo_ZT_writeValentinesDay2011_1()
+BEGIN
+  CALL Valvizo_ZT_Select_GiftBoard('214', '2011-02-10', '2011-02-15', 10, 1, 0);
+END$$
+
+CREATE PROCEDURE Valvizo_ZT_writeValentinesDay2011_2()
+BEGIN
+  CALL Valvizo_ZT_Select_GiftBoard('214', '2011-02-10', '2011-02-15', 10, 0, 0);
+END$$
+
+-- Valentine's Day 2011: the receivers of up to three gifts, each counted in its own window (gid 0: none); top 30
+CREATE PROCEDURE Valvizo_ZT_ValentinesDay2011_GetGift(IN gid1 INT, IN SDate1 VARCHAR(20), IN EDate1 VARCHAR(20), IN gid2 INT, IN SDate2 VARCHAR(20),
+  IN EDate2 VARCHAR(20), IN gid3 INT, IN SDate3 VARCHAR(20), IN EDate3 VARCHAR(20))
+BEGIN
+  SELECT ROW_NUMBER() OVER (ORDER BY t.gif_num DESC, t.idx) AS rowNum, t.idx, m.nickname AS nickName, t.gif_num
+  FROM (SELECT g.toidx AS idx, SUM(g.num) AS gif_num FROM giftlog g
+        WHERE (g.gift_id = gid1 AND g.sendtime >= SDate1 AND g.sendtime < EDate1) OR (g.gift_id = gid2 AND g.sendtime >= SDate2 AND g.sendtime < EDate2)
+           OR (g.gift_id = gid3 AND g.sendtime >= SDate3 AND g.sendtime < EDate3)
+        GROUP BY g.toidx) t
+  JOIN member m ON m.idx = t.idx
+  ORDER BY rowNum LIMIT 30;
+END$$
+
+-- how many of the gift the member sent in [sdate, edate)
+CREATE PROCEDURE Valvizo_ZT_Select_UserGiftSum(IN gift_id INT, IN sdate VARCHAR(20), IN edate VARCHAR(20), IN useridx INT)
+BEGIN
+  SELECT IFNULL(SUM(g.num), 0) FROM giftlog g WHERE g.fromidx = useridx AND g.gift_id = gift_id AND g.sendtime >= sdate AND g.sendtime < edate;
+END$$
+
+-- the members' paid money in [sdate, edate), most first (topN 0: all): rowindex, idx, nickname, amount
+CREATE PROCEDURE Valvizo_Tg_Select_PayRank(IN sdate VARCHAR(20), IN edate VARCHAR(20), IN topN INT)
+BEGIN
+  DECLARE n INT DEFAULT IF(topN > 0, topN, 1000000);
+  SELECT ROW_NUMBER() OVER (ORDER BY t.amount DESC, m.idx) AS rowindex, m.idx, m.nickname, t.amount
+  FROM (SELECT p.userid, SUM(p.amount) AS amount FROM payorder p WHERE p.state = 1 AND p.createtime >= sdate AND p.createtime < edate GROUP BY p.userid) t
+  JOIN member m ON m.userid = t.userid
+  ORDER BY rowindex LIMIT n;
+END$$
+
+DELIMITER ;

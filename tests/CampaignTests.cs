@@ -25,6 +25,12 @@ namespace Site.Tests
             site.Sql("INSERT INTO giftlog (fromidx, toidx, gift_id, num, sendtime) VALUES " +
                 string.Join(",", gifts.Select(g => $"({from},{to},{g.gift},{g.num},'{g.time}')")));
 
+        /// <summary>A member made straight in the database (no page makes one without a captcha): gives the idx.</summary>
+        int Member(string nick, int regsource = 10) =>
+            int.Parse(site.Sql($"INSERT INTO member (userid, password, nickname, regsource) VALUES ('{SiteFixture.NewUserid("m")}', '', '{nick}', {regsource}); SELECT LAST_INSERT_ID();"));
+
+        static string Row(int rank, string nick, int idx, int num) => $"<p>{rank}. {nick} ({idx}) {num}</p>";
+
         const string Egg = "/ObnoTro_31-520-5/zt/NewYear2011/egg_hit.aspx";
 
         [Fact]
@@ -91,6 +97,64 @@ namespace Site.Tests
             for (int left = 2; left >= 0; left--)
                 Assert.Equal($"20币|0|{left}|0", b.Get($"{Egg}?hammer=2&uidx={idx}&userid={userid}"));
             Assert.Equal("0", b.Get($"{Egg}?hammer=2&uidx={idx}&userid={userid}"));
+        }
+
+        [Fact]
+        public void FestivalBoardsCountTheirGiftsInTheirWindows()
+        {
+            int a = Member("板甲", 7), c = Member("板乙", 6), d = Member("板丙");
+            Sent(a, c, (214, 5, "2011-02-11"), (214, 50, "2011-02-09 23:59:59"), (215, 3, "2011-02-13"), (216, 1, "2011-02-14 10:00"), (216, 9, "2011-02-13"),
+                (308, 2, "2011-03-08 23:00"), (217, 1400, "2011-02-18"), (601, 2, "2011-06-01"), (605, 3, "2011-06-10 12:00"), (605, 30, "2011-06-11"));
+            Sent(c, d, (1, 4, "2010-12-24 12:00:00"), (2, 6, "2010-12-30 23:00"), (1, 100, "2010-12-24 11:59:59"), (214, 2, "2011-02-14"));
+
+            string me = site.Browser().Get("/web/___/zt/ValentinesDay2011/me.aspx");
+            Assert.Contains($"{c}) 5</p>", me.Substring(0, me.IndexOf("玫瑰榜16-30")));
+            Assert.Contains($"{c}) 9</p>", me.Substring(me.IndexOf("三礼榜")));             // 5 roses, 3 chocolates, 1 ring in their windows
+            Assert.Contains(Row(1, "板乙", c, 5), site.Browser().Get("/interactive/zt/writeValentinesDay2011/default.aspx"));
+            string women = site.Browser().Get("/interactive/zt/womensday2011/default.aspx");
+            Assert.Contains($"板乙 ({c}) 2</p>", women);
+            Assert.Contains($"板甲 ({a}) 2</p>", women.Substring(women.IndexOf("送出康乃馨")));
+            string xmas = site.Browser().Get("/c_/Christmas2010.aspx");
+            Assert.Contains($"板丙 ({d}) 10</p>", xmas.Substring(0, xmas.IndexOf("礼物赠送排行（所有平台）")));
+            string qqSend = xmas.Substring(xmas.IndexOf("礼物赠送排行（qq平台）"), xmas.IndexOf("礼物赠送排行（配配平台）") - xmas.IndexOf("礼物赠送排行（qq平台）"));
+            Assert.DoesNotContain($"({c})", qqSend);                                          // 板乙 came from platform 6
+            Assert.Contains($"板乙 ({c}) 10</p>", xmas.Substring(xmas.IndexOf("礼物赠送排行（配配平台）")));
+            string yx = site.Browser().Get("/web_20100321/zt/YuanXiao2011/Default.aspx");
+            Assert.Contains($"板乙 ({c}) 1400</p>", yx.Substring(yx.IndexOf("2月18日"), yx.IndexOf("2月19日") - yx.IndexOf("2月18日")));
+            Assert.Contains("已点亮 0 盏灯", yx);                                               // only lit on 2011-02-17..19
+            Assert.Contains($"板甲 ({a}) 2</p>", site.Browser().Get("/spa/childer_n0601/index.aspx"));
+            string duanwu = site.Browser().Get("/web_deploy/tg/sanbang/duanwu/index.aspx");
+            Assert.Contains($"板甲 ({a}) 3</p>", duanwu);
+            Assert.Contains($"板乙 ({c}) 3</p>", duanwu.Substring(duanwu.IndexOf("粽子收礼榜")));
+            Assert.Contains($"<a href='http://www.live.example/go{c}' title='{c}' target='_blank'>板乙</a></td><td>5</td>",
+                site.Browser().Get("/web_deploy/zt/RedCarpet6/GetData.aspx?giftid=214&sdate=2011-02-10&edate=2011-03-01&topn=50&tofrom=1"));
+            Assert.Equal("", site.Browser().Get("/web_deploy/zt/RedCarpet6/GetData.aspx?giftid=214&sdate=2001-02-10&edate=2001-03-01&topn=5&tofrom=1"));
+        }
+
+        [Fact]
+        public void RedCarpet5Boards()
+        {
+            int a = Member("红甲"), c = Member("红乙");
+            Sent(a, c, (4, 2, "2011-03-25"), (5, 1, "2011-03-31 23:00"), (5, 9, "2011-04-01"));
+            string page = site.Browser().Get("/zt/RedCarpet5/default.aspx");
+            Assert.Contains($"红乙 ({c}) 3</p>", page);
+            Assert.Contains($"红甲 ({a}) 3</p>", page.Substring(page.IndexOf("送礼榜")));
+        }
+
+        [Fact]
+        public void PayRankingTipsAndTop15()
+        {
+            int[] m = { Member("付一"), Member("付二"), Member("付三") };
+            string[] uid = m.Select(i => site.Sql($"SELECT userid FROM member WHERE idx={i}")).ToArray();
+            site.Sql("INSERT INTO payorder (userid, amount, state, createtime) VALUES " +
+                $"('{uid[0]}', 90000, 1, '2011-05-01'), ('{uid[1]}', 80000, 1, '2011-05-19 12:00'), ('{uid[1]}', 5000, 1, '2011-05-20 00:00'), ('{uid[1]}', 50000, 0, '2011-05-02'), " +
+                $"('{uid[2]}', 70000, 1, '2011-06-15')");
+            var b = site.Browser();
+            Assert.Equal("您当前排名第一！继续保持哦", b.Get("/ObnoTro_31-520-5/Tg/pay20110524/Default.aspx?idx=" + m[0]));
+            Assert.Equal("您距离上一位差10000，您还要继续努力哦。”", b.Get("/ObnoTro_31-520-5/Tg/pay20110524/Default.aspx?idx=" + m[1]));
+            Assert.StartsWith("你还没有充值", b.Get("/ObnoTro_31-520-5/Tg/pay20110524/Default.aspx?idx=" + m[2]));
+            Assert.EndsWith("/pay20110524/index.aspx", b.GetResponse("/ObnoTro_31-520-5/Tg/pay20110524/Default.aspx").Headers.Location.OriginalString);
+            Assert.Contains("<li class=\"st\">付三</li>", b.Get("/ObnoTro_31-520-5/Tg/pay20110524/index.aspx?sourceUrl=/x"));
         }
     }
 }

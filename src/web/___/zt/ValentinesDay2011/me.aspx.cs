@@ -6,9 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
-using com.obsavik.biz.component.members;
-using com.obsavik.biz.component.interactive;
-using ValentinesDay2011;
 
 public partial class zt_ValentinesDay2011_me : System.Web.UI.Page
 {
