@@ -164,3 +164,85 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+-- the singing contest: activities (Select1 = 1 while it takes applications) and applications
+-- (state: the stage reached, 2 audition, 3 after it, 4 semi-final, 5 final; status: 0 new, 1 passed, 2 refused)
+CREATE TABLE sing_activity (activity_id INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(256) NOT NULL, organizer VARCHAR(256) NOT NULL DEFAULT '',
+  roomid VARCHAR(256) NOT NULL DEFAULT '', starttime DATETIME NOT NULL, stoptime DATETIME NOT NULL, Select1 INT NOT NULL DEFAULT 1, activity TEXT);
+CREATE TABLE sing_apply (id INT AUTO_INCREMENT PRIMARY KEY, idx BIGINT NOT NULL, activity_id INT NOT NULL, realname VARCHAR(64) NOT NULL DEFAULT '',
+  phone VARCHAR(32) NOT NULL DEFAULT '', address VARCHAR(128) NOT NULL DEFAULT '', qq VARCHAR(16) NOT NULL DEFAULT '', email VARCHAR(64) NOT NULL DEFAULT '',
+  card VARCHAR(32) NOT NULL DEFAULT '', nettype VARCHAR(32) NOT NULL DEFAULT '', result VARCHAR(16) NOT NULL DEFAULT '', img_url VARCHAR(256) NOT NULL DEFAULT '',
+  state INT NOT NULL DEFAULT 2, status INT NOT NULL DEFAULT 0, applytime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, UNIQUE KEY (activity_id, idx));
+INSERT INTO sing_activity (activity_id, name, organizer, starttime, stoptime, Select1) VALUES (1, '2011好声音歌手大赛', '官方', '2011-04-05', '2011-06-05 23:59:59', 1);
+
+DELIMITER $$
+
+-- an application: 1 no such activity or it takes no more, 2 applied already, 4 done
+CREATE PROCEDURE Valvizo_Tg_Insert_ActivityApply(IN idx BIGINT, IN realname VARCHAR(64), IN phone VARCHAR(32), IN address VARCHAR(128), IN qq VARCHAR(16),
+  IN Email VARCHAR(64), IN activity_id INT, IN Card VARCHAR(32), IN nettype VARCHAR(32), IN result VARCHAR(16), IN img_Url VARCHAR(256))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM sing_activity a WHERE a.activity_id = activity_id AND a.Select1 = 1) THEN
+    SELECT 1;
+  ELSEIF EXISTS (SELECT 1 FROM sing_apply s WHERE s.activity_id = activity_id AND s.idx = idx) THEN
+    SELECT 2;
+  ELSE
+    INSERT INTO sing_apply (idx, activity_id, realname, phone, address, qq, email, card, nettype, result, img_url)
+    VALUES (idx, activity_id, realname, phone, address, qq, Email, Card, nettype, result, img_Url);
+    SELECT 4;
+  END IF;
+END$$
+
+CREATE PROCEDURE Valvizo_Tg_Insert_ActivityType(IN name VARCHAR(256), IN organizer VARCHAR(256), IN roomid VARCHAR(256), IN start VARCHAR(100),
+  IN stop VARCHAR(100), IN Select1 INT, IN activity VARCHAR(4000))
+BEGIN
+  INSERT INTO sing_activity (name, organizer, roomid, starttime, stoptime, Select1, activity) VALUES (name, organizer, roomid, start, stop, Select1, activity);
+END$$
+
+-- the applications of a status (-1: all) made in [STime, ETime), of one member unless UserId is '', a page at a time (from 1)
+CREATE PROCEDURE Valvizo_Tg_Select_singApply(IN Status INT, IN STime VARCHAR(20), IN ETime VARCHAR(20), IN UserId VARCHAR(20), IN PageIndex INT,
+  IN PageSize INT, OUT OutCount INT)
+BEGIN
+  DECLARE skip INT DEFAULT (GREATEST(PageIndex, 1) - 1) * PageSize;
+  SELECT COUNT(*) INTO OutCount FROM sing_apply s
+   WHERE (Status = -1 OR s.status = Status) AND s.applytime >= STime AND s.applytime < ETime AND (UserId = '' OR s.idx = UserId);
+  SELECT s.*, m.nickname AS nickName FROM sing_apply s JOIN member m ON m.idx = s.idx
+   WHERE (Status = -1 OR s.status = Status) AND s.applytime >= STime AND s.applytime < ETime AND (UserId = '' OR s.idx = UserId)
+   ORDER BY s.id DESC LIMIT skip, PageSize;
+END$$
+
+CREATE PROCEDURE Valvizo_Tg_Update_singApply(IN Id INT, IN RealName VARCHAR(64), IN QQ VARCHAR(16), IN Phone VARCHAR(32), IN Card VARCHAR(32))
+BEGIN
+  UPDATE sing_apply s SET s.realname = RealName, s.qq = QQ, s.phone = Phone, s.card = Card WHERE s.id = Id;
+END$$
+
+CREATE PROCEDURE Valvizo_Tg_Insert_singApplyStatus(IN Id INT, IN MemberIdx INT, IN Status TINYINT)
+BEGIN
+  UPDATE sing_apply s SET s.status = Status WHERE s.id = Id AND s.idx = MemberIdx;
+END$$
+
+-- the singers' board: the receivers of the gift in [timestart, timeoff)
+CREATE PROCEDURE Valvizo_Tg_Select_singRanking(IN gift_id INT, IN timestart VARCHAR(50), IN timeoff VARCHAR(50))
+BEGIN
+  CALL Valvizo_ZT_Select_GiftBoard(gift_id, timestart, timeoff, 10, 1, 0);
+END$$
+
+-- the contestants who reached a stage and were not refused: "member" in the order they applied, otherwise most gifts first
+-- (the gift, 0 for every gift, received in the activity's time)
+CREATE PROCEDURE Valvizo_Tg_Select_singRanking2(IN gift_id INT, IN activity_id INT, IN activity_states INT, IN type VARCHAR(20))
+BEGIN
+  SELECT s.idx AS USER_ID, s.idx AS toIdx, m.nickname AS nickName,
+    (SELECT IFNULL(SUM(g.num), 0) FROM giftlog g WHERE g.toidx = s.idx AND (gift_id = 0 OR g.gift_id = gift_id)
+      AND g.sendtime >= a.starttime AND g.sendtime < a.stoptime) AS gif_num
+  FROM sing_apply s JOIN sing_activity a ON a.activity_id = s.activity_id JOIN member m ON m.idx = s.idx
+  WHERE s.activity_id = activity_id AND s.state >= activity_states AND s.status <> 2
+  ORDER BY IF(type = 'member', 0, gif_num) DESC, s.id;
+END$$
+
+-- a member's applications (idx: the member idx) that reached the state
+CREATE PROCEDURE Valvizo_Tg_Select_singResult(IN idx VARCHAR(256), IN state INT, IN activity_id INT)
+BEGIN
+  SELECT s.*, m.nickname AS nickName FROM sing_apply s JOIN member m ON m.idx = s.idx
+  WHERE s.idx = idx AND s.state >= state AND s.activity_id = activity_id;
+END$$
+
+DELIMITER ;

@@ -156,5 +156,46 @@ namespace Site.Tests
             Assert.EndsWith("/pay20110524/index.aspx", b.GetResponse("/ObnoTro_31-520-5/Tg/pay20110524/Default.aspx").Headers.Location.OriginalString);
             Assert.Contains("<li class=\"st\">付三</li>", b.Get("/ObnoTro_31-520-5/Tg/pay20110524/index.aspx?sourceUrl=/x"));
         }
+
+        const string Sing = "/web_deploy/Ajax/singcompetition/";
+
+        string Apply(Browser b, string idx, string activity = "1") => b.Post(Sing + "addsingapply.aspx", ("idx", idx), ("realname", "张三"), ("phone", "13800000000"),
+            ("QQ", "12345"), ("nettype", "电信"), ("Card", "330100"), ("activity_id", activity), ("txt_pic_url", "/p.jpg"));
+
+        [Fact]
+        public void SingingContestApplicationIsStoredAndListed()
+        {
+            var guest = site.Browser();
+            Assert.EndsWith("/singcompetition/Login.aspx", guest.GetResponse(Sing + "singapply.aspx").Headers.Location.OriginalString);
+            Assert.StartsWith("<script language = 'javascript'>alert('请先登陆！');", guest.Get(Sing + "singApply.2.aspx"));
+
+            var b = site.Browser();
+            int idx = b.NewMember(SiteFixture.NewUserid("sing"));
+            Assert.Contains($"<input type=\"hidden\" name=\"idx\" value=\"{idx}\" />", b.Get(Sing + "singapply.aspx"));
+            Assert.Contains($"<input type=\"hidden\" name=\"idx\" value=\"{idx}\" />", b.Get(Sing + "singApply.2.aspx"));
+            Assert.Equal("恭喜您，报名成功！", Apply(b, idx.ToString()));
+            Assert.Equal("您已经参加过此活动", Apply(b, idx.ToString()));
+            Assert.Equal("活动不存在或者本次活动已经停止报名", Apply(b, idx.ToString(), "999"));
+            Assert.Equal("张三\t13800000000\t12345\t电信\t330100\t/p.jpg\t2", site.Sql($"SELECT realname, phone, qq, nettype, card, img_url, state FROM sing_apply WHERE idx={idx}"));
+            int other = Member("对手");
+            Assert.Equal("恭喜您，报名成功！", Apply(site.Browser(), other.ToString()));
+            string page = site.Browser().Get("/e/DataSources.aspx");
+            Assert.Contains($"title=\"{idx}\" target=\"_blank\">测试昵称</a></td><td><a href=\"http://ok.jalvabex.com.cn/{other}\"", page);
+            Assert.EndsWith("/singcompetition/singapply.aspx", guest.GetResponse(Sing + "addsingapply.aspx").Headers.Location.OriginalString);
+        }
+
+        [Fact]
+        public void ContestPopularityOfTheSixFinalists()
+        {
+            int[] six = { 9157896, 9158694, 9159063, 9157933, 9157956, 9159057 };
+            site.Sql("INSERT INTO member (idx, userid, password, nickname) VALUES " + string.Join(",", six.Select(i => $"({i}, 'fin{i}', '', '歌手{i}')")) + ";" +
+                "INSERT INTO sing_apply (idx, activity_id, state) VALUES " + string.Join(",", six.Select(i => $"({i}, 1, 4)")));
+            int fan = Member("歌迷");
+            Sent(fan, six[0], (106, 10, "2011-04-05"), (106, 100, "2011-06-06"), (1, 50, "2011-05-01"));
+            Sent(fan, six[1], (106, 7, "2011-06-05 23:00"));
+            Sent(fan, six[5], (106, 3, "2011-05-01"));
+            Assert.Equal("10,7,0,0,0,3", site.Browser().Get(Sing + "Ajax_Popularity.aspx"));
+            Assert.Contains("<p>1. 歌手9157896 10</p><p>2. 歌手9158694 7</p><p>3. 歌手9159057 3</p>", site.Browser().Get("/e/DataSources.aspx"));
+        }
     }
 }

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_Popularity.aspx.cs" Inherits="Tg_singcompition_Popularity" %>

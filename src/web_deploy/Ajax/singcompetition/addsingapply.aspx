@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="addsingapply.aspx.cs" Inherits="Tg_singcompition_addsingapply" %>
