@@ -246,3 +246,52 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+-- the landing pages: the rooms picked for them (urlid: where a room's picture links, '' for the room itself when live),
+-- and the rooms as those pages show them
+CREATE TABLE zt_selected (roomidx INT PRIMARY KEY, orderno INT NOT NULL DEFAULT 0);
+CREATE VIEW zt_room AS
+SELECT r.idx, m.nickname AS nickName, r.is_state AS live_stat, r.onlinenum AS onlineNum, r.popularity,
+  IFNULL((SELECT l.livePicurl FROM live l WHERE l.roomidx = r.idx ORDER BY l.liveid DESC LIMIT 1), '') AS livePicurl,
+  IFNULL((SELECT l.liveTitle FROM live l WHERE l.roomidx = r.idx ORDER BY l.liveid DESC LIMIT 1), r.roomname) AS liveTitle,
+  IFNULL((SELECT TIMESTAMPDIFF(MINUTE, l.starttime, NOW()) FROM live l WHERE l.roomidx = r.idx AND l.endtime IS NULL ORDER BY l.liveid DESC LIMIT 1), 0) AS liveMinutes,
+  IF(r.is_state > 0, CAST(r.idx AS CHAR), '') AS urlid
+FROM room r JOIN member m ON m.idx = r.memberidx;
+
+DELIMITER $$
+
+CREATE PROCEDURE Valvizo_ZT_Select_IdxSelectedTop()
+BEGIN
+  SELECT a.idx, a.nickName, a.live_stat, a.onlineNum, a.livePicurl, a.urlid FROM zt_selected s JOIN zt_room a ON a.idx = s.roomidx ORDER BY s.orderno, s.roomidx LIMIT 8;
+END$$
+
+-- TopN live rooms at random, of those not picked
+CREATE PROCEDURE Valvizo_ZT_Select_IdxSelectedTopNum(IN TopN INT)
+BEGIN
+  SELECT a.idx, a.nickName, a.live_stat, a.onlineNum, a.livePicurl, a.urlid FROM zt_room a
+  WHERE a.live_stat > 0 AND a.idx NOT IN (SELECT roomidx FROM zt_selected) ORDER BY RAND() LIMIT TopN;
+END$$
+
+-- the rooms a where-clause on "a" names (the callers build it)
+CREATE PROCEDURE Valvizo_ZT_Select_IdxSelected(IN strid VARCHAR(2000))
+BEGIN
+  SET @zt_sql = CONCAT('SELECT a.idx, a.nickName, a.live_stat, a.onlineNum, a.livePicurl, a.urlid FROM zt_room a ', strid, ' ORDER BY a.idx');
+  PREPARE s FROM @zt_sql;
+  EXECUTE s;
+  DEALLOCATE PREPARE s;
+END$$
+
+-- one of the TopN most popular live rooms, at random ('' when none is live)
+CREATE PROCEDURE Valvizo_ZT_Select_OnLineIdxSuiJi(IN TopN INT)
+BEGIN
+  SELECT IFNULL((SELECT t.idx FROM (SELECT a.idx FROM zt_room a WHERE a.live_stat > 0 ORDER BY a.popularity DESC, a.idx LIMIT TopN) t ORDER BY RAND() LIMIT 1), '') AS idx;
+END$$
+
+-- the live rooms, most popular first: idx, nickName, livePicurl, liveTitle, liveMinutes, onlineNum, popularity
+CREATE PROCEDURE Valvizo_Select_NavigationPic()
+BEGIN
+  SELECT a.idx, a.nickName, a.livePicurl, a.liveTitle, a.liveMinutes, a.onlineNum, a.popularity FROM zt_room a
+  WHERE a.live_stat > 0 ORDER BY a.popularity DESC, a.idx LIMIT 20;
+END$$
+
+DELIMITER ;

@@ -197,5 +197,36 @@ namespace Site.Tests
             Assert.Equal("10,7,0,0,0,3", site.Browser().Get(Sing + "Ajax_Popularity.aspx"));
             Assert.Contains("<p>1. 歌手9157896 10</p><p>2. 歌手9158694 7</p><p>3. 歌手9159057 3</p>", site.Browser().Get("/e/DataSources.aspx"));
         }
+
+        [Fact]
+        public void LandingPagesShowThePickedRoomsToppedUpWithLiveOnes()
+        {
+            int[] host = Enumerable.Range(1, 8).Select(i => Member("主播" + i + "号长名字")).ToArray();
+            site.Sql($"INSERT INTO room (idx, memberidx, is_state, popularity, onlinenum) VALUES (9150001, {host[0]}, 1, 900000, 5);" +
+                $"INSERT INTO live (roomidx, memberidx, liveTitle, livePicurl, starttime) VALUES (9150001, {host[0]}, '唱歌', '/pic/1.jpg', NOW() - INTERVAL 90 MINUTE);" +
+                "INSERT INTO room (memberidx, is_state) VALUES " + string.Join(",", host.Skip(1).Select((h, i) => $"({h}, {(i == 0 ? 0 : 1)})")) + ";" +
+                $"INSERT INTO zt_selected SELECT idx, -2 FROM room WHERE idx = 9150001 UNION SELECT idx, -1 FROM room WHERE memberidx = {host[1]}");
+            string picked = site.Sql($"SELECT idx FROM room WHERE memberidx = {host[1]}");
+
+            string jal = site.Browser().Get("/web_deploy/zt/JalvabexTG/Default.aspx?from=qq");
+            Assert.Contains("<p><a href=\"/9150001?from=qq\"><img src=\"/pic/1.jpg\" alt=\"\" />主播1号长名...</a> 5 开播时间：", jal);
+            Assert.Contains("<p><a href=\"/9150001?from=qq\"><img src=\"\" alt=\"\" />主播2号长名...</a> 0 ", jal);   // not live: the first room's link
+            Assert.Equal(8, Regex.Matches(jal, "<p>").Count);
+            Assert.Matches("id=\"hidOther\" type=\"hidden\" value=\"9\\d+\"", jal);
+            Assert.Contains("<p><a href=\"/9150001?\"><img src=\"/pic/1.jpg\" alt=\"\" />主播1号长名</a>", site.Browser().Get("/web_deploy/zt/adtg/jalvabex9158/Default.aspx"));
+            string d2 = site.Browser().Get("/web_deploy/zt/adtg/jalvabex9158/Default2.aspx");
+            Assert.Contains("<img src=\"images/1.jpg\" alt=\"\" />主播1号长名</a>", d2);
+            Assert.Contains("<img src=\"images/8.jpg\"", d2);
+            Assert.Equal(8, Regex.Matches(site.Browser().Get("/c_/adtg/9yin2/9yin.aspx"), "人</p>").Count);
+            string nine = site.Browser().Get("/web/___/zt/9yin/Default.aspx");               // the rooms named by adtg/imgofno9's pictures
+            Assert.Contains("<p><a href=\"/9150001\"><img src=\"/pic/1.jpg\" alt=\"\" />主播1号长名</a> 5 开播时间：", nine);
+            Assert.Single(Regex.Matches(nine, "<p>"));
+            Assert.Matches("id=\"hidOther\" type=\"hidden\" value=\"\\d+\"", nine);        // one of the 5 most popular live rooms
+            string fun = site.Browser().Get("/web_deploy/zt/adtg/huanleba/Default.aspx");
+            Assert.StartsWith("<p><a href=\"/9150001\"><img src=\"/pic/1.jpg\" alt=\"\" />主播1号长名字</a> 唱歌 已播1小时 人气900000</p>", fun.Substring(fun.IndexOf("<p>")));
+            Assert.DoesNotContain($"/{picked}\"", fun);
+            foreach (string t in new[] { "/web_deploy/zt/huanleba_t.aspx", "/web/___/zt/9yin/t.aspx", "/c_/adtg/9yin2/t.aspx" })
+                Assert.Contains("<iframe src=\"/go?a=1&amp;b=&quot;\"", site.Browser().Get(t + "?url=%2Fgo%3Fa%3D1%26b%3D%22"));
+        }
     }
 }

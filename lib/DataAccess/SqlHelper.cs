@@ -30,7 +30,10 @@ namespace DataAccess
         public static DataTable ExecuteDataTable(string conn, CommandType type, string text, SqlParameter[] parms)
         {
             DataSet ds = ExecuteDataSet(conn, type, text, parms);
-            return ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+            if (ds.Tables.Count == 0) return new DataTable();
+            DataTable dt = ds.Tables[0];
+            ds.Tables.Remove(dt);   // a table of its own, which a caller may add to a DataSet
+            return dt;
         }
 
         public static DataSet ExecuteDataSet(string conn, CommandType type, string text, SqlParameter[] parms)

@@ -27,7 +27,7 @@ public class ADtg
         if (ds.Tables[0].Rows.Count < 8)
         {
             SqlParameter[] spr = {
-				SqlHelper.MakeInParam("@TopNum",SqlDbType.Int,10,(8-ds.Tables[0].Rows.Count))
+				SqlHelper.MakeInParam("@TopN",SqlDbType.Int,10,(8-ds.Tables[0].Rows.Count))
 		};
 
             DataTable subtable=SqlHelper.ExecuteDataTable(Conn.VConns, CommandType.StoredProcedure,"Valvizo_ZT_Select_IdxSelectedTopNum",spr);

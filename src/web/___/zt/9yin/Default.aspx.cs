@@ -2,12 +2,9 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using norledex.net;
-using CaldaVio;
 using System.Collections;
 using System.IO;
 using System.Web.Caching;
-using com.obsavik.biz.component.interactive;
 using System.Data;
 
 public partial class zt_9yin_Default : System.Web.UI.Page
