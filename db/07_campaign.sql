@@ -295,3 +295,50 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+-- feedback: its kinds and what members and guests (memberidx 0) wrote
+CREATE TABLE advise_type (Sys_id INT PRIMARY KEY, Type_Name VARCHAR(50) NOT NULL);
+CREATE TABLE advise (id INT AUTO_INCREMENT PRIMARY KEY, type INT NOT NULL, memberidx INT NOT NULL, nickname VARCHAR(50) NOT NULL, content TEXT NOT NULL,
+  qq VARCHAR(20) NOT NULL DEFAULT '', tel VARCHAR(30) NOT NULL DEFAULT '', email VARCHAR(100) NOT NULL DEFAULT '', picurl VARCHAR(255) NOT NULL DEFAULT '',
+  addtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP);
+INSERT INTO advise_type VALUES (1,'功能建议'),(2,'问题反馈'),(3,'投诉'),(4,'其他');
+
+-- the activity centre: the site's activities, ongoing until their end day
+CREATE TABLE actioncenter (id INT AUTO_INCREMENT PRIMARY KEY, title VARCHAR(200) NOT NULL, url VARCHAR(255) NOT NULL DEFAULT '', pic VARCHAR(255) NOT NULL DEFAULT '',
+  starttime DATETIME NOT NULL, endtime DATETIME NOT NULL);
+INSERT INTO actioncenter (title, url, starttime, endtime) VALUES ('炮竹除旧岁 得奖百分百', '/web_inner/zt/NewYear2011/Default.aspx', '2011-01-29', '2011-02-21'),
+ ('情人节2011', '/web/___/zt/ValentinesDay2011/me.aspx', '2011-02-10', '2011-02-15'), ('元宵节2011', '/web_20100321/zt/YuanXiao2011/Default.aspx', '2011-02-17', '2011-02-20'),
+ ('三八妇女节', '/interactive/zt/womensday2011/default.aspx', '2011-03-05', '2011-03-09'), ('歌手大赛', '/e/DataSources.aspx', '2011-04-05', '2011-06-06');
+
+-- clicks on the promotion pages: by kind, source and the other id
+CREATE TABLE clickstat (type INT NOT NULL, proid INT NOT NULL, otherid INT NOT NULL, clicks INT NOT NULL DEFAULT 0, lasttime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (type, proid, otherid));
+
+DELIMITER $$
+
+CREATE PROCEDURE Valvizo_Select_AdviseType()
+BEGIN
+  SELECT Sys_id, Type_Name FROM advise_type ORDER BY Sys_id;
+END$$
+
+CREATE PROCEDURE Valvizo_Insert_AdviseContent(IN type INT, IN memberidx INT, IN nickname VARCHAR(50), IN content TEXT, IN qq VARCHAR(20), IN tel VARCHAR(30),
+  IN email VARCHAR(100), IN picurl VARCHAR(255))
+BEGIN
+  INSERT INTO advise (type, memberidx, nickname, content, qq, tel, email, picurl) VALUES (type, memberidx, nickname, content, qq, tel, email, picurl);
+END$$
+
+-- a page (from 1, 10 a page) of the activities ongoing on the day (status 1) or ended before it (status 0), newest first;
+-- then PageCount, RecordCount
+CREATE PROCEDURE Valvizo_Select_ActionCenter(IN pageIndex INT, IN status INT, IN date VARCHAR(20))
+BEGIN
+  DECLARE skip INT DEFAULT (GREATEST(pageIndex, 1) - 1) * 10;
+  SELECT a.* FROM actioncenter a WHERE IF(status = 1, a.endtime >= date, a.endtime < date) ORDER BY a.starttime DESC, a.id DESC LIMIT skip, 10;
+  SELECT GREATEST(CEIL(COUNT(*) / 10), 1) AS PageCount, COUNT(*) AS RecordCount FROM actioncenter a WHERE IF(status = 1, a.endtime >= date, a.endtime < date);
+END$$
+
+CREATE PROCEDURE Valvizo_Update_ClickStat(IN type INT, IN ProID INT, IN OtherID INT)
+BEGIN
+  INSERT INTO clickstat (type, proid, otherid, clicks) VALUES (type, ProID, OtherID, 1) ON DUPLICATE KEY UPDATE clicks = clicks + 1, lasttime = NOW();
+END$$
+
+DELIMITER ;

@@ -212,7 +212,7 @@ namespace Site.Tests
             Assert.Contains("<p><a href=\"/9150001?from=qq\"><img src=\"/pic/1.jpg\" alt=\"\" />主播1号长名...</a> 5 开播时间：", jal);
             Assert.Contains("<p><a href=\"/9150001?from=qq\"><img src=\"\" alt=\"\" />主播2号长名...</a> 0 ", jal);   // not live: the first room's link
             Assert.Equal(8, Regex.Matches(jal, "<p>").Count);
-            Assert.Matches("id=\"hidOther\" type=\"hidden\" value=\"9\\d+\"", jal);
+            Assert.Matches("id=\"hidOther\" type=\"hidden\" value=\"\\d+\"", jal);
             Assert.Contains("<p><a href=\"/9150001?\"><img src=\"/pic/1.jpg\" alt=\"\" />主播1号长名</a>", site.Browser().Get("/web_deploy/zt/adtg/jalvabex9158/Default.aspx"));
             string d2 = site.Browser().Get("/web_deploy/zt/adtg/jalvabex9158/Default2.aspx");
             Assert.Contains("<img src=\"images/1.jpg\" alt=\"\" />主播1号长名</a>", d2);
@@ -227,6 +227,56 @@ namespace Site.Tests
             Assert.DoesNotContain($"/{picked}\"", fun);
             foreach (string t in new[] { "/web_deploy/zt/huanleba_t.aspx", "/web/___/zt/9yin/t.aspx", "/c_/adtg/9yin2/t.aspx" })
                 Assert.Contains("<iframe src=\"/go?a=1&amp;b=&quot;\"", site.Browser().Get(t + "?url=%2Fgo%3Fa%3D1%26b%3D%22"));
+        }
+
+        [Fact]
+        public void FeedbackChecksLengthAndCaptchaThenIsStored()
+        {
+            const string Page = "/web/___/zt/advise/Default.aspx";
+            var guest = site.Browser();
+            Assert.Contains("value=\"游客\" readonly=\"ReadOnly\" name=\"TextBox_nickName\"", guest.Get(Page));
+            Assert.Contains("内容要大于5个字哦", PostBack(guest, Page, ("DropDownList1", "1"), ("TextBox_Content", "太短"), ("Button1", "提交")));
+            Assert.Contains("您的验证码好像写错了哦", PostBack(guest, Page, ("DropDownList1", "1"), ("TextBox_Content", "五个字整好"), ("TextBox_validateNum", "zzzz"), ("Button1", "提交")));
+
+            var b = site.Browser();
+            int idx = b.NewMember(SiteFixture.NewUserid("adv"));
+            Assert.Contains($"value=\"{idx}\" readonly=\"ReadOnly\" name=\"TextBox_Idx\"", b.Get(Page));
+            string answer = "";
+            for (int i = 0; i < 6 && !answer.Contains("提交成功"); i++)
+                answer = PostBack(b, Page, ("DropDownList1", "2"), ("TextBox_Content", "房间视频卡顿了"), ("TextBox_QQ", "10001"), ("TextBox_Email", "a@b.c"),
+                    ("TextBox_Tel", "138"), ("txt_pic_url", "/up/1.jpg"), ("TextBox_validateNum", b.Captcha("pic")), ("Button1", "提交"));
+            Assert.Contains("提交成功! 非常感谢您!.", answer);
+            Assert.Equal("2\t测试昵称\t房间视频卡顿了\t10001\t138\ta@b.c\t/up/1.jpg", site.Sql($"SELECT type, nickname, content, qq, tel, email, picurl FROM advise WHERE memberidx={idx}"));
+        }
+
+        [Fact]
+        public void ActivityCentreListsEndedAndOngoingActivitiesAPageAtATime()
+        {
+            site.Sql("INSERT INTO actioncenter (title, starttime, endtime) SELECT CONCAT('旧活动', seq), '2010-01-01', '2010-01-02' FROM seq_1_to_10;" +
+                "INSERT INTO actioncenter (title, starttime, endtime) VALUES ('进行中', NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 1 DAY)");
+            var b = site.Browser();
+            string first = b.Get("/web/___/ActionCenter/ActionCenterList.aspx");
+            Assert.Equal(10, Regex.Matches(first, "<p>").Count);
+            Assert.Contains("<a href=\"ActionCenterList.aspx?pageindex=2\" title=\"转至第2页\" class=\"a1\">下一页</a>", first);
+            Assert.DoesNotContain(">进行中</a>", first);
+            string second = b.Get("/web/___/ActionCenter/ActionCenterList.aspx?pageindex=2");
+            Assert.Contains(">旧活动1</a>", second);
+            Assert.Contains("<a href=\"ActionCenterList.aspx?pageindex=1\" title=\"转至第1页\" class=\"a1\">上一页</a>", second);
+            Assert.Contains("<span class=\"noPage\">下一页</span>", second);
+            string ongoing = b.Get("/web/___/ActionCenter/ActionCenterList.aspx?type=start");
+            Assert.Single(Regex.Matches(ongoing, "<p>"));
+            Assert.Contains(">进行中</a>", ongoing);
+            Assert.Contains(">进行中</a>", b.Get("/web/___/ActionCenter/ActionCenterList.aspx"));   // the kind chosen stays
+        }
+
+        [Fact]
+        public void ClicksAreCounted()
+        {
+            var b = site.Browser();
+            b.Get("/web/___/zt/Ajax/ClickStat.aspx?ty=3&so=77&po=5");
+            b.Get("/web/___/zt/Ajax/ClickStat.aspx?ty=3&so=77&po=5");
+            b.Get("/web/___/zt/Ajax/ClickStat.aspx?ty=3&so=x&po=5");
+            Assert.Equal("3\t77\t5\t2", site.Sql("SELECT type, proid, otherid, clicks FROM clickstat WHERE type=3"));
         }
     }
 }

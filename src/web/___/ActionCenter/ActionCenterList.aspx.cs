@@ -88,8 +88,8 @@ public partial class ActionCenter_ActionCenterList : System.Web.UI.Page
         }
         else
         {
-            sbHTMLCode.Append("<a href=\"ActionCenterList.aspx?pageindex=0\" title=\"转至第1页\" class=\"a1\">首页</a>&nbsp;");
-            sbHTMLCode.AppendFormat("<a href=\"ActionCenterList.aspx?pageindex={0}\" title=\"转至第{1}页\" class=\"a1\">上一页</a>&nbsp;", Curpage - 2, Curpage - 1);
+            sbHTMLCode.Append("<a href=\"ActionCenterList.aspx?pageindex=1\" title=\"转至第1页\" class=\"a1\">首页</a>&nbsp;");
+            sbHTMLCode.AppendFormat("<a href=\"ActionCenterList.aspx?pageindex={0}\" title=\"转至第{1}页\" class=\"a1\">上一页</a>&nbsp;", Curpage - 1, Curpage - 1);
         }
 
         if (pageCount <= 9)
@@ -163,7 +163,7 @@ public partial class ActionCenter_ActionCenterList : System.Web.UI.Page
         }
         else
         {
-            sbHTMLCode.AppendFormat("<a href=\"ActionCenterList.aspx?pageindex={0}\" title=\"转至第{1}页\" class=\"a1\">下一页</a> &nbsp;", Curpage, Curpage + 1);
+            sbHTMLCode.AppendFormat("<a href=\"ActionCenterList.aspx?pageindex={0}\" title=\"转至第{1}页\" class=\"a1\">下一页</a> &nbsp;", Curpage + 1, Curpage + 1);
             sbHTMLCode.AppendFormat("<a href=\"ActionCenterList.aspx?pageindex={0}\" title=\"转至第{1}页\" class=\"a1\">末页</a> &nbsp;", pageCount, pageCount);
 
 

@@ -2,12 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using com.obsavik.biz.component.site;
-using com.obsavik.biz.dataLogging.site;
-using com.obsavik.biz.common.site.advise;
-using com.bizconfig.user;
-using com.obsavik.biz.component.members;
-using com.obsavik.biz.common.site;
 using System.Data;
 
 public partial class zt_advise_Default : System.Web.UI.Page
