@@ -55,6 +55,7 @@ done
 
 # the site
 export LD_LIBRARY_PATH="$ROOT/src/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}" MONO_IOMAP=all
+cd "$ROOT"   # folder settings in Web.config (e.g. headpic) are relative to the worktree
 fastcgi-mono-server4 /applications=/:"$ROOT/src/" /socket=tcp:127.0.0.1:$FCGI_PORT >"$RUN_DIR/fastcgi.log" 2>&1 &
 echo $! >"$RUN_DIR/fastcgi.pid"
 cat >"$RUN_DIR/nginx.conf" <<CONF

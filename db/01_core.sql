@@ -19,6 +19,7 @@ CREATE TABLE member (
   picurl VARCHAR(255) NOT NULL DEFAULT '',
   intro VARCHAR(500) NOT NULL DEFAULT '',
   level INT NOT NULL DEFAULT 0,
+  score INT NOT NULL DEFAULT 0,            -- points
   ownbill INT NOT NULL DEFAULT 0,          -- coins
   vip INT NOT NULL DEFAULT 0,
   viptime DATETIME NULL
@@ -175,7 +176,8 @@ END$$
 
 CREATE PROCEDURE Valvizo_Select_MemberInfo(IN idx INT)
 BEGIN
-  SELECT m.* FROM member m WHERE m.idx = idx;
+  SELECT m.*, m.vip AS isvip, m.intro AS introduce, IFNULL(c.cityname, '') AS cityname, IFNULL(p.provincename, '') AS provincename, IFNULL(r.idx, 0) AS commendidx
+  FROM member m LEFT JOIN city c ON c.id = m.city LEFT JOIN province p ON p.pid = m.province LEFT JOIN member r ON r.userid = m.introducer WHERE m.idx = idx;
 END$$
 
 DELIMITER ;

@@ -19,7 +19,7 @@ namespace ASP
 	/// </summary>
     public partial class myLivingOnDetail : System.Web.UI.Page
     {
-		protected Common.Bar_TopMyCenter TopMyCenter1;
+		protected Bar_TopMyCenter TopMyCenter1;
 		protected string nickname;
 		
 		//前台每一页显示的记录数
@@ -36,7 +36,7 @@ namespace ASP
 		protected Wuqi.Webdiyer.AspNetPager AspNetPager1;
 
 		protected System.Web.UI.HtmlControls.HtmlForm Form1;
-        protected Common.Bar_CopyRight CopyRight1;
+        protected Bar_CopyRight CopyRight1;
 
 		#endregion
 		

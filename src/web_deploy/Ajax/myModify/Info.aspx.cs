@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Facade;
+using Common;
 
 public partial class Ajax_myModify_Info : System.Web.UI.Page
 {

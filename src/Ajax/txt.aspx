@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="txt.aspx.cs" Inherits="uploadFile" %>

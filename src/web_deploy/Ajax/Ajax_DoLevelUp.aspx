@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_DoLevelUp.aspx.cs" Inherits="Ajax_DoLevelUp" %>

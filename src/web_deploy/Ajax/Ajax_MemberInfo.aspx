@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_MemberInfo.aspx.cs" Inherits="Ajax_MemberInfo" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_UserBlog.aspx.cs" Inherits="Ajax_UserBlog" %>

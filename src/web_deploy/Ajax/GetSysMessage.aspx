@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="GetSysMessage.aspx.cs" Inherits="Ajax_GetSysMessage" %>

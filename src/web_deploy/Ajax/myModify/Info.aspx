@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Info.aspx.cs" Inherits="Ajax_myModify_Info" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="PWD.aspx.cs" Inherits="Ajax_myModify_PWD" %>
