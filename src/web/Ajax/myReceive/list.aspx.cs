@@ -5,10 +5,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using com.bizconfig;
-using com.bizconfig.InteractiveSystem;
 using System.Text;
-using com.obsavik.biz.component.interactive;
 
 public partial class Ajax_myReceive_list : System.Web.UI.Page
 {

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Common;
 using System.Data.SqlClient;
-using tg.group.helper;
 using DataAccess;
 using Facade;
 

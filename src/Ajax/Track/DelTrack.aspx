@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Src="DelTrack.aspx.cs" Inherits="Ajax_Track_DelTrack" %>

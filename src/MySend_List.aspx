@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="MySend_List.aspx.cs" Inherits="Ajax_mySend_list" %>

@@ -1,0 +1,7 @@
+<%@ Page Language="C#" Src="Favorite.aspx.cs" Inherits="valsania.Favorite" %>
+<%@ Register Src="~/web/___/zt/Bar_CopyRight.ascx" TagPrefix="uc" TagName="CopyRight" %>
+<html><head><title>我收藏的房间</title></head><body>
+<a href="/h5/pay/0req/myFavorite.aspx">我收藏的房间</a>
+<asp:Repeater ID="rptRoomFavorite" runat="server"><ItemTemplate><%# Eval("roomname") %></ItemTemplate></asp:Repeater>
+<uc:CopyRight ID="copyright" runat="server" />
+</body></html>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="myRecord_list.aspx.cs" Inherits="Ajax_myRecord_list" %>

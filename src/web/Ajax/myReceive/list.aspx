@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="list.aspx.cs" Inherits="Ajax_myReceive_list" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_AddFavorite.aspx.cs" Inherits="Ajax_AddFavorite" %>
