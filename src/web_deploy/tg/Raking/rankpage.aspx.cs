@@ -10,7 +10,6 @@ using Common;
 using System.Data.SqlClient;
 using System.Text;
 using Facade;
-using tg.group.helper;
 using DataAccess;
 
 public partial class Tg_Raking_rankpage : System.Web.UI.Page
