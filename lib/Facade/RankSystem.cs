@@ -3,7 +3,7 @@ using System.Data;
 namespace Facade
 {
     /// <summary>The ranking boards of Rank_back.aspx, computed from the gift records (see rank201105.giftRank).</summary>
-    public static class RankSystem
+    public static partial class RankSystem
     {
         /// <summary>The stars of the last ended period: the top receiver of each gift (gift_id, toidx, nickName, picurl, sex, num).</summary>
         public static DataTable WeeklyStarRank()
