@@ -3,12 +3,9 @@
 -- Windows end before EDate: a date alone is its midnight.
 
 INSERT IGNORE INTO gift (id, name, price, picurl) VALUES (17,'财神',10,'/images/gift/17.gif'),(106,'麦克风',1,'/images/gift/106.gif'),
- (214,'玫瑰',2,'/images/gift/214.gif'),(215,'巧克力',5,'/images/gift/215.gif'),(216,'钻戒',100,'/images/gift/216.gif'),
+ (214,'玫瑰',2,'/images/gift/214.gif'),(216,'钻戒',100,'/images/gift/216.gif'),
  (217,'元宵',1,'/images/gift/217.gif'),(308,'康乃馨',2,'/images/gift/308.gif'),(601,'kitty猫',5,'/images/gift/601.gif'),
  (602,'机器猫',5,'/images/gift/602.gif'),(605,'粽子',1,'/images/gift/605.gif');
-
--- the broadcast: every message Message.SendMessage sends to the site
-CREATE TABLE broadcast (id INT AUTO_INCREMENT PRIMARY KEY, content VARCHAR(500) NOT NULL, sendtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP);
 
 -- New Year 2011: the prizes, the draw (per hammer tier 1-3, gailu in percent, ZhongjiangDengJi = the prize id),
 -- each hit, and the scores of the game of GailuHandler
@@ -22,9 +19,10 @@ INSERT INTO ny2011_gailu (cuizi, gailu, ZhongjiangDengJi) VALUES (1,'30',1),(1,'
 
 DELIMITER $$
 
-CREATE PROCEDURE Valvizo_Insert_Broadcast(IN msg VARCHAR(500))
+-- a broadcast to the whole site: the newest system message (03_member.sql's sysmessage)
+CREATE PROCEDURE Valvizo_Insert_SysMessage(IN msg VARCHAR(1000))
 BEGIN
-  INSERT INTO broadcast (content) VALUES (msg);
+  INSERT INTO sysmessage (Content) VALUES (msg);
 END$$
 
 -- how many times the member sent the gift in a quantity from SendMinNum to SendMaxNum in the window

@@ -55,7 +55,7 @@ namespace Site.Tests
             Assert.Equal($"1\t{prize}\t{prize.Replace("币", "")}", site.Sql($"SELECT cuizi, jiangpin, bi FROM ny2011_yizadan WHERE uidx={idx}"));
             Assert.Equal(prize.Replace("币", ""), site.Sql($"SELECT ownbill FROM member WHERE idx={idx}"));
             Assert.Equal($"恭喜‘测试昵称’参与“炮竹除旧岁 得奖百分百”活动获得{prize}！@http://www.liveshow.example/zt/newyear2011",
-                site.Sql("SELECT content FROM broadcast ORDER BY id DESC LIMIT 1"));
+                b.Get("/web_deploy/Ajax/GetSysMessage.aspx"));
             Assert.Equal("3", b.Get("/web_deploy/GailuHandler.ashx?type=check"));
             Assert.Equal("0", site.Browser().Get("/ObnoTro_31-520-5/zt/NewYear2011/userinfo.aspx"));
         }
@@ -103,7 +103,7 @@ namespace Site.Tests
         public void FestivalBoardsCountTheirGiftsInTheirWindows()
         {
             int a = Member("板甲", 7), c = Member("板乙", 6), d = Member("板丙");
-            Sent(a, c, (214, 5, "2011-02-11"), (214, 50, "2011-02-09 23:59:59"), (215, 3, "2011-02-13"), (216, 1, "2011-02-14 10:00"), (216, 9, "2011-02-13"),
+            Sent(a, c, (214, 5, "2011-02-11"), (214, 50, "2011-02-09 23:59:59"), (102, 3, "2011-02-13"), (216, 1, "2011-02-14 10:00"), (216, 9, "2011-02-13"),
                 (308, 2, "2011-03-08 23:00"), (217, 1400, "2011-02-18"), (601, 2, "2011-06-01"), (605, 3, "2011-06-10 12:00"), (605, 30, "2011-06-11"));
             Sent(c, d, (1, 4, "2010-12-24 12:00:00"), (2, 6, "2010-12-30 23:00"), (1, 100, "2010-12-24 11:59:59"), (214, 2, "2011-02-14"));
 

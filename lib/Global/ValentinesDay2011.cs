@@ -5,7 +5,7 @@ using DataAccess;
 /// <summary>Valentine's Day 2011: the top 30 receivers of roses, of roses and chocolate, and of roses, chocolate and rings, each gift in its window.</summary>
 public class ValentinesDay2011
 {
-    public int gid1 = 214, gid2 = 215, gid3 = 216;
+    public int gid1 = 214, gid2 = 102, gid3 = 216;
     public string SDate1 = "2011-02-10", EDate1 = "2011-02-15";
     public string SDate2 = "2011-02-12", EDate2 = "2011-02-15";
     public string SDate3 = "2011-02-14", EDate3 = "2011-02-15";
