@@ -76,7 +76,13 @@ CREATE TABLE payorder (
   amount INT NOT NULL,                      -- money
   coins INT NOT NULL DEFAULT 0,
   paytype VARCHAR(20) NOT NULL DEFAULT '',
-  state INT NOT NULL DEFAULT 0,             -- 0 unpaid, 1 paid
+  state INT NOT NULL DEFAULT 0,             -- 0 unpaid, 1 paid, 2 failed
+  paycontent VARCHAR(20) NOT NULL DEFAULT '', -- 充值, vip升级, 短信充值
+  vipmonths INT NOT NULL DEFAULT 0,         -- the VIP the order gives when paid
+  orderno VARCHAR(30) NOT NULL DEFAULT '',  -- a game card order's number
+  mobile VARCHAR(20) NOT NULL DEFAULT '',   -- SMS billing: the payer's mobile
+  sub INT NOT NULL DEFAULT 0,               -- SMS monthly VIP: 1 subscribed, 2 ended
+  retcode VARCHAR(50) NOT NULL DEFAULT '',  -- the gateway's code or bill number
   createtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   paytime DATETIME NULL,
   KEY (userid)

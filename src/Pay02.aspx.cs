@@ -88,6 +88,7 @@ public partial class Pay02 : System.Web.UI.Page
         }
     }
 
+    protected Bar_TopMyCenter Header1;
     protected HtmlInputText qqnum;
     protected HtmlInputText tel;
 

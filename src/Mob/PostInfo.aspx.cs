@@ -107,7 +107,7 @@ public class Mob_PostInfo : System.Web.UI.Page
         try
         {
 
-            HttpWebRequest wr = (HttpWebRequest)HttpWebRequest.Create("http://203.0.113.10/um/umpre_nocard_n.php?SPID=YOUR_SPID&goodsid=" + ntype + "&mobile=" + mobile + "&ORDERID="+sidx+"&IS_SUB=" + stype + "&serviceid=" + servers + "");
+            HttpWebRequest wr = (HttpWebRequest)HttpWebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["smsgateway"] + "?SPID=YOUR_SPID&goodsid=" + ntype + "&mobile=" + mobile + "&ORDERID="+sidx+"&IS_SUB=" + stype + "&serviceid=" + servers + "");
             HttpWebResponse httpResponse = (HttpWebResponse)wr.GetResponse();
 
             Stream receiveStream = httpResponse.GetResponseStream();
@@ -127,7 +127,7 @@ public class Mob_PostInfo : System.Web.UI.Page
             {
                return 1;
             }
-            wr = (HttpWebRequest)HttpWebRequest.Create("http://203.0.113.10/um/umpre_nocard_n.php?SPID=YOUR_SPID&goodsid=" + ntype + "&mobile=" + mobile + "&ORDERID=" + sidx + "&IS_SUB=" + stype + "&serviceid=" + servers + "");
+            wr = (HttpWebRequest)HttpWebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["smsgateway"] + "?SPID=YOUR_SPID&goodsid=" + ntype + "&mobile=" + mobile + "&ORDERID=" + sidx + "&IS_SUB=" + stype + "&serviceid=" + servers + "");
             httpResponse = (HttpWebResponse)wr.GetResponse();
 
             receiveStream = httpResponse.GetResponseStream();

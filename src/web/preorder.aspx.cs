@@ -87,7 +87,7 @@ namespace ASP
             
             datestr = System.DateTime.Now.ToString("yyyyMMdd");
             this.billstr = (this.id % 1000000).ToString("d6");
-            string ad = "YOUR_MERCHANT_NO";
+            string ad = "015603";
             string key = "YOUR_SIGN_KEY";
             billno = ad + this.billstr;
             string ss = billno + this.amountstr + this.datestr + "RMB" + key;

@@ -79,11 +79,11 @@ public partial class vipup : System.Web.UI.Page
                             {
                                 if (OrderSystem.returncontent(orderid).ToString() == "vip升级")
                                 {
-                                    Response.Redirect("PaySucc.aspx?id="+orderid);
+                                    Response.Redirect("/SHOW_CS/web_deploy/PaySucc.aspx?id="+orderid);
                                 }
                                 else
                                 {
-                                    Response.Redirect("PaySucc.aspx?id=" + orderid);
+                                    Response.Redirect("/SHOW_CS/web_deploy/PaySucc.aspx?id=" + orderid);
                                 }
                             }
 

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.SessionState;
 using Facade;
 using Common;
-using com.yeepay.cmbn;//易宝移动支付组件
 
 public partial class Ajax_Boolsucc : System.Web.UI.Page
 {

@@ -45,7 +45,7 @@ public partial class DK_CardReq : System.Web.UI.Page
             String merchantCallBackURL = "http://" + System.Configuration.ConfigurationManager.AppSettings["cardnotify"].Trim() + "/DK/CardNotify.aspx";
             String merchantCallBackURL2 = merchantCallBackURL;  //商户通知地址(目前与merchnatBackUrl同值)
             //正式环境参数
-            String merchantCallBackURL1 = "https://www.yeepay.com/app-merchant-proxy/command.action";       //商户测试请求URL
+            String merchantCallBackURL1 = System.Configuration.ConfigurationManager.AppSettings["yeepayurl"];       //商户测试请求URL
             String merchantID = "YOUR_MERCHANT_ID";                                  //商户编号
             String merchantKey = "YOUR_MERCHANT_KEY";  //商户密钥
             //交易参数

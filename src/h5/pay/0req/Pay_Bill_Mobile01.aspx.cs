@@ -160,8 +160,8 @@ public partial class Pay_Bill_Mobile01 : System.Web.UI.Page
         strMobile = "12344445555";
         strAdditionalInfo = id.ToString();
         //商户URL地址
-        strMerchant_url = "http://" + HttpContext.Current.Request.Url.Host.ToString() + "/Pay_Bill_Mobile_Return.aspx";
-        strReturn_url = "http://" + HttpContext.Current.Request.Url.Host.ToString() + "/Pay_Bill_Mobile_Back.aspx";
+        strMerchant_url = "http://" + HttpContext.Current.Request.Url.Authority + "/web_deploy/Pay_Bill_Mobile_Return.aspx";
+        strReturn_url = "http://" + HttpContext.Current.Request.Url.Authority + "/web/PayCenter/Pay_Bill_Mobile_Back.aspx";
         //取值“1”：该商戶下任何支付模式的成功交易均支持后台通知
         strNoticeType = "1";
 

@@ -56,6 +56,7 @@ public partial class Pay_Redvip_Bank02 : System.Web.UI.Page
         if( amount < 30 )
         {
             Response.Write("<script language=\"javascript\">alert(\"您选择的金额有误，请重新选择！\");window.location.href=\"Pay_Redvip_Bank.aspx\";</script>");
+            return;
         }
         urls = Request.Form["surl"];
 

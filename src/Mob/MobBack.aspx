@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Src="MobBack.aspx.cs" Inherits="Mob_MobBack" %>

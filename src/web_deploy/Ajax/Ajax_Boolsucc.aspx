@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Ajax_Boolsucc.aspx.cs" Inherits="Ajax_Boolsucc" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="Pay_qqtel.aspx.cs" Inherits="Ajax_Pay_qqtel" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="CardNotify.aspx.cs" Inherits="DK_CardNotify" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="CardReturn.aspx.cs" Inherits="DK_CardReturn" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="vipup.aspx.cs" Inherits="vipup" %>
