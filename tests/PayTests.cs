@@ -120,8 +120,8 @@ namespace Site.Tests
             var b = site.Browser();
             string userid = SiteFixture.NewUserid("pm");
             b.NewMember(userid);
-            Assert.Contains("用户名不存在", b.Post("/h5/pay/0req/Pay_Bill_Mobile01.aspx", ("u_id", userid + "x"), ("moneyNum", "30")));
             int id = SzxOrder(b, userid, 30);
+            Assert.Contains("用户名不存在", b.Post("/h5/pay/0req/Pay_Bill_Mobile01.aspx", ("u_id", userid + "x"), ("moneyNum", "30")));
             Assert.Equal("2", b.Get($"/web_deploy/Ajax/Ajax_Boolsucc.aspx?b=2&a={id}"));
             Assert.Equal("ERROR", b.Get(SzxNotice(Back, id, key: "other")));
             Assert.Equal("0", Coins(userid));
