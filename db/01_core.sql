@@ -19,6 +19,7 @@ CREATE TABLE member (
   picurl VARCHAR(255) NOT NULL DEFAULT '',
   intro VARCHAR(500) NOT NULL DEFAULT '',
   level INT NOT NULL DEFAULT 0,
+  score INT NOT NULL DEFAULT 0,            -- points
   ownbill INT NOT NULL DEFAULT 0,          -- coins
   vip INT NOT NULL DEFAULT 0,
   viptime DATETIME NULL
@@ -76,7 +77,13 @@ CREATE TABLE payorder (
   amount INT NOT NULL,                      -- money
   coins INT NOT NULL DEFAULT 0,
   paytype VARCHAR(20) NOT NULL DEFAULT '',
-  state INT NOT NULL DEFAULT 0,             -- 0 unpaid, 1 paid
+  state INT NOT NULL DEFAULT 0,             -- 0 unpaid, 1 paid, 2 failed
+  paycontent VARCHAR(20) NOT NULL DEFAULT '', -- 充值, vip升级, 短信充值
+  vipmonths INT NOT NULL DEFAULT 0,         -- the VIP the order gives when paid
+  orderno VARCHAR(30) NOT NULL DEFAULT '',  -- a game card order's number
+  mobile VARCHAR(20) NOT NULL DEFAULT '',   -- SMS billing: the payer's mobile
+  sub INT NOT NULL DEFAULT 0,               -- SMS monthly VIP: 1 subscribed, 2 ended
+  retcode VARCHAR(50) NOT NULL DEFAULT '',  -- the gateway's code or bill number
   createtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   paytime DATETIME NULL,
   KEY (userid)
@@ -176,7 +183,8 @@ END$$
 
 CREATE PROCEDURE Valvizo_Select_MemberInfo(IN idx INT)
 BEGIN
-  SELECT m.*, m.vip AS isvip FROM member m WHERE m.idx = idx;
+  SELECT m.*, m.vip AS isvip, m.intro AS introduce, IFNULL(c.cityname, '') AS cityname, IFNULL(p.provincename, '') AS provincename, IFNULL(r.idx, 0) AS commendidx
+  FROM member m LEFT JOIN city c ON c.id = m.city LEFT JOIN province p ON p.pid = m.province LEFT JOIN member r ON r.userid = m.introducer WHERE m.idx = idx;
 END$$
 
 DELIMITER ;
