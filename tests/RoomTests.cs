@@ -114,7 +114,7 @@ namespace Site.Tests
             h.Get($"/web_deploy/Ajax/SaveLive.aspx?liveid={liveid}");
             GoLive(h, host, "第二场", 5);
             int fan = site.Browser().NewMember(SiteFixture.NewUserid("lsf"));
-            Gift(fan, host, 6, 1);
+            Gift(fan, host, 6, 10);
             var b = site.Browser();
 
             string list = b.Get("/List/List.Deprecated.aspx?type=5&group=2");
@@ -135,8 +135,8 @@ namespace Site.Tests
             foreach (string url in new[] { "/web_deploy/List.aspx", "/h5/pay/0req/ListS.aspx" })
             {
                 string page = b.Get(url);
-                Assert.Matches("<ol class=\"daily\">.*测试昵称\\(" + host + "\\) 1000", page);
-                Assert.Matches("<ol class=\"weekly\">.*测试昵称\\(" + host + "\\) 1000", page);
+                Assert.Matches("<ol class=\"daily\">.*测试昵称\\(" + host + "\\) 10000", page);
+                Assert.Matches("<ol class=\"weekly\">.*测试昵称\\(" + host + "\\) 10000", page);
                 Assert.Matches("分类5</a> <span class=\"live\">[1-9]", page);
             }
             Assert.Contains($"<h1>测试昵称（{host}）</h1>", string.Concat(Enumerable.Range(0, 9).Select(i => b.Get("/_________/Web/ASPX/webSrc/record.aspx?pageindex=" + i))));
