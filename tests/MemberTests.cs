@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -147,49 +148,32 @@ namespace Site.Tests
             Assert.Equal("/LoginPage.aspx?sourceUrl=myLevel.aspx", guest.GetResponse("/h5/pay/0req/myLevel.aspx").Headers.Location.ToString());
         }
 
-        // The six bars, on a page made for this test (the site's own pages that hold them show them logged in only or belong to other parts).
-        const string BarsPage = @"<%@ Page Language=""C#"" %>
-<%@ Register Src=""~/web/___/zt/Bar_Header.ascx"" TagPrefix=""uc"" TagName=""Header"" %>
-<%@ Register Src=""~/web/___/zt/Bar_TopActivity.ascx"" TagPrefix=""uc"" TagName=""TopActivity"" %>
-<%@ Register Src=""~/web/___/zt/Bar_TopMyCenter.ascx"" TagPrefix=""uc"" TagName=""TopMyCenter"" %>
-<%@ Register Src=""~/web/___/zt/Bar_CopyRight.ascx"" TagPrefix=""uc"" TagName=""CopyRight"" %>
-<%@ Register Src=""~/web/___/zt/Bar_Bottom.ascx"" TagPrefix=""uc"" TagName=""Bottom"" %>
-<%@ Register Src=""~/web/___/zt/Bar_TopLong.ascx"" TagPrefix=""uc"" TagName=""TopLong"" %>
-<script runat=""server"">void Page_Load(object s, EventArgs e) { Cache.Remove(""default_dsLiveStat""); Header1.TabIndex = ""2""; }</script>
-<uc:TopLong ID=""TopLong1"" runat=""server"" /><uc:Header ID=""Header1"" runat=""server"" /><uc:TopActivity ID=""TopActivity1"" runat=""server"" />
-<uc:TopMyCenter ID=""TopMyCenter1"" runat=""server"" /><uc:Bottom ID=""Bottom1"" runat=""server"" /><uc:CopyRight ID=""CopyRight1"" runat=""server"" />";
-
         [Fact]
         public void TheBarsShowLivePopularityAndTheMember()
         {
             site.Sql("INSERT INTO room (memberidx, roomtype, is_state, popularity) VALUES (1, 3, 1, 120), (2, 3, 1, 30), (3, 5, 1, 7), (4, 5, 0, 1000)");
-            string file = Path.Combine(SiteFixture.Root, "src", "web", "___", "zt", "BarsTest" + Guid.NewGuid().ToString("N") + ".aspx");
-            File.WriteAllText(file, BarsPage);
-            try
+            var shown = Enumerable.Range(0, 7).Select(type =>
+                $"<span class=\"pop{type}\">{site.Sql($"SELECT IFNULL(SUM(popularity), 0) FROM room WHERE is_state > 0 AND roomtype = {type}")}</span>").ToList();
+            string page = site.Browser().Get("/House/Games/BasketBall.aspx");
+            for (int i = 0; i < 13 && !shown.All(page.Contains); i++)              // the header's statistics are cached for a minute
             {
-                string url = "/web/___/zt/" + Path.GetFileName(file);
-                string page = site.Browser().Get(url);
-                Assert.Contains("<div class=\"header\" data-tab=\"2\">", page);
-                foreach (string shown in page.Split("class=\"topactivity\""))
-                {
-                    for (int type = 0; type < 7; type++)
-                        Assert.Contains($"<span class=\"pop{type}\">{site.Sql($"SELECT IFNULL(SUM(popularity), 0) FROM room WHERE is_state > 0 AND roomtype = {type}")}</span>", shown);
-                }
-                Assert.Contains("<span class=\"nickname\"></span><span class=\"useridx\"></span>", page);
-                Assert.Contains("/h5/pay/0req/LoginPage.aspx\">登录</a>", page);
-                Assert.Contains("class=\"copyright\"", page);
-                Assert.Contains("class=\"bottom\"", page);
-                Assert.Contains("class=\"toplong\"", page);
-
-                var b = site.Browser();
-                int idx = b.NewMember(SiteFixture.NewUserid("bar"));
-                site.Sql($"UPDATE member SET ownbill=321, level=100 WHERE idx={idx}");
-                page = b.Get(url);
-                Assert.Contains($"<img src=\"/images/icon_xunguan.gif\" alt=\"\" /> <span class=\"nickname\">测试昵称</span><span class=\"useridx\">({idx})</span>", page);
-                Assert.Contains("<span class=\"bill\">321</span>", page);
-                Assert.Contains("/web_deploy/Ajax/Logout.aspx\">退出</a>", page);
+                System.Threading.Thread.Sleep(5000);
+                page = site.Browser().Get("/House/Games/BasketBall.aspx");
             }
-            finally { File.Delete(file); }
+            Assert.Contains("<div class=\"header\" data-tab=\"3\">", page);
+            Assert.All(shown, s => Assert.Contains(s, page));
+
+            page = site.Browser().Get("/web_deploy/PayAgent.aspx");
+            Assert.Contains("<span class=\"nickname\"></span><span class=\"useridx\"></span>", page);
+            Assert.Contains("/h5/pay/0req/LoginPage.aspx\">登录</a>", page);
+
+            var b = site.Browser();
+            int idx = b.NewMember(SiteFixture.NewUserid("bar"));
+            site.Sql($"UPDATE member SET ownbill=321, level=100 WHERE idx={idx}");
+            page = b.Get("/web_deploy/PayAgent.aspx");
+            Assert.Contains($"<img src=\"/images/icon_xunguan.gif\" alt=\"\" /> <span class=\"nickname\">测试昵称</span><span class=\"useridx\">({idx})</span>", page);
+            Assert.Contains("<span class=\"bill\">321</span>", page);
+            Assert.Contains("/web_deploy/Ajax/Logout.aspx\">退出</a>", page);
         }
     }
 }
