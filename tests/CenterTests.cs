@@ -114,8 +114,9 @@ namespace Site.Tests
             int room = Room(idx, "直播间");
             site.Sql($"INSERT INTO live (roomidx, memberidx, liveTitle, starttime, endtime) VALUES ({room}, {idx}, '第一场', NOW() - INTERVAL 100 MINUTE, NOW() - INTERVAL 10 MINUTE), " +
                      $"({room}, {idx}, '第二场', NOW() - INTERVAL 35 MINUTE, NULL), ({room}, {idx}, '去年', NOW() - INTERVAL 400 DAY, NOW() - INTERVAL 399 DAY)");
-            Assert.Contains("<span id=\"Label_Msg\">合计:2小时5分钟</span>", b.Get("/h5/pay/0req/myLivingOn.aspx"));
-            string detail = b.Get("/News/NewsCenter/webPage_conn/myLivingOnDetail.aspx");
+            string days = $"?stime={DateTime.Today.AddDays(-1):yyyy-MM-dd}&etime={DateTime.Today:yyyy-MM-dd}";   // the shows may start yesterday
+            Assert.Contains("<span id=\"Label_Msg\">合计:2小时5分钟</span>", b.Get("/h5/pay/0req/myLivingOn.aspx" + days));
+            string detail = b.Get("/News/NewsCenter/webPage_conn/myLivingOnDetail.aspx" + days);
             Assert.Matches("<td>第一场</td>.*<td>90分钟</td>.*<td>第二场</td>.*<td>35分钟</td>", detail);
             Assert.DoesNotContain("去年", detail);
             Assert.Contains("无详细记录", b.Get("/News/NewsCenter/webPage_conn/myLivingOnDetail.aspx?stime=2000-01-01&etime=2000-01-31"));
