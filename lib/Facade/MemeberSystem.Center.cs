@@ -20,18 +20,6 @@ namespace Facade
             return dt;
         }
 
-        /// <summary>The first table a procedure gives.</summary>
-        internal static DataTable Table(string proc, params SqlParameter[] parms)
-        {
-            return SqlHelper.ExecuteDataTable(Conn.VConns, CommandType.StoredProcedure, proc, parms);
-        }
-
-        /// <summary>The number in the first cell of the first table a procedure gives.</summary>
-        internal static int Rows(string proc, params SqlParameter[] parms)
-        {
-            return Convert.ToInt32(Table(proc, parms).Rows[0][0]);
-        }
-
         private static SqlParameter Idx(int idx)
         {
             return SqlHelper.MakeInParam("@useridx", SqlDbType.Int, 4, idx);
@@ -46,22 +34,27 @@ namespace Facade
 
         private static DataTable MyPay(string userid, string period)
         {
-            return Table("Valvizo_Select_MyPay", SqlHelper.MakeInParam("@userid", SqlDbType.VarChar, 50, userid),
-                SqlHelper.MakeInParam("@period", SqlDbType.VarChar, 10, period));
+            return SqlHelper.ExecuteDataTable(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Select_MyPay", new SqlParameter[] {
+                SqlHelper.MakeInParam("@userid", SqlDbType.VarChar, 50, userid),
+                SqlHelper.MakeInParam("@period", SqlDbType.VarChar, 10, period) });
         }
 
         /// <summary>The gifts the member received between two times, per gift: gift_name, pic_url, gift_num, total_pic (coins).</summary>
         public static DataTable getUserGiftInfo(int userToIdx, string from, string to)
         {
-            return Table("Valvizo_Select_UserGiftInfo", Idx(userToIdx), SqlHelper.MakeInParam("@fromtime", SqlDbType.VarChar, 30, from),
-                SqlHelper.MakeInParam("@totime", SqlDbType.VarChar, 30, to));
+            return SqlHelper.ExecuteDataTable(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Select_UserGiftInfo", new SqlParameter[] {
+                Idx(userToIdx),
+                SqlHelper.MakeInParam("@fromtime", SqlDbType.VarChar, 30, from),
+                SqlHelper.MakeInParam("@totime", SqlDbType.VarChar, 30, to) });
         }
 
         /// <summary>The member's (userid: the member idx) minutes live per day: liveday, LiveMinute.</summary>
         public static DataTable MyLivingOn(string from, string to, string userid)
         {
-            return Table("Valvizo_Select_MyLivingOn", SqlHelper.MakeInParam("@fromtime", SqlDbType.VarChar, 30, from),
-                SqlHelper.MakeInParam("@totime", SqlDbType.VarChar, 30, to), Idx(Convert.ToInt32(userid)));
+            return SqlHelper.ExecuteDataTable(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Select_MyLivingOn", new SqlParameter[] {
+                SqlHelper.MakeInParam("@fromtime", SqlDbType.VarChar, 30, from),
+                SqlHelper.MakeInParam("@totime", SqlDbType.VarChar, 30, to),
+                Idx(Convert.ToInt32(userid)) });
         }
 
         /// <summary>The member's (userid: the member idx) shows, a page (from 1) at a time: liveid, roomidx, liveTitle, starttime, endtime,
@@ -86,37 +79,47 @@ namespace Facade
         /// <summary>1 when the room is added to the member's favourites, 0 when there is no such room or it is one already.</summary>
         public static int AddRoomFavorite(int userIdx, int roomId)
         {
-            return Rows("Valvizo_Insert_RoomFavorite", Idx(userIdx), SqlHelper.MakeInParam("@roomidx", SqlDbType.Int, 4, roomId));
+            return Convert.ToInt32(SqlHelper.ExecuteScalar(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Insert_RoomFavorite", new SqlParameter[] {
+                Idx(userIdx),
+                SqlHelper.MakeInParam("@roomidx", SqlDbType.Int, 4, roomId) }));
         }
 
         /// <summary>Takes a room (favoriteIdx: the room idx) out of the member's favourites; gives the rows taken.</summary>
         public static int DelFavorite(int memberIdx, int favoriteIdx)
         {
-            return Rows("Valvizo_Delete_RoomFavorite", Idx(memberIdx), SqlHelper.MakeInParam("@roomidx", SqlDbType.Int, 4, favoriteIdx));
+            return Convert.ToInt32(SqlHelper.ExecuteScalar(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Delete_RoomFavorite", new SqlParameter[] {
+                Idx(memberIdx),
+                SqlHelper.MakeInParam("@roomidx", SqlDbType.Int, 4, favoriteIdx) }));
         }
 
         /// <summary>The rooms the member has watched: roomidx, roomname, memberidx (the host), nickname, is_state, onlinenum, tracktime.</summary>
         public static DataTable RoomTrackList(int memberIdx)
         {
-            return Table("Valvizo_Select_RoomTrack", Idx(memberIdx));
+            return SqlHelper.ExecuteDataTable(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Select_RoomTrack", new SqlParameter[] {
+                Idx(memberIdx) });
         }
 
         /// <summary>Takes the rooms of a host (memberidx: the host's idx) out of the member's track; gives the rows taken.</summary>
         public static int DelTrack(int memberid, int memberidx)
         {
-            return Rows("Valvizo_Delete_RoomTrack", Idx(memberid), SqlHelper.MakeInParam("@hostidx", SqlDbType.Int, 4, memberidx));
+            return Convert.ToInt32(SqlHelper.ExecuteScalar(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Delete_RoomTrack", new SqlParameter[] {
+                Idx(memberid),
+                SqlHelper.MakeInParam("@hostidx", SqlDbType.Int, 4, memberidx) }));
         }
 
         /// <summary>The member's recordings per property (1 public, 2 private, 3 fee): property, propertyCount.</summary>
         public static DataTable RecordPropertyStat(int memberIdx)
         {
-            return Table("Valvizo_Select_RecordPropertyStat", Idx(memberIdx));
+            return SqlHelper.ExecuteDataTable(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Select_RecordPropertyStat", new SqlParameter[] {
+                Idx(memberIdx) });
         }
 
         /// <summary>The member's recordings of a type (1 public, 2 private, 3 fee).</summary>
         public static DataTable RecordList(int memberIdx, int type)
         {
-            return Table("Valvizo_Select_RecordList", Idx(memberIdx), SqlHelper.MakeInParam("@type", SqlDbType.Int, 4, type));
+            return SqlHelper.ExecuteDataTable(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Select_RecordList", new SqlParameter[] {
+                Idx(memberIdx),
+                SqlHelper.MakeInParam("@type", SqlDbType.Int, 4, type) });
         }
     }
 }

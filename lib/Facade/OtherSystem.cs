@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Data.SqlClient;
 using DataAccess;
@@ -10,7 +11,7 @@ namespace Facade
         /// and records the exchange for review; gives its id, or 0 when the member has fewer coins.</summary>
         public static int MeberExchangeGift(string loginid, int userId, string address, string realname, string phone, string numid, string numname, int totalCoin, int qq)
         {
-            return MemeberSystem.Rows("Valvizo_Insert_Exchange",
+            return Convert.ToInt32(SqlHelper.ExecuteScalar(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Insert_Exchange", new SqlParameter[] {
                 SqlHelper.MakeInParam("@userid", SqlDbType.VarChar, 50, loginid),
                 SqlHelper.MakeInParam("@useridx", SqlDbType.Int, 4, userId),
                 SqlHelper.MakeInParam("@address", SqlDbType.NVarChar, 200, address),
@@ -19,7 +20,7 @@ namespace Facade
                 SqlHelper.MakeInParam("@itemids", SqlDbType.VarChar, 200, numid),
                 SqlHelper.MakeInParam("@itemnames", SqlDbType.NVarChar, 500, numname),
                 SqlHelper.MakeInParam("@coins", SqlDbType.Int, 4, totalCoin),
-                SqlHelper.MakeInParam("@qq", SqlDbType.BigInt, 8, qq));
+                SqlHelper.MakeInParam("@qq", SqlDbType.BigInt, 8, qq) }));
         }
     }
 }
