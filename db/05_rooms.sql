@@ -95,10 +95,10 @@ BEGIN
   SELECT IFNULL((SELECT r.idx FROM room r WHERE r.is_state > 0 AND (r.idx <> roomidx OR `show` = 0) ORDER BY r.idx = roomidx DESC, RAND() LIMIT 1), roomidx);
 END$$
 
--- the rooms of a category (0: all), with their latest show
+-- the rooms of a category (0: all) that have had a show, with their latest show
 CREATE PROCEDURE Valvizo_Select_LiveList(IN type INT)
 BEGIN
-  SELECT * FROM room_show s WHERE type = 0 OR s.roomtype = type ORDER BY s.is_state DESC, s.onlinenum DESC, s.idx;
+  SELECT * FROM room_show s WHERE s.liveid IS NOT NULL AND (type = 0 OR s.roomtype = type) ORDER BY s.is_state DESC, s.onlinenum DESC, s.idx;
 END$$
 
 CREATE PROCEDURE Valvizo_Select_Search(IN keyword VARCHAR(50))

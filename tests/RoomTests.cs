@@ -115,11 +115,13 @@ namespace Site.Tests
             GoLive(h, host, "第二场", 5);
             int fan = site.Browser().NewMember(SiteFixture.NewUserid("lsf"));
             Gift(fan, host, 6, 10);
+            int idle = Host(site.Browser(), "lsi", 5);                              // a room that never went live
             var b = site.Browser();
 
             string list = b.Get("/List/List.Deprecated.aspx?type=5&group=2");
             Assert.Contains($"'title':'第二场','time':'{DateTime.Now:yyyy-MM-dd}", list);
             Assert.Contains($"'idx':'{host}','online':'0','isstate':'1'}}", list);
+            Assert.DoesNotContain($"'idx':'{idle}'", list + b.Get("/List/List.Deprecated.aspx?type=5"));
             Assert.Contains($"{{'idx':'{host}','nickname':'测试昵称','title':'lst房'", b.Get("/List/List_V.aspx?type=5"));
             string vv = b.Get("/List/List_VV.aspx?type=5");
             Assert.StartsWith("[{'pageCount':'1'},", vv);
@@ -130,6 +132,7 @@ namespace Site.Tests
             Assert.Contains($"'idx':'{host}','online':'0'}}]", b.Get("/List/List.Deprecated.aspx?keyword=" + userid));
             Assert.Contains($"'idx':'{host}'", b.Get("/List/List_VV.aspx?keyword=" + Uri.EscapeDataString("lst房")));
             Assert.Equal("[{'pageCount':'1'}]", b.Get("/List/List_VV.aspx?keyword=nobody-here"));
+            Assert.Contains($"'time':'','max':'0','idx':'{idle}'", b.Get("/List/List_VV.aspx?keyword=" + site.Sql($"SELECT userid FROM member WHERE idx = {idle}")));
             Assert.Equal(HttpStatusCode.OK, b.GetResponse("/web_deploy/Ajax/Ajax_Search.aspx?keyword=" + userid).StatusCode);
 
             foreach (string url in new[] { "/web_deploy/List.aspx", "/h5/pay/0req/ListS.aspx" })
