@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Site.Tests
@@ -100,9 +102,12 @@ namespace Site.Tests
             string userid = SiteFixture.NewUserid("lg2");
             site.Browser().NewMember(userid, "right1");
             var b = site.Browser();
-            Assert.Contains("name=\"Validate\"", b.Get("/e/index.aspx?sourceUrl=/x"));
-            string page = b.Post("/e/Login2.aspx", ("userid", userid), ("password", "right1"), ("vcode", "any"));
-            Assert.Contains($">{userid}</span>", page);
+            string form = b.Get("/e/index.aspx?sourceUrl=/x");                     // the form as index.aspx renders it: user name, password, captcha
+            string action = "/e/" + Regex.Match(form, "action=\"([^\"]*)\"").Groups[1].Value;
+            string[] names = Regex.Matches(form, "<input [^>]*name=\"([^\"]*)\"").Select(m => m.Groups[1].Value).ToArray();
+            Assert.Contains("用户名或密码错误", b.Post(action, (names[0], userid), (names[1], "wrong"), (names[2], "any")));
+            Assert.Contains($">{userid}</span>", b.Post(action, (names[0], userid), (names[1], "right1"), (names[2], "any")));
+            Assert.Equal(userid, b.Identity()[0]);
         }
 
         static string Sign(string userid, int idx) =>
