@@ -1,6 +1,7 @@
 -- Payments (issue 8): the orders of every channel live in payorder (01_core.sql); here the payer's area and the procedures.
 -- A recharge gives 800 coins a yuan; a VIP upgrade, or the SMS monthly VIP, gives VIP by the amount (the offers of Pay_Bill_Mobile01):
--- 30 a month, 50 half a year, 100 a year, 300 for life. A paid order gives them once.
+-- 30 a month, 50 half a year, 100 a year, 300 for life. Those offers give both: a recharge of 30, 50, 100 or 300 also that VIP,
+-- a VIP upgrade of 50, 100 or 300 also 800 coins a yuan. A paid order gives them once.
 
 -- the payer's area, QQ and phone, recorded by the pay pages
 CREATE TABLE payarea (
@@ -23,17 +24,21 @@ DELIMITER $$
 CREATE FUNCTION pay_vipmonths(amount INT) RETURNS INT DETERMINISTIC
   RETURN CASE WHEN amount >= 300 THEN 1200 WHEN amount >= 100 THEN 12 WHEN amount >= 50 THEN 6 ELSE 1 END$$
 
+-- what an order gives: 0 coins, 1 VIP, 2 both (an offer)
+CREATE FUNCTION pay_gives(paycontent VARCHAR(20), sub INT, amount INT) RETURNS INT DETERMINISTIC
+  RETURN IF(paycontent = '充值' AND amount IN (30, 50, 100, 300) OR paycontent = 'vip升级' AND amount IN (50, 100, 300), 2, paycontent = 'vip升级' OR sub = 1)$$
+
 -- a new unpaid order; 0 when the member does not exist, or (sub = 1) while the mobile holds a monthly VIP
 CREATE PROCEDURE Valvizo_Insert_PayOrder(IN userid VARCHAR(50), IN amount INT, IN paycontent VARCHAR(20), IN paytype VARCHAR(20),
   IN orderno VARCHAR(30), IN mobile VARCHAR(20), IN sub INT)
 BEGIN
-  DECLARE vip INT DEFAULT paycontent = 'vip升级' OR sub = 1;
+  DECLARE gives INT DEFAULT pay_gives(paycontent, sub, amount);
   IF NOT EXISTS (SELECT 1 FROM member m WHERE m.userid = userid)
      OR (sub = 1 AND EXISTS (SELECT 1 FROM payorder p WHERE p.mobile = mobile AND p.sub = 1 AND p.state < 2)) THEN
     SELECT 0;
   ELSE
     INSERT INTO payorder (userid, amount, coins, vipmonths, paytype, paycontent, mobile, sub)
-    VALUES (userid, amount, IF(vip, 0, amount * 800), IF(vip, pay_vipmonths(amount), 0), paytype, paycontent, mobile, sub);
+    VALUES (userid, amount, IF(gives = 1, 0, amount * 800), IF(gives > 0, pay_vipmonths(amount), 0), paytype, paycontent, mobile, sub);
     UPDATE payorder p SET p.orderno = CONCAT(orderno, p.orderid) WHERE p.orderid = LAST_INSERT_ID() AND orderno <> '';
     SELECT LAST_INSERT_ID();
   END IF;
@@ -52,7 +57,8 @@ END$$
 CREATE PROCEDURE Valvizo_Update_PayOrder(IN orderid INT, IN amount INT, IN state INT, IN retcode VARCHAR(50))
 BEGIN
   DECLARE n INT DEFAULT 0;
-  UPDATE payorder p SET p.coins = IF(p.coins > 0, amount * 800, 0), p.vipmonths = IF(p.vipmonths > 0, pay_vipmonths(amount), 0), p.amount = amount
+  UPDATE payorder p SET p.coins = IF(pay_gives(p.paycontent, p.sub, amount) = 1, 0, amount * 800),
+    p.vipmonths = IF(pay_gives(p.paycontent, p.sub, amount) > 0, pay_vipmonths(amount), 0), p.amount = amount
   WHERE p.orderid = orderid AND p.state = 0 AND amount > 0;
   UPDATE payorder p SET p.state = state, p.retcode = retcode, p.paytime = IF(state = 1, NOW(), NULL)
   WHERE p.orderid = orderid AND p.state = 0;

@@ -91,11 +91,11 @@ namespace Site.Tests
             Assert.Contains("Pay_Redvip_Bank01.aspx", b.Get("/web/Pay/Pay_Redvip_Bank.aspx"));
             Assert.Contains("<option value=\"00018\">", b.Post("/web/Pay/Pay_Redvip_Bank01.aspx", ("bankid", "1"), ("moneyNum", "50")));
             Assert.Contains("金额有误", b.Post("/h5/pay/0req/Pay_Redvip_Bank02.aspx", ("cardno", "00018"), ("u_id", userid), ("smon", "20")));
-            var (id, form) = BankOrder(b, userid, "/h5/pay/0req/Pay_Redvip_Bank02.aspx", 50);
+            var (id, form) = BankOrder(b, userid, "/h5/pay/0req/Pay_Redvip_Bank02.aspx", 100);
             Assert.Equal("1", site.Sql($"SELECT COUNT(*) FROM payorder WHERE userid='{userid}'"));   // the refused amount made no order
             Location(BankReturn(form));
             Location(BankReturn(form));
-            Assert.Equal("0\t1\t1", site.Sql($"SELECT ownbill, vip, DATE(viptime) = DATE(NOW() + INTERVAL 6 MONTH) FROM member WHERE userid='{userid}'"));
+            Assert.Equal("80000\t1\t1", site.Sql($"SELECT ownbill, vip, DATE(viptime) = DATE(NOW() + INTERVAL 12 MONTH) FROM member WHERE userid='{userid}'"));   // the offer: a year and its coins
         }
 
         // ---- mobile recharge card (the notice to Pay_Bill_Mobile_Back.aspx, the return to Pay_Bill_Mobile_Return.aspx) ----
@@ -127,7 +127,7 @@ namespace Site.Tests
             Assert.Equal("0", Coins(userid));
             Assert.Equal("OK", b.Get(SzxNotice(Back, id)));
             Assert.Equal("OK", b.Get(SzxNotice(Back, id)));
-            Assert.Equal("24000", Coins(userid));
+            Assert.Equal("24000\t1\t1", site.Sql($"SELECT ownbill, vip, DATE(viptime) = DATE(NOW() + INTERVAL 1 MONTH) FROM member WHERE userid='{userid}'"));   // the offer: coins and a month of VIP
             Assert.Equal("1", b.Get($"/web_deploy/Ajax/Ajax_Boolsucc.aspx?b=2&a={id}"));
             Assert.Contains("您已成功充值30元", b.Get(SzxNotice("/web_deploy/Pay_Bill_Mobile_Return.aspx", id)));
             Assert.Contains("支付失败", b.Get(SzxNotice("/web_deploy/Pay_Bill_Mobile_Return.aspx", id, key: "other")));
