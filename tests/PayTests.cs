@@ -21,6 +21,8 @@ namespace Site.Tests
         static string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLower();
         static string Field(string html, string name) => Regex.Match(html, $"name=\"{name}\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
         string Coins(string userid) => site.Sql($"SELECT ownbill FROM member WHERE userid='{userid}'");
+        /// <summary>The member's coins, VIP flag, and whether the VIP ends that many months from today.</summary>
+        string CoinsAndVip(string userid, int months) => site.Sql($"SELECT ownbill, vip, DATE(viptime) = DATE(NOW() + INTERVAL {months} MONTH) FROM member WHERE userid='{userid}'");
         string Location(string url) => site.Browser().GetResponse(url).Headers.Location?.OriginalString ?? "";
 
         // ---- bank (the return to vipup.aspx) ----
@@ -95,7 +97,7 @@ namespace Site.Tests
             Assert.Equal("1", site.Sql($"SELECT COUNT(*) FROM payorder WHERE userid='{userid}'"));   // the refused amount made no order
             Location(BankReturn(form));
             Location(BankReturn(form));
-            Assert.Equal("80000\t1\t1", site.Sql($"SELECT ownbill, vip, DATE(viptime) = DATE(NOW() + INTERVAL 12 MONTH) FROM member WHERE userid='{userid}'"));   // the offer: a year and its coins
+            Assert.Equal("80000\t1\t1", CoinsAndVip(userid, 12));   // the offer: a year and its coins
         }
 
         // ---- mobile recharge card (the notice to Pay_Bill_Mobile_Back.aspx, the return to Pay_Bill_Mobile_Return.aspx) ----
@@ -127,7 +129,7 @@ namespace Site.Tests
             Assert.Equal("0", Coins(userid));
             Assert.Equal("OK", b.Get(SzxNotice(Back, id)));
             Assert.Equal("OK", b.Get(SzxNotice(Back, id)));
-            Assert.Equal("24000\t1\t1", site.Sql($"SELECT ownbill, vip, DATE(viptime) = DATE(NOW() + INTERVAL 1 MONTH) FROM member WHERE userid='{userid}'"));   // the offer: coins and a month of VIP
+            Assert.Equal("24000\t1\t1", CoinsAndVip(userid, 1));   // the offer: coins and a month of VIP
             Assert.Equal("1", b.Get($"/web_deploy/Ajax/Ajax_Boolsucc.aspx?b=2&a={id}"));
             Assert.Contains("您已成功充值30元", b.Get(SzxNotice("/web_deploy/Pay_Bill_Mobile_Return.aspx", id)));
             Assert.Contains("支付失败", b.Get(SzxNotice("/web_deploy/Pay_Bill_Mobile_Return.aspx", id, key: "other")));
@@ -246,7 +248,7 @@ namespace Site.Tests
             Assert.NotEqual(0, MobOrder(b, userid, mobile, "99"));
             Assert.Equal("OK", b.Get(MobNotice(mobile, "", "1")));
             Assert.Equal("OK", b.Get(MobNotice(mobile, "", "1")));
-            Assert.Equal("0\t1\t1", site.Sql($"SELECT ownbill, vip, DATE(viptime) = DATE(NOW() + INTERVAL 1 MONTH) FROM member WHERE userid='{userid}'"));
+            Assert.Equal("0\t1\t1", CoinsAndVip(userid, 1));
             Assert.Equal(0, MobOrder(b, userid, mobile, "99"));                     // the mobile holds a monthly VIP
             Assert.Equal("OK", b.Get(MobNotice(mobile, "", "3")));                   // ended
             Assert.NotEqual(0, MobOrder(b, userid, mobile, "99"));
