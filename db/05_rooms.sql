@@ -153,6 +153,11 @@ BEGIN
   UPDATE room r SET r.pubchat = pubchat WHERE r.idx = roomidx;
 END$$
 
+CREATE PROCEDURE Valvizo_Update_Danmu(IN roomidx INT, IN danmu INT)
+BEGIN
+  UPDATE room r SET r.danmu = danmu WHERE r.idx = roomidx;
+END$$
+
 -- a picture of the room's current show
 CREATE PROCEDURE Valvizo_Update_LivePic(IN roomidx INT, IN fileurl VARCHAR(255))
 BEGIN

@@ -13,9 +13,9 @@ namespace Site.Tests
         public RoomTests(SiteFixture site) => this.site = site;
 
         /// <summary>A new member with a room (the room's idx is the member's), logged in on b; gives the idx.</summary>
-        int Host(Browser b, string prefix, int roomtype = 1)
+        int Host(Browser b, string prefix, int roomtype = 1, string nickname = "测试昵称")
         {
-            int idx = b.NewMember(SiteFixture.NewUserid(prefix));
+            int idx = Named(b, prefix, nickname);
             site.Sql($"INSERT INTO room (idx, memberidx, roomname, roomtype, chatServer) VALUES ({idx}, {idx}, '{prefix}房', {roomtype}, '127.0.0.1:5000;127.0.0.2:5000')");
             return idx;
         }
@@ -23,6 +23,14 @@ namespace Site.Tests
         /// <summary>The host goes live through Ajax_CreatRoom; gives the new show's id.</summary>
         static string GoLive(Browser b, int idx, string title, int liveType = 1) =>
             System.Text.RegularExpressions.Regex.Match(b.Get($"/web_deploy/Ajax/Ajax_CreatRoom.aspx?memberIdx={idx}&liveTitle={Uri.EscapeDataString(title)}&description=hi&liveType={liveType}"), "'liveidx':'(\\d+)'").Groups[1].Value;
+
+        /// <summary>A new member, registered through Reg.aspx with the nickname given and logged in on b; gives the idx.</summary>
+        int Named(Browser b, string prefix, string nickname)
+        {
+            string userid = SiteFixture.NewUserid(prefix);
+            Assert.Contains("注册成功", b.Register(userid, "secret1", nickname));
+            return int.Parse(site.Sql($"SELECT idx FROM member WHERE userid='{userid}'"));
+        }
 
         void Gift(int from, int to, int giftId, int num) =>
             site.Sql($"INSERT INTO giftlog (fromidx, toidx, roomidx, gift_id, num, coins) SELECT {from}, {to}, {to}, id, {num}, price * {num} FROM gift WHERE id = {giftId}");
@@ -35,12 +43,15 @@ namespace Site.Tests
             GoLive(h, host, "首页直播");
             int fan = site.Browser().NewMember(SiteFixture.NewUserid("hof"));
             Gift(fan, host, 1, 9);
+            int named = Named(site.Browser(), "hon", "小'明");
+            Gift(named, host, 1, 2);
             site.Sql("INSERT INTO bulletin (title, url) VALUES ('新春公告', '/news/1'); INSERT INTO topphoto (img_info, img_path) VALUES ('/ad/1', '/images/top1.jpg')");
             string page = site.Browser().Get("/_________/Web/ASPX/webSrc/default.aspx?type=2");
             Assert.Contains("<a href=\"/news/1\">新春公告</a>", page);
             Assert.Contains("<a href=\"/ad/1\" target=\"_blank\"><img style=\"margin-bottom:10px;\"  alt=\" \" src=\"/images/top1.jpg\" /></a>", page);
             Assert.Contains($"测试昵称({host})正在直播。", page);
             Assert.Contains($"测试昵称({fan})送给测试昵称鲜花<span class=\"unusual\">9</span>朵</p><img src=\"/images/gift/1.gif\"", page);
+            Assert.Contains($"小&#39;明({named})送给", page);
             Assert.Contains("data-tab=\"2\"", page);
         }
 
@@ -73,10 +84,17 @@ namespace Site.Tests
             Assert.Equal($"/{host}", g.GetResponse($"/WebRoot/play/Live.aspx?roomid={host}").Headers.Location.OriginalString);
 
             var p = site.Browser();
-            int third = Host(p, "thd", 3);
+            int third = Host(p, "thd", 3, "小'明");
             Assert.Equal($"/3/{third}", p.GetResponse($"/_________/Web/ASPX/webSrc/Live.aspx?roomid={third}").Headers.Location.OriginalString);
-            Assert.Contains($"roomidx:'{third}',chat:'127.0.0.1:5000'", p.Get($"/WebRoot/play/Live.aspx?roomid={third}"));
+            page = p.Get($"/WebRoot/play/Live.aspx?roomid={third}");
+            Assert.Contains($"roomidx:'{third}',chat:'127.0.0.1:5000'", page);
+            Assert.Contains("<h1 class=\"host\">小&#39;明</h1>", page);
             Assert.Equal(third.ToString(), site.Sql($"SELECT roomidx FROM room_track WHERE memberidx = {third}"));
+            var guest = site.Browser();
+            guest.Get($"/WebRoot/play/Live.aspx?roomid={third}");
+            string guestInfo = guest.Cookies.GetCookies(guest.Http.BaseAddress)["guestInfo"].Value;
+            guest.Get($"/WebRoot/play/Live.aspx?roomid={third}");
+            Assert.Equal(guestInfo, guest.Cookies.GetCookies(guest.Http.BaseAddress)["guestInfo"].Value);   // the same guest on the next visit
         }
 
         [Fact]
@@ -167,20 +185,26 @@ namespace Site.Tests
             int host = Host(h, "ctl");
             Assert.Equal("[{'liveidx':'-1','property':'1','password':'','price':'0','hostip':'127.0.0.1'}]",
                 h.Get($"/web_deploy/Ajax/Ajax_CreatRoom.aspx?memberIdx={host + 100000}&liveTitle=t&description=d&liveType=1"));
-            string created = h.Get($"/web_deploy/Ajax/Ajax_CreatRoom.aspx?memberIdx={host}&liveTitle=t&description=d&liveType=4&property=2&password=pw&price=5");
+            var o = site.Browser();
+            int other = Host(o, "ct2");
+            Assert.StartsWith("[{'liveidx':'-1'", h.Get($"/web_deploy/Ajax/Ajax_CreatRoom.aspx?memberIdx={other}&liveTitle=t&description=d&liveType=1"));   // not h's room
+            Assert.Equal("0", site.Sql($"SELECT COUNT(*) FROM live WHERE roomidx = {other}"));
+            string created = h.Get($"/web_deploy/Ajax/Ajax_CreatRoom.aspx?memberIdx={host}&liveTitle=t&description=d&liveType=4&property=2&password=p'w&price=5");
             string liveid = System.Text.RegularExpressions.Regex.Match(created, "'liveidx':'(\\d+)'").Groups[1].Value;
-            Assert.EndsWith("'property':'2','password':'pw','price':'5','hostip':'127.0.0.1'}]", created);
+            Assert.EndsWith("'property':'2','password':'p\\u0027w','price':'5','hostip':'127.0.0.1'}]", created);
             Assert.Equal("1\t4", site.Sql($"SELECT is_state, roomtype FROM room WHERE idx = {host}"));
 
             Assert.Equal("1", h.Get($"/web_deploy/Ajax/Ajax_Room_Pubchat.aspx?idx={host}&isPub=0"));
             Assert.Equal("0", site.Sql($"SELECT pubchat FROM room WHERE idx = {host}"));
-            Assert.Equal("1", h.Get($"/web_deploy/Ajax/Ajax_Room_Danmu.aspx?idx={host}&isPub=1"));
-            Assert.Equal("1", site.Sql($"SELECT pubchat FROM room WHERE idx = {host}"));
+            Assert.Equal("1", h.Get($"/web_deploy/Ajax/Ajax_Room_Pubchat.aspx?idx={host}&isPub=1"));
+            Assert.Equal("1", h.Get($"/web_deploy/Ajax/Ajax_Room_Danmu.aspx?idx={host}&isPub=0"));
+            Assert.Equal("1\t0", site.Sql($"SELECT pubchat, danmu FROM room WHERE idx = {host}"));
             Assert.Equal("0", site.Browser().Get($"/web_deploy/Ajax/Ajax_Room_Pubchat.aspx?idx={host}&isPub=0"));   // not the host
             Assert.Equal("1", site.Sql($"SELECT pubchat FROM room WHERE idx = {host}"));
 
             Assert.Equal("{'chatHost':'127.0.0.1:5000;127.0.0.2:5000'}", h.Get($"/web_deploy/Ajax/GetChatHost.aspx?roomidx={host}"));
             h.Get($"/web_deploy/Ajax/Ajax_SaveImage.aspx?roomidx={host}&fileurl=flashpic/{host}.jpg");
+            o.Get($"/web_deploy/Ajax/Ajax_SaveImage.aspx?roomidx={host}&fileurl=flashpic/{other}.jpg");   // not o's room
             Assert.Equal($"record/{liveid}.flv", h.Get($"/web_deploy/Ajax/SaveLive.aspx?liveid={liveid}"));
             Assert.Equal($"flashpic/{host}.jpg\trecord/{liveid}.flv", site.Sql($"SELECT livePicurl, live_url FROM live WHERE liveid = {liveid}"));
             Assert.Equal("-1", h.Get("/web_deploy/Ajax/SaveLive.aspx?liveid=99999"));
@@ -197,13 +221,13 @@ namespace Site.Tests
         {
             var h = site.Browser();
             int host = Host(h, "fan");
-            int a = site.Browser().NewMember(SiteFixture.NewUserid("fna")), c = site.Browser().NewMember(SiteFixture.NewUserid("fnc"));
+            int a = Named(site.Browser(), "fna", "小'明"), c = site.Browser().NewMember(SiteFixture.NewUserid("fnc"));
             Gift(a, host, 3, 2);
             Gift(c, host, 4, 1);
             site.Sql($"UPDATE giftlog SET sendtime = NOW() - INTERVAL 9 DAY WHERE fromidx = {c}");
             string ua = site.Sql($"SELECT userid FROM member WHERE idx = {a}"), uc = site.Sql($"SELECT userid FROM member WHERE idx = {c}");
-            Assert.Equal($"[{{'pic':'','userid':'{ua}','nickname':'测试昵称','sumdounum':'10'}}]", h.Get($"/Ajax/Live_Fans.aspx?roomid={host}&type=0"));
-            Assert.Equal($"[{{'pic':'','userid':'{uc}','nickname':'测试昵称','sumdounum':'100'}},{{'pic':'','userid':'{ua}','nickname':'测试昵称','sumdounum':'10'}}]",
+            Assert.Equal($"[{{'pic':'','userid':'{ua}','nickname':'小\\u0027明','sumdounum':'10'}}]", h.Get($"/Ajax/Live_Fans.aspx?roomid={host}&type=0"));
+            Assert.Equal($"[{{'pic':'','userid':'{uc}','nickname':'测试昵称','sumdounum':'100'}},{{'pic':'','userid':'{ua}','nickname':'小\\u0027明','sumdounum':'10'}}]",
                 h.Get($"/Ajax/Live_Fans.aspx?roomid={host}&type=1"));
         }
 
@@ -213,7 +237,7 @@ namespace Site.Tests
             var h = site.Browser();
             int host = Host(h, "rec");
             string liveid = GoLive(h, host, "回看秀");
-            int fan = site.Browser().NewMember(SiteFixture.NewUserid("rcf"));
+            int fan = Named(site.Browser(), "rcf", "小'明");
             Gift(fan, host, 2, 3);
             h.Get($"/web_deploy/Ajax/SaveLive.aspx?liveid={liveid}");
 
@@ -225,18 +249,18 @@ namespace Site.Tests
             Assert.Equal("/web_deploy/record.aspx", b.GetResponse("/web_deploy/RecordVideo.aspx?liveid=99999").Headers.Location.OriginalString);
 
             string fanUserid = site.Sql($"SELECT userid FROM member WHERE idx = {fan}");
-            Assert.Equal($"[{{'commentCount':'1'}},{{'nickname':'测试昵称','gift':'掌声','pic':'/images/gift/2.gif','blog':'http://{fanUserid}.members.example','num':'3'}}]",
+            Assert.Equal($"[{{'commentCount':'1'}},{{'nickname':'小\\u0027明','gift':'掌声','pic':'/images/gift/2.gif','blog':'http://{fanUserid}.members.example','num':'3'}}]",
                 b.Get($"/interactive/ajax/RecordVideo_GiftList.aspx?liveid={liveid}"));
 
             string list = $"/web_deploy/Ajax_RecordVideo_CommentList.aspx?liveid={liveid}";
             Assert.Equal("", b.Get(list));
             Assert.Equal("请登录后再发表评论", b.Get($"/interactive/ajax/RecordVideo_CommentSubmit.aspx?liveid={liveid}&commentContext=x"));
             for (int i = 1; i <= 5; i++)
-                Assert.Equal("发表成功", h.Get($"/interactive/ajax/RecordVideo_CommentSubmit.aspx?liveid={liveid}&commentContext=" + Uri.EscapeDataString("第" + i + "条")));
+                Assert.Equal("发表成功", h.Get($"/interactive/ajax/RecordVideo_CommentSubmit.aspx?liveid={liveid}&commentContext=" + Uri.EscapeDataString("第" + i + "条'")));
             string first = b.Get(list);
-            Assert.StartsWith("[{'commentCount':'5'},{'nickname':'测试昵称','comment':'第5条'", first);   // shown at once, newest first
+            Assert.StartsWith("[{'commentCount':'5'},{'nickname':'测试昵称','comment':'第5条\\u0027'", first);   // shown at once, newest first
             Assert.Equal(4, first.Split("'comment'").Length - 1);
-            Assert.Contains("'comment':'第1条'", b.Get(list + "&pageindex=1"));
+            Assert.Contains("'comment':'第1条\\u0027'", b.Get(list + "&pageindex=1"));
         }
 
         [Fact]
@@ -258,6 +282,8 @@ namespace Site.Tests
             int idx = b.NewMember(SiteFixture.NewUserid("fsh"));
             site.Sql($"UPDATE member SET ownbill = 77 WHERE idx = {idx}");
             Assert.Contains($"var fishing = [{{state:'0',useridx:'{idx}',username:' 测试昵称',coin:'77',gamecoin:'100'}}];", b.Get("/fish/fish.aspx"));
+            var n = site.Browser();
+            Assert.Contains($"useridx:'{Named(n, "fsn", "小'明")}',username:' 小\\u0027明',", n.Get("/fish/fish.aspx"));
         }
 
         /// <summary>Runs tests/mono/PagerAlbum.cs under Mono with the site library; gives its lines.</summary>

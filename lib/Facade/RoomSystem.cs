@@ -49,6 +49,14 @@ namespace Facade
                 SqlHelper.MakeInParam("@pubchat", SqlDbType.Int, 4, isPub) });
         }
 
+        /// <summary>Sets the room's danmu on (1) or off (0).</summary>
+        public static int Danmu(int roomIdx, int isDanmu)
+        {
+            return SqlHelper.ExecuteNonQuery(Conn.VConns, CommandType.StoredProcedure, "Valvizo_Update_Danmu", new SqlParameter[] {
+                SqlHelper.MakeInParam("@roomidx", SqlDbType.Int, 4, roomIdx),
+                SqlHelper.MakeInParam("@danmu", SqlDbType.Int, 4, isDanmu) });
+        }
+
         /// <summary>Sets the picture of the room's current show.</summary>
         public static int CreatPic(int roomidx, string fileurl)
         {

@@ -41,9 +41,9 @@ public partial class Ajax_Live_Fans : System.Web.UI.Page
             {
                 DataRow row=dtSource.Rows[i];
                 sb.Append("{");
-                sb.AppendFormat("'pic':'{0}',", row["picurl"].ToString());
-                sb.AppendFormat("'userid':'{0}',", row["userid"].ToString());
-                sb.AppendFormat("'nickname':'{0}',", row["nickname"].ToString());
+                sb.AppendFormat("'pic':'{0}',", HttpUtility.JavaScriptStringEncode(row["picurl"].ToString()));
+                sb.AppendFormat("'userid':'{0}',", HttpUtility.JavaScriptStringEncode(row["userid"].ToString()));
+                sb.AppendFormat("'nickname':'{0}',", HttpUtility.JavaScriptStringEncode(row["nickname"].ToString()));
                 sb.AppendFormat("'sumdounum':'{0}'", row["sumdounum"].ToString());
                 sb.Append(i==dtSource.Rows.Count-1?"}":"},");
             }

@@ -43,7 +43,7 @@ public partial class Fish : System.Web.UI.Page
  
                 openStr.Append("state:'0',"
                   + "useridx:'" + userId + "',"
-                  + "username:' " + dr["nickname"] + "',"
+                  + "username:' " + HttpUtility.JavaScriptStringEncode(dr["nickname"].ToString()) + "',"
                   + "coin:'" + dr["usercoin"] + "',"
                   + "gamecoin:'" + dr["gamecoin"] + "'"
                       );

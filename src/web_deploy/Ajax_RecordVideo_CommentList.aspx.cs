@@ -60,9 +60,9 @@ public partial class Ajax_RecordVideo_CommentList : System.Web.UI.Page
         for (int i = 0; i < dt.Rows.Count; i++)
         {
             sbU.Append("{"); 
-            sbU.AppendFormat("'nickname':'{0}',", dt.Rows[i]["nickname"].ToString());//用户昵称
-            sbU.AppendFormat("'comment':'{0}',", dt.Rows[i]["comcontext"].ToString());//发表的评论
-            sbU.AppendFormat("'blog':'{0}',", "http://" + dt.Rows[i]["userid"].ToString() + ".users.example");//用户的个人站点
+            sbU.AppendFormat("'nickname':'{0}',", HttpUtility.JavaScriptStringEncode(dt.Rows[i]["nickname"].ToString()));//用户昵称
+            sbU.AppendFormat("'comment':'{0}',", HttpUtility.JavaScriptStringEncode(dt.Rows[i]["comcontext"].ToString()));//发表的评论
+            sbU.AppendFormat("'blog':'{0}',", "http://" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["userid"].ToString()) + ".users.example");//用户的个人站点
             sbU.AppendFormat("'time':'{0}'", dt.Rows[i]["inserttime"].ToString());//评论时间
             sbU.Append("},");
         }

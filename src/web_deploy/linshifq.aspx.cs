@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -15,7 +16,7 @@ public partial class linshifq : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         string key = Request.QueryString["key"] ?? string.Empty;
-        if (key != "REPLACE-WITH-PAGE-ACCESS-KEY")
+        if (key != ConfigurationManager.AppSettings["linshifqkey"])
         {
             Response.Redirect("/");
             Response.End();

@@ -36,7 +36,7 @@ public partial class liveD : System.Web.UI.Page
             string CheckValue = Request.QueryString["roomid"];
             Regex regex = new Regex("^[1-9]\\d{0,9}$");
 
-            if (regex.IsMatch(CheckValue))
+            if (regex.IsMatch(CheckValue) && long.Parse(CheckValue) <= int.MaxValue)
             { roomidx = Convert.ToInt32(Request.QueryString["roomid"]); }
             else
             { Response.Redirect("record.aspx"); }

@@ -34,7 +34,7 @@ public class play_Live : System.Web.UI.Page
         {
             string checkroom = Request.QueryString["roomid"];
             Regex reg = new Regex(@"^[1-9]\d{0,9}$");
-            if (reg.IsMatch(checkroom))
+            if (reg.IsMatch(checkroom) && long.Parse(checkroom) <= int.MaxValue)
             {
                 this.roomidx = Convert.ToInt32(Request.QueryString["roomid"]);
             }
@@ -155,7 +155,7 @@ public class play_Live : System.Web.UI.Page
         {
 
             Response.Cookies["L_info"].Expires = DateTime.Now.AddDays(-1);
-            Request.Cookies.Clear();
+            Request.Cookies.Remove("L_info");
             userid = Common.MediaUtil.ReturnGuestID();
             memidx = Common.MediaUtil.ReturnGuestIdx();
             memidx_string = memidx.ToString();

@@ -67,10 +67,10 @@ public partial class Ajax_RecordVideo_GiftList:System.Web.UI.Page
         for (int i=0;i<dtDous.Rows.Count;i++)
         {
             result.Append("{");
-            result.AppendFormat("'nickname':'{0}',", dtDous.Rows[i]["nickname"].ToString());
+            result.AppendFormat("'nickname':'{0}',", HttpUtility.JavaScriptStringEncode(dtDous.Rows[i]["nickname"].ToString()));
             result.AppendFormat("'gift':'{0}',", dtDous.Rows[i]["gift_name"].ToString());
             result.AppendFormat("'pic':'{0}',", dtDous.Rows[i]["pic_url"].ToString());
-            result.AppendFormat("'blog':'{0}',", "http://" + dtDous.Rows[i]["userid"].ToString() + ".members.example");
+            result.AppendFormat("'blog':'{0}',", "http://" + HttpUtility.JavaScriptStringEncode(dtDous.Rows[i]["userid"].ToString()) + ".members.example");
             result.AppendFormat("'num':'{0}'", dtDous.Rows[i]["gif_num"].ToString());
             result.Append("},");
         }

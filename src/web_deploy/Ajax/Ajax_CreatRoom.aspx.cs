@@ -35,7 +35,7 @@ public partial class Ajax_CreatRoom : System.Web.UI.Page
             password = Request.QueryString["password"].ToString();
         if (Request.QueryString["price"] != null)
             price = Convert.ToInt16(Request.QueryString["price"]);
-        if (Request.QueryString["memberIdx"] != null && Request.QueryString["liveTitle"] != null && Request.QueryString["description"] != null && Request.QueryString["liveType"] != null)
+        if (Request.QueryString["memberIdx"] != null && Request.QueryString["liveTitle"] != null && Request.QueryString["description"] != null && Request.QueryString["liveType"] != null && Convert.ToInt32(Request.QueryString["memberIdx"]) == MediaUtil.ReturnMemberId())
         {
             int memberidx = Convert.ToInt32(Request.QueryString["memberIdx"]);
             string liveTitle = CheckString.ReplaceString(Request.QueryString["liveTitle"].Trim());
@@ -55,7 +55,7 @@ public partial class Ajax_CreatRoom : System.Web.UI.Page
             }
         }
         sb.Append("[{");
-        sb.AppendFormat("'liveidx':'{0}','property':'{1}','password':'{2}','price':'{3}','hostip':'{4}'", liveId, property, password, price, videoServer);
+        sb.AppendFormat("'liveidx':'{0}','property':'{1}','password':'{2}','price':'{3}','hostip':'{4}'", liveId, property, HttpUtility.JavaScriptStringEncode(password), price, videoServer);
         sb.Append("}]");
         Response.Write(sb.ToString());
     }

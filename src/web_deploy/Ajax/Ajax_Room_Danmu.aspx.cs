@@ -22,7 +22,7 @@ public partial class Ajax_Room_Danmu : System.Web.UI.Page
         else
         {
             int isPub = int.Parse(Request["isPub"].Trim());
-            RoomSystem.Pubchat(roomIdx, isPub);
+            RoomSystem.Danmu(roomIdx, isPub);
             Response.Write("1");
         }
     }

@@ -22,7 +22,7 @@ public partial class Ajax_SaveImage : System.Web.UI.Page
         Response.Cache.SetCacheability(HttpCacheability.NoCache);
         if (Request["roomidx"] != null)
             strUserIdx = Request["roomidx"].Trim();
-        if (strUserIdx.Length == 0 || strUserIdx.Equals("0") || strUserIdx.Equals("-1") || strUserIdx.Equals("-2") || strUserIdx.Equals("-3"))
+        if (strUserIdx.Length == 0 || strUserIdx.Equals("0") || strUserIdx.Equals("-1") || strUserIdx.Equals("-2") || strUserIdx.Equals("-3") || strUserIdx != MediaUtil.ReturnMemberId().ToString())
             Response.End();
         saveImgAtServer();
     }

@@ -31,7 +31,7 @@ public class App_baidu_live : System.Web.UI.Page
         {
             string checkroom = Request.QueryString["roomid"];
             Regex reg = new Regex(@"^[1-9]\d{0,9}$");
-            if (reg.IsMatch(checkroom))
+            if (reg.IsMatch(checkroom) && long.Parse(checkroom) <= int.MaxValue)
             {
                 this.roomidx = Convert.ToInt32(Request.QueryString["roomid"]);
             }

@@ -36,7 +36,7 @@ public partial class Live : System.Web.UI.Page, IRequiresSessionState
             string str = Request.QueryString["roomid"];
             Regex r = new Regex("^[1-9]\\d{0,9}$");
 
-            if (r.IsMatch(str))
+            if (r.IsMatch(str) && long.Parse(str) <= int.MaxValue)
             {
                 roomidx = Convert.ToInt32(Request.QueryString["roomid"]);
             }

@@ -79,7 +79,7 @@ public partial class _Default : System.Web.UI.Page, IRequiresSessionState
         //0:“roomIdx用户开启房间2:fromIdxfromName送toIdxtoName 礼品gift_name*gif_num”
 
         string actionType = ((DataRowView)o).Row["toIdx"].ToString();//判断真正的活动类型
-        string toname = ((DataRowView)o).Row["nickName"].ToString();
+        string toname = HttpUtility.HtmlEncode(((DataRowView)o).Row["nickName"].ToString());
         if (actionType.Length == 0)
         {
             string roomIdx = ((DataRowView)o).Row["roomIdx"].ToString();
@@ -87,7 +87,7 @@ public partial class _Default : System.Web.UI.Page, IRequiresSessionState
         }
         else
         {
-            string fromname = ((DataRowView)o).Row["fromName"].ToString();
+            string fromname = HttpUtility.HtmlEncode(((DataRowView)o).Row["fromName"].ToString());
             string fromidx = ((DataRowView)o).Row["fromIdx"].ToString();
             string gift_name = ((DataRowView)o).Row["gift_name"].ToString();
             string gif_num = ((DataRowView)o).Row["gif_num"].ToString();
