@@ -134,16 +134,26 @@ namespace Site.Tests
             int fan = site.Browser().NewMember(SiteFixture.NewUserid("lsf"));
             Gift(fan, host, 6, 10);
             int idle = Host(site.Browser(), "lsi", 5);                              // a room that never went live
+            var q = site.Browser();
+            int named = Host(q, "lsq", 5, "小'明");
+            q.Get($"/web_deploy/Ajax/SaveLive.aspx?liveid={GoLive(q, named, "引号秀", 5)}");
+            Gift(fan, named, 6, 11);
+            site.Sql($"UPDATE room SET popularity = 40000 WHERE idx = {host}");
             var b = site.Browser();
 
             string list = b.Get("/List/List.Deprecated.aspx?type=5&group=2");
             Assert.Contains($"'title':'第二场','time':'{DateTime.Now:yyyy-MM-dd}", list);
             Assert.Contains($"'idx':'{host}','online':'0','isstate':'1'}}", list);
             Assert.DoesNotContain($"'idx':'{idle}'", list + b.Get("/List/List.Deprecated.aspx?type=5"));
+            Assert.Contains($"'nickname':'小\\u0027明','title':'引号秀'", list);
+            Assert.DoesNotContain($"'idx':'{host}'", b.Get("/List/List.Deprecated.aspx?type=6&group=2"));   // not the list of type 5
+            Assert.Contains($"{{'idx':'{named}','nickname':'小\\u0027明','title':'lsq房'", b.Get("/List/List_V.aspx?type=5"));
             Assert.Contains($"{{'idx':'{host}','nickname':'测试昵称','title':'lst房'", b.Get("/List/List_V.aspx?type=5"));
             string vv = b.Get("/List/List_VV.aspx?type=5");
             Assert.StartsWith("[{'pageCount':'1'},", vv);
             Assert.Contains($"'title':'第二场'", vv);
+            Assert.Contains($"'nickname':'小\\u0027明','title':'引号秀'", vv);
+            Assert.Contains($"'title':'小\\u0027明'", b.Get("/List/List_VV.aspx?keyword=" + Uri.EscapeDataString("小'明")));
             Assert.Equal("[{'pageCount':'1'}]", b.Get("/List/List_VV.aspx?type=5&pageIndex=3"));
 
             string userid = site.Sql($"SELECT userid FROM member WHERE idx = {host}");
@@ -159,9 +169,16 @@ namespace Site.Tests
                 Assert.Matches("<ol class=\"daily\">.*测试昵称\\(" + host + "\\) 10000", page);
                 Assert.Matches("<ol class=\"weekly\">.*测试昵称\\(" + host + "\\) 10000", page);
                 Assert.Matches("分类5</a> <span class=\"live\">[1-9]", page);
+                Assert.Contains($"<li>小&#39;明({named}) 11000</li>", page);
             }
-            Assert.Contains($"<h1>测试昵称（{host}）</h1>", string.Concat(Enumerable.Range(0, 9).Select(i => b.Get("/_________/Web/ASPX/webSrc/record.aspx?pageindex=" + i))));
+            string rooms = string.Concat(Enumerable.Range(0, 9).Select(i => b.Get("/_________/Web/ASPX/webSrc/record.aspx?pageindex=" + i)));
+            Assert.Contains($"<h1>测试昵称（{host}）</h1>", rooms);
+            Assert.Contains($"<h1>小&#39;明（{named}）</h1>", rooms);
             Assert.Contains($"测试昵称（{host}）</a> 地区：浙江杭州", string.Concat(Enumerable.Range(0, 9).Select(i => b.Get("/accountcenter/record.aspx?pageindex=" + i))));
+
+            site.Sql($"INSERT INTO room (idx, memberidx, roomtype) SELECT 900000 + seq, {idle}, 9 FROM seq_1_to_121; INSERT INTO live (roomidx, memberidx) SELECT idx, memberidx FROM room WHERE roomtype = 9");
+            try { Assert.StartsWith("[{'pageCount':'1'},", b.Get("/List/List.Deprecated.aspx?type=9&group=1")); }   // 30 rooms of the 121: one page of 90
+            finally { site.Sql("DELETE FROM live WHERE roomidx > 900000; DELETE FROM room WHERE idx > 900000"); }
         }
 
         [Fact]
@@ -303,6 +320,7 @@ namespace Site.Tests
             Assert.Equal("共25条记录&nbsp;<a class=\"fa01\" href=\"list.aspx?type=2&pageIndex=0&x=3\">首页</a> <a class=\"fa01\" href=\"list.aspx?type=2&pageIndex=0&x=3\">上一页</a> "
                 + "<a class=\"fa01\" href=\"list.aspx?type=2&pageIndex=0&x=3\">1</a> <a href=\"#@\" class=\"fa02\">2</a> <a class=\"fa01\" href=\"list.aspx?type=2&pageIndex=2&x=3\">3</a> "
                 + "<a class=\"fa01\" href=\"list.aspx?type=2&pageIndex=2&x=3\">下一页</a> <a class=\"fa01\" href=\"list.aspx?type=2&pageIndex=2&x=3\">末页</a>", PagerAlbum()[0]);
+            Assert.EndsWith("<a href=\"#@\" class=\"fa01\" onclick=\"getCommentList(7,9)\">10</a> <a href=\"#@\" class=\"fa01\" onclick=\"getCommentList(7,10)\">></a> ", PagerAlbum()[4]);   // pages 11 and 12 reached
         }
 
         [Fact]

@@ -18,7 +18,8 @@ namespace Facade
             {
                 DataRow r = rows[i];
                 sb.AppendFormat(",{{'pic':'{0}','nickname':'{1}','title':'{2}','time':'{3}','max':'{4}','idx':'{5}','online':'{6}'}}",
-                    r["livePicurl"], r["nickname"], r["livetitle"], r["insertTime"] == DBNull.Value ? "" : Convert.ToDateTime(r["insertTime"]).ToString("yyyy-MM-dd HH:mm"),
+                    System.Web.HttpUtility.JavaScriptStringEncode(r["livePicurl"].ToString()), System.Web.HttpUtility.JavaScriptStringEncode(r["nickname"].ToString()),
+                    System.Web.HttpUtility.JavaScriptStringEncode(r["livetitle"].ToString()), r["insertTime"] == DBNull.Value ? "" : Convert.ToDateTime(r["insertTime"]).ToString("yyyy-MM-dd HH:mm"),
                     r["maxNum"], r["idx"], r["onlinenum"]);
             }
             return sb.Append("]").ToString();

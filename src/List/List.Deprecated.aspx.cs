@@ -36,7 +36,7 @@ public partial class Ajax_List_List : System.Web.UI.Page
         if (Request.QueryString["group"] != null && Request.QueryString["group"].Length > 0)
             int.TryParse(Request.QueryString["group"].Trim(),out  group);
         //计算键
-        string vKey = "Default_List_" + group;
+        string vKey = "Default_List_" + LiveType + "_" + group;
 
         if (System.Web.HttpContext.Current.Cache[vKey] == null)
         {
@@ -47,11 +47,11 @@ public partial class Ajax_List_List : System.Web.UI.Page
             {
                 if (group == 0)
                 {
-                    count = dt.Rows.Count / 4;
+                    count = dt.Rows.Count - dt.Rows.Count / 4;
                 }
                 if (group == 1)
                 {
-                    count = dt.Rows.Count - dt.Rows.Count / 4;
+                    count = dt.Rows.Count / 4;
                 }
 
 
@@ -85,9 +85,9 @@ public partial class Ajax_List_List : System.Web.UI.Page
                             ret.Append(",{");
 
 
-                            ret.AppendFormat("'pic':'{0}',", r["livePicurl"].ToString());
-                            ret.AppendFormat("'nickname':'{0}',", r["nickname"].ToString());
-                            ret.AppendFormat("'title':'{0}',", r["livetitle"].ToString());
+                            ret.AppendFormat("'pic':'{0}',", HttpUtility.JavaScriptStringEncode(r["livePicurl"].ToString()));
+                            ret.AppendFormat("'nickname':'{0}',", HttpUtility.JavaScriptStringEncode(r["nickname"].ToString()));
+                            ret.AppendFormat("'title':'{0}',", HttpUtility.JavaScriptStringEncode(r["livetitle"].ToString()));
                             ret.AppendFormat(
                                 "'time':'{0}',",
                                 Convert.ToDateTime(r["insertTime"]).ToString("yyyy-MM-dd HH:mm")
@@ -117,9 +117,9 @@ public partial class Ajax_List_List : System.Web.UI.Page
                         ret.Append(",{");
 
 
-                        ret.AppendFormat("'pic':'{0}',", r["livePicurl"].ToString());
-                        ret.AppendFormat("'nickname':'{0}',", r["nickname"].ToString());
-                        ret.AppendFormat("'title':'{0}',", r["livetitle"].ToString());
+                        ret.AppendFormat("'pic':'{0}',", HttpUtility.JavaScriptStringEncode(r["livePicurl"].ToString()));
+                        ret.AppendFormat("'nickname':'{0}',", HttpUtility.JavaScriptStringEncode(r["nickname"].ToString()));
+                        ret.AppendFormat("'title':'{0}',", HttpUtility.JavaScriptStringEncode(r["livetitle"].ToString()));
                         ret.AppendFormat(
                             "'time':'{0}',",
                             Convert.ToDateTime(r["insertTime"]).ToString("yyyy-MM-dd HH:mm")
@@ -205,10 +205,10 @@ public partial class Ajax_List_List : System.Web.UI.Page
         {
             ret.Append(",{");
 
-            ret.AppendFormat("'pic':'{0}',", r["livePicurl"].ToString());
-            ret.AppendFormat("'nickname':'{0}',", r["nickname"].ToString());
+            ret.AppendFormat("'pic':'{0}',", HttpUtility.JavaScriptStringEncode(r["livePicurl"].ToString()));
+            ret.AppendFormat("'nickname':'{0}',", HttpUtility.JavaScriptStringEncode(r["nickname"].ToString()));
             
-            ret.AppendFormat("'title':'{0}',", r["livetitle"].ToString());
+            ret.AppendFormat("'title':'{0}',", HttpUtility.JavaScriptStringEncode(r["livetitle"].ToString()));
             tempStr = r["insertTime"].ToString();
             if (tempStr.Length > 0)
             {

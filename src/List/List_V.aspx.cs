@@ -28,11 +28,11 @@ public partial class Ajax_List_ListV : System.Web.UI.Page
                 ret.Append(",{");
 
             ret.AppendFormat("'idx':'{0}',", r["room_idx"].ToString());
-            ret.AppendFormat("'nickname':'{0}',", r["nickname"].ToString());
-            ret.AppendFormat("'title':'{0}',", r["roomname"].ToString());
+            ret.AppendFormat("'nickname':'{0}',", HttpUtility.JavaScriptStringEncode(r["nickname"].ToString()));
+            ret.AppendFormat("'title':'{0}',", HttpUtility.JavaScriptStringEncode(r["roomname"].ToString()));
             ret.AppendFormat("'online':'{0}',", r["onlinenum"].ToString());
             ret.AppendFormat("'max':'{0}',", r["maxNum"].ToString());
-            ret.AppendFormat("'pic':'{0}',", r["pic_url"].ToString());
+            ret.AppendFormat("'pic':'{0}',", HttpUtility.JavaScriptStringEncode(r["pic_url"].ToString()));
             ret.AppendFormat(
                 "'time':'{0}',",
                 Convert.ToDateTime(r["insertTime"]).ToString("yyyy-MM-dd HH:mm")

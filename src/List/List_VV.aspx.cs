@@ -78,8 +78,8 @@ public partial class Ajax_List_ListS : System.Web.UI.Page
         {
             ret.Append(",{");
 
-            ret.AppendFormat("'pic':'{0}',", r["livePicurl"].ToString());
-            ret.AppendFormat("'title':'{0}',", r["nickname"].ToString());
+            ret.AppendFormat("'pic':'{0}',", HttpUtility.JavaScriptStringEncode(r["livePicurl"].ToString()));
+            ret.AppendFormat("'title':'{0}',", HttpUtility.JavaScriptStringEncode(r["nickname"].ToString()));
             ret.AppendFormat("'time':'{0}',", r["insertTime"].ToString().Length > 0 ? Convert.ToDateTime(r["insertTime"]).ToString("yyyy-MM-dd HH:mm") : "");
             ret.AppendFormat("'max':'{0}',", r["maxNum"].ToString());
             ret.AppendFormat("'idx':'{0}',", r["idx"].ToString());

@@ -64,14 +64,14 @@ public partial class List : System.Web.UI.Page
         {
             if (ds.Tables[0].Rows.Count > 0)
             {
-                liveCount[0] = Convert.ToInt16(ds.Tables[0].Rows[0]["liveCount"]);
-                sumPopularity[0] = Convert.ToInt16(ds.Tables[0].Rows[0]["sumPopularity"]);
+                liveCount[0] = Convert.ToInt32(ds.Tables[0].Rows[0]["liveCount"]);
+                sumPopularity[0] = Convert.ToInt32(ds.Tables[0].Rows[0]["sumPopularity"]);
             }
             
             foreach (DataRow dr in ds.Tables[1].Rows)
             {
-                liveCount[Convert.ToInt16(dr["type"])] = Convert.ToInt16(dr["liveCount"]);
-                sumPopularity[Convert.ToInt16(dr["type"])] = Convert.ToInt16(dr["sumPopularity"]);
+                liveCount[Convert.ToInt16(dr["type"])] = Convert.ToInt32(dr["liveCount"]);
+                sumPopularity[Convert.ToInt16(dr["type"])] = Convert.ToInt32(dr["sumPopularity"]);
             }
         }
     }

@@ -9,5 +9,6 @@ static class PagerAlbum
         Console.WriteLine(AlbumUrlOp.GetAlbumOriginalUrl(2, "bob", 55));
         Console.WriteLine(AlbumUrlOp.GetAlbumOriginalUrlForLength("8", "bob", 99, 20));
         Console.WriteLine("[" + AlbumUrlOp.GetAlbumOriginalUrl(11, "bob", 1) + "]");
+        Console.WriteLine(Pager.GetPaginationJs("7", 130, 12, 4));
     }
 }

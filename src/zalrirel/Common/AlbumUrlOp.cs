@@ -131,7 +131,7 @@ public class AlbumUrlOp
         }
         else if (int.Parse(source.ToString()) == 10)
         {
-            url = string.Format(site_tongxue, albumid);
+            url = string.Format(site_tongxue, userid);
         }
         else
         {

@@ -23,6 +23,7 @@ public class Pager
     {
         int begin = 0;
         int end = nAllPageCount;
+        sURL = sURL.Replace("{", "{{").Replace("}", "}}");
         int i = sURL.IndexOf("pageIndex=");
         string strPageFormat;
         if (i < 0)
@@ -140,6 +141,7 @@ public class Pager
     {
         int begin = 0;
         int end = nAllPageCount;
+        sURL = sURL.Replace("{", "{{").Replace("}", "}}");
         int i = sURL.IndexOf("pageIndex=");
         string strPageFormat;
         if (i < 0)
@@ -272,6 +274,7 @@ public class Pager
     {
         int begin = 0;
         int end = nAllPageCount;
+        sURL = sURL.Replace("{", "{{").Replace("}", "}}");
         int i = sURL.IndexOf("pageIndex2=");
         string strPageFormat;
         if (i < 0)
@@ -444,7 +447,7 @@ public class Pager
 
         // 下一页
         strHref = string.Format(strPageFormat, (nCurrentPage == nAllPageCount - 1 ? nCurrentPage : (nCurrentPage + (10 - nCurrentPage % 10))));
-        if ((nCurrentPage + 10) > (nAllPageCount - 1))
+        if ((nCurrentPage + (10 - nCurrentPage % 10)) > (nAllPageCount - 1))
         {
             strTemp = "";
         }

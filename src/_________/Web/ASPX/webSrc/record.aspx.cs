@@ -25,7 +25,7 @@ public partial class Record : System.Web.UI.Page, IRequiresSessionState
         {
             Cache.Insert(cacheName, RoomSystem.RoomList(), null, DateTime.Now.AddMinutes(10), System.Web.Caching.Cache.NoSlidingExpiration);
         }
-        DataTable dt = (DataTable)Cache[cacheName];
+        DataTable dt = (DataTable)Cache[cacheName] ?? RoomSystem.RoomList();
 
         //直播房间列表分页 2012-09-15
         int iPageIndex = 0; //当前页
@@ -55,12 +55,12 @@ public partial class Record : System.Web.UI.Page, IRequiresSessionState
             {
                 sb.Append("<div class=\"list\"><div class=\"mBg clearfix\">");
             }
-            sb.AppendFormat(@"<div class=""m_left""><h1>{0}（{1}）</h1><div class=""mh79""><a class=""imgBg1 fleft"" href=""live.aspx?roomid={1}"" title=""点击进入房间"">", dtTop.Rows[i]["nickname"], dtTop.Rows[i]["idx"]);
-            sb.AppendFormat("<img height=\"79\" width=\"105\" src=\"http://{0}\" alt=\"{1}的房间\" onerror=\"this.src='http://static.example/images/head_06.png';\" ></a><div class=\"l_text\"><span>性别：{2}</span><br />", dtTop.Rows[i]["picurl"], dtTop.Rows[i]["nickname"], dtTop.Rows[i]["sex"]);
-            sb.AppendFormat("<span>地区：{0}</span><br /><span>上次直播：{1}</span><br /><span>等级：{2}</span></div>", dtTop.Rows[i]["myProvince"].ToString() + "" + dtTop.Rows[i]["myCity"].ToString(), dtTop.Rows[i]["lastlivetime"], dtTop.Rows[i]["level"]);
+            sb.AppendFormat(@"<div class=""m_left""><h1>{0}（{1}）</h1><div class=""mh79""><a class=""imgBg1 fleft"" href=""live.aspx?roomid={1}"" title=""点击进入房间"">", HttpUtility.HtmlEncode(dtTop.Rows[i]["nickname"]), dtTop.Rows[i]["idx"]);
+            sb.AppendFormat("<img height=\"79\" width=\"105\" src=\"http://{0}\" alt=\"{1}的房间\" onerror=\"this.src='http://static.example/images/head_06.png';\" ></a><div class=\"l_text\"><span>性别：{2}</span><br />", HttpUtility.HtmlEncode(dtTop.Rows[i]["picurl"]), HttpUtility.HtmlEncode(dtTop.Rows[i]["nickname"]), dtTop.Rows[i]["sex"]);
+            sb.AppendFormat("<span>地区：{0}</span><br /><span>上次直播：{1}</span><br /><span>等级：{2}</span></div>", HttpUtility.HtmlEncode(dtTop.Rows[i]["myProvince"].ToString() + "" + dtTop.Rows[i]["myCity"].ToString()), dtTop.Rows[i]["lastlivetime"], dtTop.Rows[i]["level"]);
             sb.AppendFormat("<a href=\"javascript:void(0)\" onclick=\"addFavorite({0})\" class=\"like\">收藏 >></a></div></div>", dtTop.Rows[i]["idx"]);
 
-            if ((i + 1) % 2 == 0)
+            if ((i + 1) % 2 == 0 || i == dtTop.Rows.Count - 1)
             {
                 sb.Append("<div class=\"m_right\"></div></div></div>");
             }
@@ -145,7 +145,7 @@ public partial class Record : System.Web.UI.Page, IRequiresSessionState
             }
         }
 
-        if (Curpage == pageCount)
+        if (Curpage >= pageCount)
         {
             sb.Append("<span class=\"noPage\">下一页</span> &nbsp;");
             sb.Append("<span class=\"noPage\">末页</span> &nbsp; ");
