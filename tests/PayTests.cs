@@ -80,6 +80,12 @@ namespace Site.Tests
             Assert.Contains("PayFail.aspx?id=5", Location(BankReturn(form, amount: "50.00")));
             Assert.Contains("PayFail.aspx?id=5", Location(BankReturn(form, billno: "015603999999")));
             Assert.Contains("PayFail.aspx?id=2", Location(BankReturn(form, succ: "N")));
+            Assert.Contains("PayFail.aspx?id=4", Location(BankReturn(form, succ: "F")));   // a declined result pays nothing
+            string a = "/web/preorder.aspx?a=x" + Uri.EscapeDataString(Convert.ToBase64String(Encoding.ASCII.GetBytes($"00004|{id}|1")));
+            Assert.Equal("30.00", Field(b.Get(a), "Amount"));                       // the order's amount, not the one edited in
+            var other = site.Browser();
+            other.NewMember(SiteFixture.NewUserid("pa"));
+            Assert.Equal("", Field(other.Get(a), "Billno"));                         // nor another member's order
             Assert.Equal("0\t0", site.Sql($"SELECT m.ownbill, p.state FROM member m JOIN payorder p ON p.userid = m.userid WHERE p.orderid={id}"));
             Assert.Contains("非法操作", b.Get("/web_deploy/PayFail.aspx?id=5"));
         }
@@ -184,6 +190,11 @@ namespace Site.Tests
             string order = CardOrder(b, userid, "30");
             Assert.StartsWith("0|", b.Get("/web_deploy/DK/CardReturn.aspx?orderNum=" + order));
             Assert.StartsWith("交易签名无效", b.Get(CardNotice(order, "30", key: "other")));
+            Assert.Contains("YeePay-HMAC:R&amp;D", b.Get(CardNotice(order, "30", key: "other").Replace("hmac=", "hmac=R%26D")));
+            var other = site.Browser();
+            other.NewMember(SiteFixture.NewUserid("pc"));
+            Assert.DoesNotContain("10002", other.Post("/web_deploy/DK/CarPay2.aspx", ("uid", userid), ("s_pc_id", "5"), ("s_amount", "30")));
+            Assert.Equal("1", site.Sql($"SELECT COUNT(*) FROM payorder WHERE userid='{userid}'"));   // no order for another member
             Assert.Equal("0", Coins(userid));
             Assert.Equal("SUCCESS", b.Get(CardNotice(order, "30")));
             Assert.Equal("SUCCESS", b.Get(CardNotice(order, "30")));

@@ -101,10 +101,10 @@ namespace Facade
             return int.TryParse(orderid, out id) ? OrderValue(id, "paytype") : "";
         }
 
-        /// <summary>The bank's return: pays the order once; true when the order is paid.</summary>
+        /// <summary>The bank's return: pays the order once when succ is "Y"; true when the order is paid.</summary>
         public static bool OrderPay(int orderid, string succ, string msg, string ipsbillno)
         {
-            SettleOrder(orderid, 0, 1, ipsbillno);
+            if ((succ ?? "").Trim().ToUpper() == "Y") SettleOrder(orderid, 0, 1, ipsbillno);
             return OrderValue(orderid, "state") == "1";
         }
 

@@ -41,7 +41,7 @@ namespace ASP
             if (userid != "" && id != 0)
             {
             }
-            else { Response.Redirect("/loginpage.aspx?sourceurl=" + System.Web.HttpContext.Current.Request.Url.PathAndQuery); }
+            else { Response.Redirect("/loginpage.aspx?sourceurl=" + HttpUtility.UrlEncode(System.Web.HttpContext.Current.Request.Url.PathAndQuery)); }
             string base64String;
             try
             {
@@ -67,10 +67,12 @@ namespace ASP
             Response.Expires = 0;
             
             Response.CacheControl = "no-cache";
+            if (sdd.Split('|').Length < 3) Response.End();
             this.cardno = sdd.Split('|')[0].ToString();
-            int amount = Convert.ToInt32(sdd.Split('|')[2].ToString());
-            amountstr = amount.ToString() + ".00";
             this.id = Convert.ToInt32(sdd.Split('|')[1].ToString());
+            if (OrderSystem.getPayUser(this.id) != userid) Response.End();
+            int amount = Convert.ToInt32(OrderSystem.returnmount(this.id));
+            amountstr = amount.ToString() + ".00";
             
             string qq, tel, ip;
             int pid;

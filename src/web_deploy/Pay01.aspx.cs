@@ -20,7 +20,7 @@ public partial class Pay01 : System.Web.UI.Page
         }
         else
         {
-            Response.Redirect("/loginpage.aspx?sourceurl=" + HttpContext.Current.Request.Url.PathAndQuery);
+            Response.Redirect("/loginpage.aspx?sourceurl=" + HttpUtility.UrlEncode(HttpContext.Current.Request.Url.PathAndQuery));
         }
         u_id.Value = userid;
         try

@@ -58,7 +58,7 @@ public partial class DK_CarPay2 : System.Web.UI.Page
         int uidx = MediaUtil.ReturnMemberId();
         if (userid == "" || uidx == 0)
         {
-            Response.Redirect("/loginpage.aspx?sourceurl="+HttpContext.Current.Request.Url.PathAndQuery);
+            Response.Redirect("/loginpage.aspx?sourceurl="+HttpUtility.UrlEncode(HttpContext.Current.Request.Url.PathAndQuery));
         }
 
         Response.AddHeader("Pragma", "No-Cache");
@@ -83,10 +83,11 @@ public partial class DK_CarPay2 : System.Web.UI.Page
                         PayName = name[selectindex - 1];
                         pn_Unit = selecter[selectindex - 1];
 				}
-				catch(NullReferenceException)
+				catch(Exception)
 				{
 					Response.Redirect("cardPay.aspx");
 				}
+                if (uid != userid) Response.Redirect("cardPay.aspx");
 				bindData(uid,paymoney,pn_Unit,PayName,ntype,continfo);	
             Select_UserInfoqqtel();
         }  
@@ -97,7 +98,7 @@ public partial class DK_CarPay2 : System.Web.UI.Page
 	{
 		
 		DateTime time=DateTime.Now;
-		string dtime=time.ToString("mmddhhmmss");
+		string dtime=time.ToString("MMddHHmmss");
 		string id=Facade.OrderSystem.CreateOrderNum(dtime,4,m_uid,m_paymoney,payName,m_ntype,m_continfo,out idx);
 		if(id=="001")
 			Response.Write("<script>alert('对不起！系统出现错误，请重试。');location='/Dk/cardpay.aspx';</script>");

@@ -62,8 +62,8 @@ public partial class DK_CardNotify : System.Web.UI.Page
                         );
                     if (String.IsNullOrEmpty(result.ErrMsg))
                     {
-                        Response.Write("SUCCESS");
                         Logic(result);
+                        Response.Write("SUCCESS");
                     }
                     else
                     {
@@ -110,6 +110,7 @@ public partial class DK_CardNotify : System.Web.UI.Page
             catch (Exception ex)
             {
                 WriteData.WriteLine("error:" + ex.Message + ex.StackTrace);
+                throw;
             }
             Common.log.logstr("Suc1\t" + gmmoney + "\t" + result.P2_Order + "\t" + DateTime.Now.ToString() + "\tReturn");
 		}
@@ -132,7 +133,7 @@ public partial class DK_CardNotify : System.Web.UI.Page
         Common.log.logstr("<BR>LocalHost:" + result.ErrMsg);
 
         Response.Write("交易签名无效!");
-        Response.Write("<BR>YeePay-HMAC:" + result.Hmac);
+        Response.Write("<BR>YeePay-HMAC:" + HttpUtility.HtmlEncode(result.Hmac));
         Response.Write("<BR>LocalHost:" + result.ErrMsg);
        
     }

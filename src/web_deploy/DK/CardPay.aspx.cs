@@ -20,7 +20,7 @@ public partial class DK_CardPay : System.Web.UI.Page
         int uidx = MediaUtil.ReturnMemberId();
         if (userid == "" || uidx == 0)
         {
-            Response.Redirect("/loginpage.aspx?sourceurl="+HttpContext.Current.Request.Url.PathAndQuery);
+            Response.Redirect("/loginpage.aspx?sourceurl="+HttpUtility.UrlEncode(HttpContext.Current.Request.Url.PathAndQuery));
         }
 	}
 }
