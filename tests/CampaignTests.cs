@@ -46,6 +46,9 @@ namespace Site.Tests
             Assert.Equal($"{idx}|{userid}|测试昵称|1|2|1", b.Get("/ObnoTro_31-520-5/zt/NewYear2011/userinfo.aspx"));
             Assert.Equal("4", b.Get("/web_deploy/GailuHandler.ashx?type=check"));
 
+            var other = site.Browser();
+            other.NewMember(SiteFixture.NewUserid("ny"));
+            Assert.Equal("0", other.Get($"{Egg}?hammer=1&uidx={idx}&userid={userid}"));   // not with another member's hammers
             string hit = b.Get($"{Egg}?hammer=1&uidx={idx}&userid={userid}");
             Assert.Matches(@"^(10000币|2000币)\|0\|2\|1$", hit);
             string prize = hit.Split('|')[0];
@@ -106,10 +109,15 @@ namespace Site.Tests
             Sent(a, c, (214, 5, "2011-02-11"), (214, 50, "2011-02-09 23:59:59"), (102, 3, "2011-02-13"), (216, 1, "2011-02-14 10:00"), (216, 9, "2011-02-13"),
                 (308, 2, "2011-03-08 23:00"), (217, 1400, "2011-02-18"), (601, 2, "2011-06-01"), (605, 3, "2011-06-10 12:00"), (605, 30, "2011-06-11"));
             Sent(c, d, (1, 4, "2010-12-24 12:00:00"), (2, 6, "2010-12-30 23:00"), (1, 100, "2010-12-24 11:59:59"), (214, 2, "2011-02-14"));
+            site.Sql($"INSERT INTO member (userid, password, nickname) SELECT CONCAT('{SiteFixture.NewUserid("ro")}_', seq), '', '玫<b>友' FROM seq_1_to_16;" +
+                $"INSERT INTO giftlog (fromidx, toidx, gift_id, num, sendtime) SELECT {a}, idx, 214, 1, '2011-02-12' FROM member WHERE nickname = '玫<b>友'");
 
             string me = site.Browser().Get("/web/___/zt/ValentinesDay2011/me.aspx");
             Assert.Contains($"{c}) 5</p>", me.Substring(0, me.IndexOf("玫瑰榜16-30")));
             Assert.Contains($"{c}) 9</p>", me.Substring(me.IndexOf("三礼榜")));             // 5 roses, 3 chocolates, 1 ring in their windows
+            string right = me.Substring(me.IndexOf("玫瑰榜16-30"), me.IndexOf("玫瑰巧克力榜") - me.IndexOf("玫瑰榜16-30"));
+            Assert.StartsWith("玫瑰榜16-30</h3><p>16 ", right);
+            Assert.Equal(3, Regex.Matches(right, "<p>").Count);                                  // rows 16-18
             Assert.Contains(Row(1, "板乙", c, 5), site.Browser().Get("/interactive/zt/writeValentinesDay2011/default.aspx"));
             string women = site.Browser().Get("/interactive/zt/womensday2011/default.aspx");
             Assert.Contains($"板乙 ({c}) 2</p>", women);
@@ -126,8 +134,9 @@ namespace Site.Tests
             string duanwu = site.Browser().Get("/web_deploy/tg/sanbang/duanwu/index.aspx");
             Assert.Contains($"板甲 ({a}) 3</p>", duanwu);
             Assert.Contains($"板乙 ({c}) 3</p>", duanwu.Substring(duanwu.IndexOf("粽子收礼榜")));
-            Assert.Contains($"<a href='http://www.live.example/go{c}' title='{c}' target='_blank'>板乙</a></td><td>5</td>",
-                site.Browser().Get("/web_deploy/zt/RedCarpet6/GetData.aspx?giftid=214&sdate=2011-02-10&edate=2011-03-01&topn=50&tofrom=1"));
+            string red = site.Browser().Get("/web_deploy/zt/RedCarpet6/GetData.aspx?giftid=214&sdate=2011-02-10&edate=2011-03-01&topn=50&tofrom=1");
+            Assert.Contains($"<a href='http://www.live.example/go{c}' title='{c}' target='_blank'>板乙</a></td><td>5</td>", red);
+            Assert.Contains("target='_blank'>玫&lt;b&gt;友</a>", red);
             Assert.Equal("", site.Browser().Get("/web_deploy/zt/RedCarpet6/GetData.aspx?giftid=214&sdate=2001-02-10&edate=2001-03-01&topn=5&tofrom=1"));
         }
 
@@ -144,17 +153,17 @@ namespace Site.Tests
         [Fact]
         public void PayRankingTipsAndTop15()
         {
-            int[] m = { Member("付一"), Member("付二"), Member("付三") };
+            int[] m = { Member("付<b>一"), Member("付二"), Member("付三") };
             string[] uid = m.Select(i => site.Sql($"SELECT userid FROM member WHERE idx={i}")).ToArray();
-            site.Sql("INSERT INTO payorder (userid, amount, state, createtime) VALUES " +
-                $"('{uid[0]}', 90000, 1, '2011-05-01'), ('{uid[1]}', 80000, 1, '2011-05-19 12:00'), ('{uid[1]}', 5000, 1, '2011-05-20 00:00'), ('{uid[1]}', 50000, 0, '2011-05-02'), " +
-                $"('{uid[2]}', 70000, 1, '2011-06-15')");
+            site.Sql("INSERT INTO payorder (userid, amount, state, createtime) VALUES " +     // the board's June
+                $"('{uid[0]}', 90000, 1, '2011-06-01'), ('{uid[1]}', 80000, 1, '2011-06-29 12:00'), ('{uid[1]}', 5000, 1, '2011-07-01 00:00'), ('{uid[1]}', 50000, 0, '2011-06-02'), " +
+                $"('{uid[2]}', 70000, 1, '2011-05-15')");
             var b = site.Browser();
             Assert.Equal("您当前排名第一！继续保持哦", b.Get("/ObnoTro_31-520-5/Tg/pay20110524/Default.aspx?idx=" + m[0]));
             Assert.Equal("您距离上一位差10000，您还要继续努力哦。”", b.Get("/ObnoTro_31-520-5/Tg/pay20110524/Default.aspx?idx=" + m[1]));
             Assert.StartsWith("你还没有充值", b.Get("/ObnoTro_31-520-5/Tg/pay20110524/Default.aspx?idx=" + m[2]));
             Assert.EndsWith("/pay20110524/index.aspx", b.GetResponse("/ObnoTro_31-520-5/Tg/pay20110524/Default.aspx").Headers.Location.OriginalString);
-            Assert.Contains("<li class=\"st\">付三</li>", b.Get("/ObnoTro_31-520-5/Tg/pay20110524/index.aspx?sourceUrl=/x"));
+            Assert.Contains("<li class=\"st\">付&lt;b&gt;一</li><li class=\"st\">付二</li>", b.Get("/ObnoTro_31-520-5/Tg/pay20110524/index.aspx?sourceUrl=/x"));
         }
 
         const string Sing = "/web_deploy/Ajax/singcompetition/";
@@ -177,10 +186,17 @@ namespace Site.Tests
             Assert.Equal("您已经参加过此活动", Apply(b, idx.ToString()));
             Assert.Equal("活动不存在或者本次活动已经停止报名", Apply(b, idx.ToString(), "999"));
             Assert.Equal("张三\t13800000000\t12345\t电信\t330100\t/p.jpg\t2", site.Sql($"SELECT realname, phone, qq, nettype, card, img_url, state FROM sing_apply WHERE idx={idx}"));
-            int other = Member("对手");
-            Assert.Equal("恭喜您，报名成功！", Apply(site.Browser(), other.ToString()));
+            int other = Member("对<b>手");
+            Assert.DoesNotContain("成功", Apply(b, other.ToString()));                   // not for another member
+            Assert.DoesNotContain("成功", Apply(site.Browser(), other.ToString()));
+            site.Sql($"INSERT INTO sing_apply (idx, activity_id) VALUES ({other}, 1)");
+            var third = site.Browser();
+            int thirdIdx = third.NewMember(SiteFixture.NewUserid("sing"));
+            Assert.Equal("恭喜您，报名成功！", Apply(third, thirdIdx.ToString()));      // an odd number of contestants
             string page = site.Browser().Get("/e/DataSources.aspx");
             Assert.Contains($"title=\"{idx}\" target=\"_blank\">测试昵称</a></td><td><a href=\"http://ok.jalvabex.com.cn/{other}\"", page);
+            Assert.Contains($"title=\"{other}\" target=\"_blank\">对&lt;b&gt;手</a></td></tr>", page);
+            Assert.Contains($"title=\"{thirdIdx}\" target=\"_blank\">测试昵称</a>", page);
             Assert.EndsWith("/singcompetition/singapply.aspx", guest.GetResponse(Sing + "addsingapply.aspx").Headers.Location.OriginalString);
         }
 

@@ -10,8 +10,8 @@ namespace Site.Tests
     public class RankTests
     {
         readonly SiteFixture site;
-        // receivers A and B, senders S1 and S2, rooms R1 and R2
-        static int A, B, S1, S2, R1, R2;
+        // receivers A, B and C (a nickname with markup), senders S1 and S2, rooms R1 and R2
+        static int A, B, C, S1, S2, R1, R2;
         static string S1Userid;
         static readonly object seedLock = new object();
 
@@ -25,13 +25,15 @@ namespace Site.Tests
                 A = Member("rka", out _); B = Member("rkb", out _); S1 = Member("rks", out S1Userid); S2 = Member("rkt", out _);
                 R1 = int.Parse(site.Sql($"INSERT INTO room (memberidx, roomname) VALUES ({A}, 'RoomOne'); SELECT LAST_INSERT_ID();"));
                 R2 = int.Parse(site.Sql($"INSERT INTO room (memberidx, roomname) VALUES ({B}, 'RoomTwo'); SELECT LAST_INSERT_ID();"));
+                C = int.Parse(site.Sql($"INSERT INTO member (userid, password, nickname) VALUES ('{SiteFixture.NewUserid("rkc")}', '', '丙<b>'); SELECT LAST_INSERT_ID();"));
                 site.Sql("SET @now = rank_period_start(NOW()); SET @up = rank_period_start(@now - INTERVAL 1 DAY); SET @up2 = rank_period_start(@up - INTERVAL 1 DAY);" +
                     "INSERT INTO giftlog (fromidx, toidx, roomidx, gift_id, num, coins, sendtime) VALUES " +
                     $"({S1},{A},{R1},35,650,195000,@up2 + INTERVAL 1 HOUR)," +   // A: the star of gift 35 two periods ago
                     $"({S1},{A},{R1},35,700,210000,@up + INTERVAL 1 HOUR)," +    // and in the last one: 2 trophies
+                    $"({S1},{A},{R1},19,40000,0,@up2 + INTERVAL 1 HOUR),({S1},{A},{R1},19,40000,0,@up + INTERVAL 1 HOUR)," +   // and of gift 19
                     $"({S2},{B},{R2},37,3,600,@up + INTERVAL 2 HOUR)," +         // B: the star of gift 37 in the last one, below the trophy base
                     $"({S2},{B},{R2},35,900,270000,NOW()),({S2},{B},{R2},37,4,800,NOW()),({S2},{B},{R2},42,1000,10000,NOW())," +
-                    $"({S1},{A},{R1},1,50,50,NOW())");
+                    $"({S1},{A},{R1},1,50,50,NOW()),({S1},{C},{R1},46,5,0,NOW())");
             }
         }
 
@@ -80,6 +82,7 @@ namespace Site.Tests
                 Assert.Equal(2, Regex.Matches(car, "jiangbei.gif' alt=\"2连冠\"").Count);
                 Assert.Contains($"/{B}\"", doll);
                 Assert.DoesNotContain("jiangbei", doll);
+                Assert.Equal(2, Regex.Matches(Regex.Match(page, "giftcake\">(.*?)</div>").Value, "jiangbei").Count);
                 if (url.Contains("branora")) Assert.Contains("数量：700辆", car);
             }
         }
@@ -90,6 +93,7 @@ namespace Site.Tests
             string page = site.Browser().Get("/SHOW_CS/web_deploy/NewRank.aspx");
             Assert.Contains($"<strong>氢气球</strong></div><div class='sanguanwang1'><a href='live.aspx?roomid={B}'", page);
             Assert.Contains("数量：1000</div>", Part(page, "三冠王"));
+            Assert.Contains($"title='{C}' target='_blank' >丙&lt;b&gt;</a>", Part(page, "三冠王"));
             var cells = Regex.Matches(Part(page, "礼物明星"), @"数量：(\d+)次 <br />ID：<a\s+href='live.aspx\?roomid=(\d+)'[^>]*>[^<]*</a> </div><div class='jiangbei'>(.*?)</div>")
                 .Select(m => m.Groups[1].Value + " " + m.Groups[2].Value + " " + Regex.Matches(m.Groups[3].Value, "<img").Count).ToList();
             Assert.Contains($"900 {B} 0", cells);   // A, not B, was the last period's star of gift 35

@@ -70,7 +70,7 @@ public class ADtg
             if (int.TryParse(Convert.ToString(alist[i]), out id))
                 str = str + id + ",";
         }
-        str = str.Substring(0, str.Length - 1);
+        str = str.Length > 0 ? str.Substring(0, str.Length - 1) : "NULL";
 
         SqlParameter[] spr = {
 				SqlHelper.MakeInParam("@strid",SqlDbType.NVarChar,2000," where a.idx in ("+str+" ) ")

@@ -50,6 +50,7 @@ public class Tg_singcompition_jincheng : System.Web.UI.Page
 
             if (HaixuanList != null && HaixuanList.Rows.Count > 0)
             {
+                if (HaixuanList.Rows.Count % 2 == 1) HaixuanList.Rows.Add(HaixuanList.NewRow());   // the last one alone gets an empty partner
                 #region 输出海选选手名单
                 for (int i = 0; i < HaixuanList.Rows.Count; i++)
                 {
@@ -57,55 +58,55 @@ public class Tg_singcompition_jincheng : System.Web.UI.Page
                     {
                        
                         case 0:
-                            sw1.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw1.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw1.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw1.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 2:
-                            sw2.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw2.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw2.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw2.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 4:
-                            sw3.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw3.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw3.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw3.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 6:
-                            sw4.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw4.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw4.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw4.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 8:
-                            sw5.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw5.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw5.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw5.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 10:
-                            sw6.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw6.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw6.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw6.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 12:
-                            sw7.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw7.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw7.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw7.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 14:
-                            sw8.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw8.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw8.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw8.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 16:
-                            sw9.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw9.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw9.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw9.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 18:
-                            sw10.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw10.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw10.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw10.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 20:
-                            sw11.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a><img src=\"singpic0427/tuijian.gif\" /></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw11.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a><img src=\"singpic0427/tuijian.gif\" /></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw11.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a><img src=\"singpic0427/tuijian.gif\" /></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw11.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a><img src=\"singpic0427/tuijian.gif\" /></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 22:
-                            sw12.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a><img src=\"singpic0427/tuijian.gif\" /></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
-                            sw12.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a><img src=\"singpic0427/tuijian.gif\" /></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HaixuanList.Rows[i + 1]["nickName"]);
+                            sw12.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a><img src=\"singpic0427/tuijian.gif\" /></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
+                            sw12.AppendFormat("<td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a><img src=\"singpic0427/tuijian.gif\" /></td></tr>", HaixuanList.Rows[i + 1]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i + 1]["nickName"]));
                             break;
                         case 24:
-                            sw13.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a><img src=\"singpic0427/tuijian.gif\" /></td>", HaixuanList.Rows[i]["USER_ID"], HaixuanList.Rows[i]["nickName"]);
+                            sw13.AppendFormat("<tr><td><a href=\"http://ok.jalvabex.com.cn/{0}\"  title=\"{0}\" target=\"_blank\">{1}</a><img src=\"singpic0427/tuijian.gif\" /></td>", HaixuanList.Rows[i]["USER_ID"], HttpUtility.HtmlEncode(HaixuanList.Rows[i]["nickName"]));
                             sw13.AppendFormat("<td></td></tr>", new object[0]);
                             break;
                     }

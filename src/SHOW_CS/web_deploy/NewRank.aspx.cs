@@ -66,8 +66,8 @@ namespace valsania
                             builder2.Append("<div class='cell1-1-1'>");
                             builder2.Append("<div class='qingqiqiu'><img src='http://sr.show.example/images/rank/qingqiqiu.gif' /></div>");
                             builder2.Append("<div class='font1'><strong>氢气球</strong></div>");
-                            builder2.AppendFormat("<div class='sanguanwang1'><a href='live.aspx?roomid={0}' target='_blank' title='{0}'><img style='width:120px; height:96px' src='http://{1}' /></a></div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["picurl"]);
-                            builder2.AppendFormat("<div class='font2'>玩家：<a href='live.aspx?roomid={0}' target='_blank'  title='{0}'>{1}</a><br />数量：{2}</div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["nickname"], specialTable.Rows[j]["giftcount"]);
+                            builder2.AppendFormat("<div class='sanguanwang1'><a href='live.aspx?roomid={0}' target='_blank' title='{0}'><img style='width:120px; height:96px' src='http://{1}' /></a></div>", specialTable.Rows[j]["toidx"], HttpUtility.HtmlEncode(specialTable.Rows[j]["picurl"]));
+                            builder2.AppendFormat("<div class='font2'>玩家：<a href='live.aspx?roomid={0}' target='_blank'  title='{0}'>{1}</a><br />数量：{2}</div>", specialTable.Rows[j]["toidx"], HttpUtility.HtmlEncode(specialTable.Rows[j]["nickname"]), specialTable.Rows[j]["giftcount"]);
                             builder2.Append("</div>");
                             break;
 
@@ -75,8 +75,8 @@ namespace valsania
                             builder.Append("<div class='cell1-1-2'>");
                             builder.Append("<div class='daoyu'><img src='http://sr.show.example/images/rank/daoyu.jpg' /></div>");
                             builder.Append("<div class='font4'><strong>岛屿</strong></div>");
-                            builder.AppendFormat("<div class='sanguanwang2'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:120px; height:96px' src='http://{1}' /></a></div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["picurl"]);
-                            builder.AppendFormat("<div class='font2'>玩家：<a href='live.aspx?roomid={0}' title='{0}' target='_blank' >{1}</a><br />数量：{2}</div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["nickname"], specialTable.Rows[j]["giftcount"]);
+                            builder.AppendFormat("<div class='sanguanwang2'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:120px; height:96px' src='http://{1}' /></a></div>", specialTable.Rows[j]["toidx"], HttpUtility.HtmlEncode(specialTable.Rows[j]["picurl"]));
+                            builder.AppendFormat("<div class='font2'>玩家：<a href='live.aspx?roomid={0}' title='{0}' target='_blank' >{1}</a><br />数量：{2}</div>", specialTable.Rows[j]["toidx"], HttpUtility.HtmlEncode(specialTable.Rows[j]["nickname"]), specialTable.Rows[j]["giftcount"]);
                             builder.Append("</div>");
                             break;
 
@@ -84,8 +84,8 @@ namespace valsania
                             builder3.Append("<div class='cell1-1-3'>");
                             builder3.Append("<div class='feiji'><img src='http://sr.show.example/images/rank/feiji.gif' /></div>");
                             builder3.Append("<div class='font3'><strong>飞机</strong></div>");
-                            builder3.AppendFormat("<div class='sanguanwang2'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:120px; height:96px' src='http://{1}' /></a></div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["picurl"]);
-                            builder3.AppendFormat("<div class='font2'>玩家：<a  href='live.aspx?roomid={0}' title='{0}' target='_blank' >{1}</a><br />数量：{2}</div>", specialTable.Rows[j]["toidx"], specialTable.Rows[j]["nickname"], specialTable.Rows[j]["giftcount"]);
+                            builder3.AppendFormat("<div class='sanguanwang2'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:120px; height:96px' src='http://{1}' /></a></div>", specialTable.Rows[j]["toidx"], HttpUtility.HtmlEncode(specialTable.Rows[j]["picurl"]));
+                            builder3.AppendFormat("<div class='font2'>玩家：<a  href='live.aspx?roomid={0}' title='{0}' target='_blank' >{1}</a><br />数量：{2}</div>", specialTable.Rows[j]["toidx"], HttpUtility.HtmlEncode(specialTable.Rows[j]["nickname"]), specialTable.Rows[j]["giftcount"]);
                             builder3.Append("</div>");
                             break;
                     }
@@ -129,15 +129,15 @@ namespace valsania
                         case 1:
                             {
                                 sb1.Append("<div class='cell2-1'>");
-                                sb1.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
-                                sb1.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb1.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["picurl"]));
+                                sb1.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["nickname"]));
                                 sb1.Append(Shows(tmpidx, 1));
                                 break;
                             }
                         case 8:
                             {
-                                sb8.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
-                                sb8.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb8.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["picurl"]));
+                                sb8.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["nickname"]));
                                 sb8.Append(Shows(tmpidx, 8));
                                 sb8.Append("</div>");
                                 break;
@@ -145,15 +145,15 @@ namespace valsania
                         case 2:
                             {
                                 sb2.Append("<div class='cell2-2'>");
-                                sb2.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
-                                sb2.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb2.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["picurl"]));
+                                sb2.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["nickname"]));
                                 sb2.Append(Shows(tmpidx, 2));
                                 break;
                             }
                         case 21:
                             {
-                                sb21.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
-                                sb21.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb21.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["picurl"]));
+                                sb21.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["nickname"]));
                                 sb21.Append(Shows(tmpidx, 21));
                                 sb21.Append("</div>");
                                 break;
@@ -162,16 +162,16 @@ namespace valsania
                             {
 
                                 sb4.Append("<div class='cell2-2'>");
-                                sb4.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
-                                sb4.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb4.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["picurl"]));
+                                sb4.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["nickname"]));
                                 sb4.Append(Shows(tmpidx, 4));
                                 break;
                             }
                         case 3:
                             {
 
-                                sb3.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
-                                sb3.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb3.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["picurl"]));
+                                sb3.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["nickname"]));
                                 sb3.Append(Shows(tmpidx, 3));
                                 sb3.Append("</div>");
                                 break;
@@ -179,15 +179,15 @@ namespace valsania
                         case 9:
                             {
                                 sb9.Append("<div class='cell2-2'>");
-                                sb9.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
-                                sb9.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb9.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["picurl"]));
+                                sb9.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["nickname"]));
                                 sb9.Append(Shows(tmpidx, 9));
                                 break;
                             }
                         case 35:
                             {
-                                sb35.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
-                                sb35.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb35.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["picurl"]));
+                                sb35.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["nickname"]));
                                 sb35.Append(Shows(tmpidx, 35));
                                 sb35.Append("</div>");
                                 break;
@@ -195,15 +195,15 @@ namespace valsania
                         case 5:
                             {
                                 sb5.Append("<div class='cell2-2'>");
-                                sb5.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
-                                sb5.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb5.AppendFormat("<div class='cell2-11'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["picurl"]));
+                                sb5.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["nickname"]));
                                 sb5.Append(Shows(tmpidx, 5));
                                 break;
                             }
                         case 37:
                             {
-                                sb37.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["picurl"]);
-                                sb37.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], dtItemTop1Rank.Rows[count]["nickname"]);
+                                sb37.AppendFormat("<div class='cell2-12'><a href='live.aspx?roomid={0}' title='{0}' target='_blank' ><img style='width:72px; height:56px' src='http://{1}' /></a></div>", dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["picurl"]));
+                                sb37.AppendFormat("<div class='font5'>数量：{0}次 <br />ID：<a  href='live.aspx?roomid={1}' title='{1}' target='_blank' >{2}</a> </div>", dtItemTop1Rank.Rows[count]["giftcount"], dtItemTop1Rank.Rows[count]["toidx"], HttpUtility.HtmlEncode(dtItemTop1Rank.Rows[count]["nickname"]));
                                 sb37.Append(Shows(tmpidx, 37));
                                 sb37.Append("</div>");
                                 break;
@@ -339,7 +339,7 @@ namespace valsania
             DateTime time17 = now.AddDays(-50.0);
             DateTime time19 = now.AddDays(-41.0);
             DateTime time21 = now.AddDays(-60.0);
-            DateTime time23 = now.AddDays(-31.0);
+            DateTime time23 = now.AddDays(-51.0);
             DataTable dt1 = Mail.SelectTop(date.ToString("yyyy-MM-dd"), time5.ToString("yyyy-MM-dd") + " 23:59:59");
             DataTable dt2 = Mail.SelectTop(d.ToString("yyyy-MM-dd"), time7.ToString("yyyy-MM-dd") + " 23:59:59");
             DataTable dt3 = Mail.SelectTop(time9.ToString("yyyy-MM-dd"), time11.ToString("yyyy-MM-dd") + " 23:59:59");
@@ -456,7 +456,7 @@ namespace valsania
                     {
                         if (uid == strArray5[num22].ToString())
                         {
-                            num5++;
+                            num8++;
                         }
                         break;
                     }
@@ -569,7 +569,7 @@ namespace valsania
         {
             string str = obj.ToString();
             int length = str.Length;
-            if (length < 6)
+            if (length <= 6)
             {
                 return str;
             }

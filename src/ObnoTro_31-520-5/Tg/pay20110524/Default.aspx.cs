@@ -18,7 +18,7 @@ public partial class Tg_pay20110524_Default : System.Web.UI.Page
         if (Request["idx"] != null)
         {
             int userIdx = Convert.ToInt32(Request["idx"]);
-            dt = rank201105.pay20110524(userIdx, "2011-4-28", "2011-5-20", 0, "raking");
+            dt = rank201105.pay20110524(userIdx, "2011-06-01 00:00:00", "2011-06-30 23:59:59", 0, "raking");
             if (dt.Rows.Count > 0)
             {
                 int order_num = Convert.ToInt16(dt.ExtendedProperties["num"].ToString());

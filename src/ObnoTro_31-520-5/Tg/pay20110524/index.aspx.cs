@@ -52,16 +52,16 @@ public partial class Tg_pay20110524_index : System.Web.UI.Page
                 switch (Convert.ToInt32(dt_top.Rows[i]["rowindex"].ToString()))
                 {
                     case 1:
-                        payRakingStrBuiler1.AppendFormat("<li class=\"st\">{0}</li>", dt_top.Rows[i]["nickname"]);
+                        payRakingStrBuiler1.AppendFormat("<li class=\"st\">{0}</li>", HttpUtility.HtmlEncode(dt_top.Rows[i]["nickname"]));
                         break;
                     case 2:
-                        payRakingStrBuiler2.AppendFormat("<li class=\"st\">{0}</li>", dt_top.Rows[i]["nickname"]);
+                        payRakingStrBuiler2.AppendFormat("<li class=\"st\">{0}</li>", HttpUtility.HtmlEncode(dt_top.Rows[i]["nickname"]));
                         break;
                     case 3:
-                        payRakingStrBuiler3.AppendFormat("<li class=\"st\">{0}</li>", dt_top.Rows[i]["nickname"]);
+                        payRakingStrBuiler3.AppendFormat("<li class=\"st\">{0}</li>", HttpUtility.HtmlEncode(dt_top.Rows[i]["nickname"]));
                         break;
                     default:
-                        payRakingStrBuiler4.AppendFormat("<span  class=\"span12\"></span><li>{0}</li>", dt_top.Rows[i]["nickname"]);
+                        payRakingStrBuiler4.AppendFormat("<span  class=\"span12\"></span><li>{0}</li>", HttpUtility.HtmlEncode(dt_top.Rows[i]["nickname"]));
                         break;
                 }
             }

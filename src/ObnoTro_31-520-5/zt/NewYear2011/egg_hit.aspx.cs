@@ -23,7 +23,7 @@ public partial class zt_NewYear2011_egg_hit : System.Web.UI.Page
         {
             ny2011 = new NewYear2011();
 
-            if (hammer == null || hammer.Equals("") || uidx == null || uidx.Equals("") || userid == null || userid.Equals(""))
+            if (hammer == null || hammer.Equals("") || uidx == null || uidx.Equals("") || userid == null || userid.Equals("") || uidx != Common.MediaUtil.ReturnMemberId().ToString() || userid != Common.MediaUtil.ReturnUserID())
             {
                 Response.Write("0");
                 Response.Write("");

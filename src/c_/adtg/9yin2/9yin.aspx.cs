@@ -72,7 +72,6 @@ public partial class zt_adtg_9yin2_9yin : System.Web.UI.Page
     /// <returns></returns>
     protected string GetRandomNum()
     {
-        Random rs = new Random();
-        return "" + rs.Next(500, 1000);
+        return "" + r.Next(500, 1000);
     }
 }

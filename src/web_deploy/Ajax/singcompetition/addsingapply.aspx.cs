@@ -21,7 +21,7 @@ public partial class Tg_singcompition_addsingapply : System.Web.UI.Page
         string card_id = "";
         string nettype = "";
         string pic = "";
-        if (Request["idx"] != null)
+        if (Request["idx"] != null && Request["idx"] == Common.MediaUtil.ReturnMemberId().ToString())
         {
             useridx = Convert.ToInt64(Request["idx"]);
             realname = Request["realname"].ToString();

@@ -20,7 +20,7 @@ public partial class Tg_Raking_rankpage : System.Web.UI.Page
     public string uproomRank = string.Empty;
     public string upconsumeRank = string.Empty;
     string gift_id_last_star = "1,2,3,4,5,8,9,21,35,37,19,102";
-    string gift_rank_base_num = "66666,66666,66666,45000,45000,20000,66666,45000,400,400";
+    string gift_rank_base_num = "66666,66666,66666,45000,45000,20000,66666,45000,400,400,25000,66666";
     protected void Page_Load(object sender, EventArgs e)
     {
         GetRank();

@@ -28,7 +28,7 @@ public partial class zt_RedCarpet6_GetData : System.Web.UI.Page
                 {
                     
                     str = str+"<tr align='center'><td>"+dt.Rows[i]["rowNum"].ToString()+"</td>" +
-                      "<td><a href='http://www.live.example/go"+dt.Rows[i]["idx"].ToString()+"' title='"+dt.Rows[i]["idx"].ToString()+"' target='_blank'>"+dt.Rows[i]["nickName"].ToString()+"</a></td>" +
+                      "<td><a href='http://www.live.example/go"+dt.Rows[i]["idx"].ToString()+"' title='"+dt.Rows[i]["idx"].ToString()+"' target='_blank'>"+HttpUtility.HtmlEncode(dt.Rows[i]["nickName"].ToString())+"</a></td>" +
                       "<td>"+dt.Rows[i]["gif_num"].ToString()+"</td></tr>";
                 }
                 str = str + "</table>";

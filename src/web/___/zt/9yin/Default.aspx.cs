@@ -60,9 +60,9 @@ public partial class zt_9yin_Default : System.Web.UI.Page
         
         ArrayList al = new ArrayList();
         string path = Server.MapPath("../adtg/imgofno9");
-        CacheDependency cd = new CacheDependency(path);
         if (Cache["folder"] == null)
         {
+            CacheDependency cd = new CacheDependency(path);
             DirectoryInfo folder = new DirectoryInfo(path);
             FileInfo[] files = folder.GetFiles();
 

@@ -39,7 +39,7 @@ public partial class zt_ValentinesDay2011_me : System.Web.UI.Page
                     Repeatergift1_left.DataBind();
 
                     DataTable dt1_2 = dt1.Copy();
-                    while (dt1_2.Rows.Count > 15)
+                    while (dt1_2.Rows.Count > dt1.Rows.Count - 15)
                     {
                         dt1_2.Rows.RemoveAt(0);
                     }
