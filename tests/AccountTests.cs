@@ -24,6 +24,10 @@ namespace Site.Tests
             Assert.Equal(userid, b.Identity()[0]);
             Assert.Contains("注册失败", b.Register(userid, "other"));      // the userid is taken
             Assert.Contains("验证码错误", b.Post("/web_deploy/Reg.aspx", ("userid", "x" + userid), ("password", "p"), ("reg_name", "abcd"), ("reg_sex", "1"), ("reg_valid", "0000")));
+            string answer = "", code = "";
+            for (int i = 0; i < 6 && !answer.Contains("注册成功"); i++)
+                answer = b.Post("/web_deploy/Reg.aspx", ("userid", "y" + userid), ("password", "p"), ("reg_name", "abcd"), ("reg_sex", "1"), ("reg_valid", code = b.Captcha("ajax")));
+            Assert.Contains("验证码失效", b.Post("/web_deploy/Reg.aspx", ("userid", "z" + userid), ("password", "p"), ("reg_name", "abcd"), ("reg_sex", "1"), ("reg_valid", code)));   // one code, one registration
         }
 
         [Fact]
@@ -35,11 +39,14 @@ namespace Site.Tests
             Assert.Contains("{proid:11,pro:'浙江',type:'1'}", b.Get("/WebRoot/Ajax/Register/ProCity.aspx"));
             Assert.Contains("{cityid:69,city:'杭州',type:'1'}", b.Get("/WebRoot/Ajax/Register/CitylistByPro.aspx?pro=11"));
             Assert.Equal("[{cityid:100,city:'广州'},{cityid:101,city:'深圳'}]", b.Get("/WebRoot/Ajax/Register/CitylistByPro.aspx?pro=19"));
-            string answer = "";
+            Func<Browser, string, string, string> submit = (br, id, vali) => br.Post("/WebRoot/Ajax/Register/Submit.aspx", ("userid", id), ("nickname", "小明"), ("introducer", ""), ("pro", "11"), ("city", "70"),
+                    ("birthday", "1990-01-02"), ("password", "pass22"), ("email", "a@b.c"), ("sex", "0"), ("vali", vali), ("rs", "12"), ("scookie", "ck"));
+            string answer = "", code = "";
             for (int i = 0; i < 6 && !answer.Contains("注册成功"); i++)
-                answer = b.Post("/WebRoot/Ajax/Register/Submit.aspx", ("userid", userid), ("nickname", "小明"), ("introducer", ""), ("pro", "11"), ("city", "70"),
-                    ("birthday", "1990-01-02"), ("password", "pass22"), ("email", "a@b.c"), ("sex", "0"), ("vali", b.Captcha("ajax")), ("rs", "12"), ("scookie", "ck"));
+                answer = submit(b, userid, code = b.Captcha("ajax"));
             Assert.Equal("注册成功", answer);
+            Assert.Equal("验证码错误", submit(b, "y" + userid, code));                 // one code, one registration
+            Assert.Equal("验证码错误", submit(site.Browser(), "z" + userid, "abcd"));  // no captcha asked for
             Assert.Equal(userid, b.Identity()[0]);
             Assert.Equal("小明\t11\t70\t12", site.Sql($"SELECT nickname, province, city, regsource FROM member WHERE userid='{userid}'"));
             Assert.Equal("false", b.Get("/WebRoot/Ajax/Register/CheckUserid.aspx?userid=" + userid));
@@ -105,9 +112,15 @@ namespace Site.Tests
             string form = b.Get("/e/index.aspx?sourceUrl=/x");                     // the form as index.aspx renders it: user name, password, captcha
             string action = "/e/" + Regex.Match(form, "action=\"([^\"]*)\"").Groups[1].Value;
             string[] names = Regex.Matches(form, "<input [^>]*name=\"([^\"]*)\"").Select(m => m.Groups[1].Value).ToArray();
-            Assert.Contains("用户名或密码错误", b.Post(action, (names[0], userid), (names[1], "wrong"), (names[2], "any")));
-            Assert.Contains($">{userid}</span>", b.Post(action, (names[0], userid), (names[1], "right1"), (names[2], "any")));
+            Assert.Contains("验证码错误", b.Post(action, (names[0], userid), (names[1], "right1"), (names[2], "any")));   // no captcha asked for
+            Assert.Contains("用户名或密码错误", b.Post(action, (names[0], userid), (names[1], "wrong"), (names[2], b.Captcha("pic"))));
+            string page = b.Post(action, (names[0], userid), (names[1], "right1"), (names[2], b.Captcha("pic")));
+            Assert.Contains($">{userid}</span>", page);
             Assert.Equal(userid, b.Identity()[0]);
+            var state = Regex.Matches(page, "name=\"(__\\w+)\" id=\"__\\w+\" value=\"([^\"]*)\"").Select(m => (m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value)));
+            string exit = b.Post(action, state.Append(("Exit", "退出")).ToArray());
+            Assert.DoesNotContain("alert(", exit);                                   // logging out is no log-in
+            Assert.StartsWith("游客", b.Identity()[0]);
         }
 
         static string Sign(string userid, int idx) =>

@@ -32,6 +32,9 @@ namespace Site.Tests
             site.Sql($"UPDATE member SET ownbill=80 WHERE idx={idx}");
             Assert.Contains("'ownerbill':'75'", b.Get(Info));                 // kept for a minute
             Assert.StartsWith("{'idx':'0','nickname':''", site.Browser().Get(Info));
+            var quoted = site.Browser();
+            quoted.Register(SiteFixture.NewUserid("quo"), "secret1", "Bo's");
+            Assert.Contains("'nickname':'Bo\\u0027s'", quoted.Get(Info));
 
             site.Sql("INSERT INTO sysmessage (Content) VALUES ('较早的消息'), ('今晚维护')");
             Assert.Equal("今晚维护", b.Get("/web_deploy/Ajax/GetSysMessage.aspx"));
@@ -115,12 +118,15 @@ namespace Site.Tests
             finally { File.Delete(file); }
             Assert.Contains("alert('修改未成功，请稍后再试！')", b.Get("/web_deploy/Zone/myModifyPic.aspx?fileurl=-1"));
             Assert.Equal("0", b.Post("/Ajax/txt.aspx?configName=headpic"));
+            Assert.StartsWith("-1@", Upload(b, "/Ajax/txt.aspx?configName=headpic", "me.aspx"));   // pictures only
 
             string name = userid + ".gif";
             Upload(b, "/web_deploy/Ajax/myModify/PIC.aspx", name);
             file = Path.Combine(SiteFixture.Root, "src", "web_deploy", "Ajax", "myModify", "headpic", name);
             Assert.True(File.Exists(file));
             File.Delete(file);
+            Upload(b, "/web_deploy/Ajax/myModify/PIC.aspx", userid + ".aspx");
+            Assert.False(File.Exists(Path.ChangeExtension(file, ".aspx")));
             Assert.Equal("/", site.Browser().GetResponse("/web_deploy/Zone/myModifyPic.aspx").Headers.Location.ToString());
         }
 

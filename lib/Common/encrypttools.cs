@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -7,7 +8,7 @@ namespace Common
     /// <summary>DES encryption of short texts (e.g. the upload sign of Zone/myModifyPic), in base64.</summary>
     public static class encrypttools
     {
-        public const string myKey = "vsh2011k";
+        public static readonly string myKey = ConfigurationManager.AppSettings["encryptkey"];
 
         /// <summary>DES-CBC of the text's UTF-8 bytes, with the key's first 8 bytes as key and IV.</summary>
         public static string Encrypt(string text, string key)

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web;
@@ -10,7 +11,7 @@ namespace Facade
     /// <summary>Members: register, log in, and the member's own data.</summary>
     public static partial class MemeberSystem
     {
-        private const string SignKey = "videoportal-login-2011";
+        private static readonly string SignKey = ConfigurationManager.AppSettings["loginsignkey"];
 
         /// <summary>The site's signature of a userid and member idx (LoginEx's sign, and the L_info cookie's).</summary>
         public static string Sign(string userid, string idx)

@@ -42,7 +42,10 @@ public partial class uploadFile : System.Web.UI.Page
                  }
                  //新文件名用时分秒+4位随机数+图片格式后缀，以尽量避免服务器已存在相同路径和文件名
                  dt = DateTime.Now;
-                 string newFileName = dt.ToString("hhmmss") + new Random().Next(1001, 9999) + file.FileName.Substring(file.FileName.LastIndexOf("."));
+                 string extName = System.IO.Path.GetExtension(file.FileName);
+                 if (Array.IndexOf(new string[] { ".jpg", ".jpeg", ".gif", ".png", ".bmp" }, extName.ToLower()) < 0)
+                     throw new Exception("只能上传图片");
+                 string newFileName = dt.ToString("hhmmss") + new Random().Next(1001, 9999) + extName;
                  //保存图片到服务器路径，返回客户端
                  file.SaveAs(path +"/"+ filePath + newFileName);
                  filename = filePath + newFileName;

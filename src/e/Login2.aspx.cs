@@ -21,7 +21,7 @@ public class Tg_singcompition_Login2 : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Page.IsPostBack || Request.HttpMethod == "POST")
+        if ((Page.IsPostBack || Request.HttpMethod == "POST") && Request.Form[Exit.UniqueID] == null && Request.Form[btnsing.UniqueID] == null)
         {
             IsVisibel("log");
             #region 用户登陆
@@ -31,13 +31,10 @@ public class Tg_singcompition_Login2 : System.Web.UI.Page
             }
             else
             {
-                if (Session["val"] != null)
+                if (Session["validateNum"] == null || Request.Form["vcode"].ToString().ToLower() != Session["validateNum"].ToString().ToLower())
                 {
-                    if (Request.Form["vcode"].ToString() != Session["val"].ToString())
-                    {
-                        Response.Write("<script language = 'javascript'>alert('验证码错误！');window.history.back(-1);</script>");
-                        return;
-                    }
+                    Response.Write("<script language = 'javascript'>alert('验证码错误！');window.history.back(-1);</script>");
+                    return;
                 }
                 string passport = Request.Form["userid"].ToString();
 

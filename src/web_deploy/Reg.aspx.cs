@@ -29,7 +29,7 @@ public partial class Reg : System.Web.UI.Page
         }
         else
         {
-            if (string.IsNullOrEmpty(Request.Form["userid"].Trim()) || string.IsNullOrEmpty(Request.Form["password"].Trim()) || string.IsNullOrEmpty(Request.Form["reg_name"].Trim()) || string.IsNullOrEmpty(Request.Form["reg_sex"].Trim()) || string.IsNullOrEmpty(Request.Form["reg_valid"].Trim()))
+            if (string.IsNullOrWhiteSpace(Request.Form["userid"]) || string.IsNullOrWhiteSpace(Request.Form["password"]) || string.IsNullOrWhiteSpace(Request.Form["reg_name"]) || string.IsNullOrWhiteSpace(Request.Form["reg_sex"]) || string.IsNullOrWhiteSpace(Request.Form["reg_valid"]))
             {
                 Response.Write("<script>alert('参数不对，请完整填写注册信息');</script>");
                 return;
@@ -64,7 +64,8 @@ public partial class Reg : System.Web.UI.Page
             string ip =  GetIP();
           
             int pid, cid;
-            if (ip == "")
+            System.Net.IPAddress address;
+            if (!System.Net.IPAddress.TryParse(ip, out address) || address.AddressFamily != System.Net.Sockets.AddressFamily.InterNetwork)
             {
                 pid = 11;
                 cid = 69;
@@ -87,6 +88,7 @@ public partial class Reg : System.Web.UI.Page
             string cookieID = Request.Form["reg_cookie"] == null ? "" : Request.Form["reg_cookie"].Trim();
             if (MemeberSystem.Register(userid, FormsAuthentication.HashPasswordForStoringInConfigFile(password, "md5").ToLower(), name, Convert.ToInt16(sex), ip, pid, cid, source, cookieID) > 0)
             {
+                HttpContext.Current.Session["Ajax_ValidateNum"] = null;
                 //自动登录
 
                 MemeberSystem.WriteLoginInfo(Response, Request);

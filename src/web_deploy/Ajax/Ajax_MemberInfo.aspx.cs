@@ -55,17 +55,17 @@ public partial class Ajax_MemberInfo : System.Web.UI.Page
             }
             sb.Append("{");
             sb.AppendFormat("'idx':'{0}',", idx);
-            sb.AppendFormat("'nickname':'{0}',", nickname);
-            sb.AppendFormat("'picurl':'{0}',", picurl);
+            sb.AppendFormat("'nickname':'{0}',", HttpUtility.JavaScriptStringEncode(nickname));
+            sb.AppendFormat("'picurl':'{0}',", HttpUtility.JavaScriptStringEncode(picurl));
             sb.AppendFormat("'isvip':'{0}',", isvip);
             sb.AppendFormat("'level':'{0}',", level);
             sb.AppendFormat("'sex':'{0}',", sex);
-            sb.AppendFormat("'introduce':'{0}',", introduce);
+            sb.AppendFormat("'introduce':'{0}',", HttpUtility.JavaScriptStringEncode(introduce));
             sb.AppendFormat("'cityname':'{0}',", cityname);
             sb.AppendFormat("'provincename':'{0}',", provincename);
             sb.AppendFormat("'ownerbill':'{0}',", ownerbill);
             sb.AppendFormat("'commendidx':'{0}',", commendidx);
-            sb.AppendFormat("'birthday':'{0}',", birthday);
+            sb.AppendFormat("'birthday':'{0}',", HttpUtility.JavaScriptStringEncode(birthday));
             sb.AppendFormat("'score':'{0}'", score);
             sb.Append("}");
             // 创建缓存内容，并设置缓存 1 分钟

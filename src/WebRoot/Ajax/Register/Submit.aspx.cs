@@ -25,7 +25,7 @@ public class Ajax_Register_Submit : System.Web.UI.Page
         if (!string.IsNullOrEmpty(Request.Form["scookie"].ToString()))
             cookie = Request.Form["scookie"].Trim();
 
-        if (System.Web.HttpContext.Current.Session["Ajax_ValidateNum"].ToString().ToLower() != vali.ToLower())//先检测验证码
+        if (System.Web.HttpContext.Current.Session["Ajax_ValidateNum"] == null || System.Web.HttpContext.Current.Session["Ajax_ValidateNum"].ToString().ToLower() != vali.ToLower())//先检测验证码
         {
             Response.Write("验证码错误");
             Response.End();
@@ -35,6 +35,7 @@ public class Ajax_Register_Submit : System.Web.UI.Page
             //执行注册
             if (Facade.MemeberSystem.Register(userid, nickname, password, Convert.ToInt16(sex), birthday, email, introducer, pro, city, ipaddress, referad, cookie) > 0)
             {
+                System.Web.HttpContext.Current.Session["Ajax_ValidateNum"] = null;
                 //写cookie
                 Facade.MemeberSystem.WriteLoginInfo(Response, Request);
                 Response.Write("注册成功");

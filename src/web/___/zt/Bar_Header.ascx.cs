@@ -31,7 +31,7 @@ public partial class Bar_Header : System.Web.UI.UserControl
             Cache.Insert("default_dsLiveStat", dss, null, DateTime.Now.AddMinutes(1), System.Web.Caching.Cache.NoSlidingExpiration);
         }
 
-        System.Data.DataSet ds = (System.Data.DataSet)Cache["default_dsLiveStat"];
+        System.Data.DataSet ds = (System.Data.DataSet)Cache["default_dsLiveStat"] ?? Facade.InteractiveSystem.LiveStat2();
 
         if (ds.Tables.Count > 0)
         {

@@ -34,7 +34,7 @@ public partial class Ajax_myModify_Citys : System.Web.UI.Page
                 SBPro.AppendFormat("'{0}',", dr["cityname"].ToString());
 
             }
-            SBPro.Remove(SBPro.Length - 1, 1);
+            if (SBPro.Length > 1) SBPro.Remove(SBPro.Length - 1, 1);
             SBPro.Append("]");
         }
         else
@@ -45,7 +45,7 @@ public partial class Ajax_myModify_Citys : System.Web.UI.Page
                 SBPro.AppendFormat("'{0}',", dr["provincename"].ToString());
 
             }
-            SBPro.Remove(SBPro.Length - 1, 1);
+            if (SBPro.Length > 1) SBPro.Remove(SBPro.Length - 1, 1);
             SBPro.Append("]");
 
         }

@@ -27,6 +27,8 @@ public partial class Ajax_myModify_PIC : System.Web.UI.Page
 
         //文件扩展名
         string extName = Path.GetExtension(myFileName);
+        if (Array.IndexOf(new string[] { ".jpg", ".jpeg", ".gif", ".png", ".bmp" }, extName.ToLower()) < 0)
+            return;
 
         //获取保存目录的物理路径
           String savePath = HttpContext.Current.Request.MapPath("headpic/");
