@@ -34,8 +34,9 @@ public partial class Ajax_mySend_list : System.Web.UI.Page
             }
 
             //获取页码
-            if (Request.QueryString["pageindex"] != null)
-                PageIndex = Convert.ToInt16(Request.QueryString["pageindex"]);
+            short index;
+            if (Request.QueryString["pageindex"] != null && short.TryParse(Request.QueryString["pageindex"], out index))
+                PageIndex = index;
 
             switch (classify)
             {
@@ -78,13 +79,13 @@ public partial class Ajax_mySend_list : System.Web.UI.Page
 
                 Ret.AppendFormat("'roomidx':'{0}',", r["roomidx"].ToString());
                 Ret.AppendFormat("'fromidx':'{0}',", r["toidx"].ToString());
-                Ret.AppendFormat("'giftname':'{0}',", r["gift_name"].ToString());
+                Ret.AppendFormat("'giftname':'{0}',", HttpUtility.JavaScriptStringEncode(r["gift_name"].ToString()));
                 Ret.AppendFormat("'pic':'{0}',", r["pic_url"].ToString());
                 Ret.AppendFormat("'time':'{0}',", r["insert_time"].ToString());
                 Ret.AppendFormat("'num':'{0}',", r["gif_num"].ToString());
                 Ret.AppendFormat("'bill':'{0}',", Convert.ToString(Math.Floor(bill)));
-                Ret.AppendFormat("'nickname':'{0}',", r["nickname"].ToString());
-                Ret.AppendFormat("'roomname':'{0}'", r["roomname"].ToString());
+                Ret.AppendFormat("'nickname':'{0}',", HttpUtility.JavaScriptStringEncode(r["nickname"].ToString()));
+                Ret.AppendFormat("'roomname':'{0}'", HttpUtility.JavaScriptStringEncode(r["roomname"].ToString()));
                 Ret.Append("}");
             }
             Ret.Append("]");

@@ -60,6 +60,9 @@ namespace Site.Tests
                 sender.Get("/MySend_List.aspx?classify=Today"));
             Assert.Matches($"'fromidx':'{from}',.*'bill':'135'", receiver.Get("/web/Ajax/myReceive/list.aspx?classify=Today"));   // 45% of 300
             Assert.Equal("[]", receiver.Get("/MySend_List.aspx"));
+            site.Sql($"UPDATE member SET nickname = 'Bo''s' WHERE idx IN ({from}, {to}); UPDATE room SET roomname = 'Bo''s' WHERE idx = {room}");
+            Assert.Contains("'nickname':'Bo\\u0027s','roomname':'Bo\\u0027s'", sender.Get("/MySend_List.aspx?classify=Today"));
+            Assert.Contains("'nickname':'Bo\\u0027s','roomname':'Bo\\u0027s'", receiver.Get("/web/Ajax/myReceive/list.aspx?classify=Today"));
         }
 
         [Fact]
@@ -105,6 +108,8 @@ namespace Site.Tests
             string list = owner.Get("/web_deploy/Ajax/myRoomTax_list.aspx?classify=Month");
             Assert.Matches($"^\\[{{'pageCount':'1'}},{{'toidx':'{guest}','fromidx':'{guest}','giftname':'游艇',.*'bill':'25',", list);   // 5%
             Assert.Equal(1, Rows(list));
+            site.Sql($"UPDATE member SET nickname = 'Bo''s' WHERE idx = {guest}");
+            Assert.Contains("'tonickname':'Bo\\u0027s','fromnickname':'Bo\\u0027s'", owner.Get("/web_deploy/Ajax/myRoomTax_list.aspx?classify=Month"));
         }
 
         [Fact]
@@ -180,6 +185,8 @@ namespace Site.Tests
             Assert.Contains("<span class=\"fee\">2</span>", page);
             string fee = b.Get("/app/Ajax/myRecord_list.aspx?classify=Fee");
             Assert.Matches("^\\[\\{'pic':'','time':'[^']+','liveurl':'(b|c).flv','liveid':'\\d+','type':'收费'", fee);
+            site.Sql($"UPDATE live SET liveTitle = 'Bo''s' WHERE memberidx = {idx} AND type = 1");
+            Assert.Contains("'title':'Bo\\u0027s'", b.Get("/app/Ajax/myRecord_list.aspx"));
             string liveid = Regex.Match(b.Get("/app/Ajax/myRecord_list.aspx"), "'liveid':'(\\d+)'").Groups[1].Value;
             Assert.Equal("没有成功删除！", other.Get("/app/Ajax/myRecord_DelRecord.aspx?liveid=" + liveid));   // not the other member's
             Assert.Equal("成功删除！", b.Get("/app/Ajax/myRecord_DelRecord.aspx?liveid=" + liveid));
@@ -197,6 +204,10 @@ namespace Site.Tests
             Assert.Equal("张三\t张三的房\t12345678901\t2", site.Sql($"SELECT realname, roomname, qq, nettype FROM room_apply WHERE memberidx = {idx}"));
             form[0].Item2 = "1";                                                   // no such member
             Assert.Equal("操作失败", b.Post("/web_deploy/Ajax/Ajax_room_apply.aspx", form));
+            int other = Member("apl").Item2;
+            form[0].Item2 = other.ToString();                                      // another member
+            Assert.Equal("操作失败", b.Post("/web_deploy/Ajax/Ajax_room_apply.aspx", form));
+            Assert.Equal("0", site.Sql($"SELECT COUNT(*) FROM room_apply WHERE memberidx = {other}"));
         }
 
         [Fact]
@@ -205,13 +216,15 @@ namespace Site.Tests
             var (b, idx) = Member("exc");
             site.Sql($"UPDATE member SET ownbill = 600 WHERE idx = {idx}");
             Assert.Contains("value=\"2\" onclick=\"f.totalScore.value='2000';f.totalstrname.value='MP4'\"", b.Get("/anchorcenter/change.aspx"));
-            (string, string)[] Form(string coins, string id, string name) => new[] { ("totalScore", coins), ("totalstrid", id), ("totalstrname", name),
-                ("realname", "李四"), ("address", "杭州"), ("phoneNo", "139"), ("QQ", "888") };
+            (string, string)[] Form(string coins, string id, string name, string qq = "888") => new[] { ("totalScore", coins), ("totalstrid", id), ("totalstrname", name),
+                ("realname", "李四"), ("address", "杭州"), ("phoneNo", "139"), ("QQ", qq) };
             Assert.StartsWith("<script>alert('您的货币不够,请重新选择！');</script>", b.Post("/anchorcenter/change.aspx", Form("2000", "2", "MP4")));
             Assert.Equal("600", site.Sql($"SELECT ownbill FROM member WHERE idx = {idx}"));
             Assert.StartsWith("<script>alert('兑换申请成功！请等待审核！');", b.Post("/anchorcenter/change.aspx", Form("500", "1", "抱枕")));
             Assert.Equal("100", site.Sql($"SELECT ownbill FROM member WHERE idx = {idx}"));
             Assert.Matches("<tr><td>测试昵称</td><td>抱枕</td><td>500</td>", b.Get("/anchorcenter/change.aspx"));
+            site.Sql($"UPDATE member SET ownbill = 500 WHERE idx = {idx}");
+            Assert.StartsWith("<script>alert('兑换申请成功！请等待审核！');", b.Post("/anchorcenter/change.aspx", Form("500", "1", "抱枕", "")));   // no QQ given
             Assert.Contains("<h2>充值</h2>", b.Get("/anchorcenter/pay.aspx"));
         }
 

@@ -66,7 +66,9 @@ public partial class Change : System.Web.UI.Page
         {
             Response.Redirect("/");
         }
-        int result = Facade.OtherSystem.MeberExchangeGift(loginid, UserId, strAddress, strName, strPhoneNum, numid, numname, totalCoin, int.Parse(strQQ));
+        int qq;
+        int.TryParse(strQQ, out qq);
+        int result = Facade.OtherSystem.MeberExchangeGift(loginid, UserId, strAddress, strName, strPhoneNum, numid, numname, totalCoin, qq);
         if (result == 0)
         {
             this.Page.Response.Write("<script>alert('您的货币不够,请重新选择！');</script>");

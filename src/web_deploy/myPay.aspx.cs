@@ -23,6 +23,7 @@ public partial class myPay : System.Web.UI.Page
         if (userid != "" && memid != 0)
         {
             DataTable dt = Facade.MemeberSystem.MemberInfo(memid);
+            if (dt.Rows.Count == 0) Response.Redirect("/");
             nickname = dt.Rows[0]["nickname"].ToString();
 
             rptAll.DataSource = Facade.MemeberSystem.MyPayAll(userid);

@@ -42,13 +42,13 @@ public partial class Ajax_myRecord_list : System.Web.UI.Page
             foreach (DataRow row in dtSource.Rows)
             {
                 jsonStr.Append("{");
-                jsonStr.AppendFormat("'pic':'{0}',", row["livePicurl"].ToString());
+                jsonStr.AppendFormat("'pic':'{0}',", HttpUtility.JavaScriptStringEncode(row["livePicurl"].ToString()));
                 jsonStr.AppendFormat("'time':'{0}',", row["insertTime"].ToString());
-                jsonStr.AppendFormat("'liveurl':'{0}',", row["live_url"].ToString());
+                jsonStr.AppendFormat("'liveurl':'{0}',", HttpUtility.JavaScriptStringEncode(row["live_url"].ToString()));
                 jsonStr.AppendFormat("'liveid':'{0}',", row["liveid"].ToString());
                 jsonStr.AppendFormat("'type':'{0}',", row["type_name"].ToString());
                 jsonStr.AppendFormat("'popularity':'{0}',", row["popularity"].ToString());
-                jsonStr.AppendFormat("'title':'{0}',", row["liveTitle"].ToString());
+                jsonStr.AppendFormat("'title':'{0}',", HttpUtility.JavaScriptStringEncode(row["liveTitle"].ToString()));
                 jsonStr.AppendFormat("'resumeCount':'{0}'", row["resumeCount"].ToString());
                 jsonStr.Append("},");
             }

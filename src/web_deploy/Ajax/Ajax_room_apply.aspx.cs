@@ -19,7 +19,7 @@ public partial class Ajax_room_apply : System.Web.UI.Page
         long qq = Convert.ToInt64( Request["QQ"] );
         int netType = int.Parse(Request["nettype"]);
         bool b = false;
-        if (RoomSystem.RoomApply(useridx, realname, roomname, phone, qq, netType) > 0)
+        if (useridx != 0 && useridx == Common.MediaUtil.ReturnMemberId() && RoomSystem.RoomApply(useridx, realname, roomname, phone, qq, netType) > 0)
             b = true;
         if (b)
             Response.Write("成功");

@@ -31,8 +31,9 @@ public partial class Ajax_myRoomTax_list : System.Web.UI.Page
             {
                 classify = Request.QueryString["classify"];
             }
-            if (Request.QueryString["pageindex"] != null)
-                PageIndex = Convert.ToInt16(Request.QueryString["pageindex"]);
+            short index;
+            if (Request.QueryString["pageindex"] != null && short.TryParse(Request.QueryString["pageindex"], out index))
+                PageIndex = index;
 
             switch (classify)
             {
@@ -73,12 +74,12 @@ public partial class Ajax_myRoomTax_list : System.Web.UI.Page
                 str.Append(",{");
                 str.AppendFormat("'toidx':'{0}',", item["toidx"].ToString());
                 str.AppendFormat("'fromidx':'{0}',", item["fromidx"].ToString());
-                str.AppendFormat("'giftname':'{0}',", item["gift_name"].ToString());
+                str.AppendFormat("'giftname':'{0}',", HttpUtility.JavaScriptStringEncode(item["gift_name"].ToString()));
                 str.AppendFormat("'pic':'{0}',", item["pic_url"].ToString());
                 str.AppendFormat("'time':'{0}','num':'{1}',", item["insert_time"].ToString(), item["gif_num"].ToString());
                 str.AppendFormat("'bill':'{0}',", Convert.ToString(Math.Floor(bill)));
-                str.AppendFormat("'tonickname':'{0}',", item["tonickname"].ToString());
-                str.AppendFormat("'fromnickname':'{0}'", item["fromnickname"].ToString());
+                str.AppendFormat("'tonickname':'{0}',", HttpUtility.JavaScriptStringEncode(item["tonickname"].ToString()));
+                str.AppendFormat("'fromnickname':'{0}'", HttpUtility.JavaScriptStringEncode(item["fromnickname"].ToString()));
                 str.Append("}");
             }
 

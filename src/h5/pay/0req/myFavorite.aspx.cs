@@ -22,7 +22,8 @@ public partial class myFavorite : System.Web.UI.Page
     {
         TopMyCenter1.Attributes.Add("TabIndex", "2");
         int tabindex = 0;
-        if (Request.QueryString["pageindex"] != null) tabindex = Convert.ToInt16(Request.QueryString["pageindex"]);
+        short index;
+        if (Request.QueryString["pageindex"] != null && short.TryParse(Request.QueryString["pageindex"], out index)) tabindex = index;
 
         string userid = Common.MediaUtil.ReturnUserID();
         int usermemberid = Common.MediaUtil.ReturnMemberId();
@@ -129,7 +130,7 @@ public partial class myFavorite : System.Web.UI.Page
            }
        }
 
-       if (Curpage == pageCount)
+       if (Curpage >= pageCount)
        {
            //下页,末页
            stringBuilder.Append("<span class=\"noPage\">下一页</span> &nbsp;");

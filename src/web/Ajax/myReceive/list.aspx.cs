@@ -32,8 +32,9 @@ public partial class Ajax_myReceive_list : System.Web.UI.Page
             {
                 classify = Request.QueryString["classify"];
             }
-            if (Request.QueryString["pageindex"] != null)
-                PageIndex = Convert.ToInt16(Request.QueryString["pageindex"]);
+            short index;
+            if (Request.QueryString["pageindex"] != null && short.TryParse(Request.QueryString["pageindex"], out index))
+                PageIndex = index;
 
             switch (classify)
             {
@@ -66,13 +67,13 @@ public partial class Ajax_myReceive_list : System.Web.UI.Page
                 sb.Append(",{");
                 sb.AppendFormat("'roomidx':'{0}',", dr["roomidx"].ToString());
                 sb.AppendFormat("'fromidx':'{0}',", dr["fromidx"].ToString());
-                sb.AppendFormat("'giftname':'{0}',", dr["gift_name"].ToString());
+                sb.AppendFormat("'giftname':'{0}',", HttpUtility.JavaScriptStringEncode(dr["gift_name"].ToString()));
                 sb.AppendFormat("'pic':'{0}',", dr["pic_url"].ToString());
                 sb.AppendFormat("'time':'{0}',", dr["insert_time"].ToString());
                 sb.AppendFormat("'num':'{0}',", dr["gif_num"].ToString());
                 sb.AppendFormat("'bill':'{0}',", Convert.ToString(Math.Floor(giftbill)));
-                sb.AppendFormat("'nickname':'{0}',", dr["nickname"].ToString());
-                sb.AppendFormat("'roomname':'{0}'", dr["roomname"].ToString());
+                sb.AppendFormat("'nickname':'{0}',", HttpUtility.JavaScriptStringEncode(dr["nickname"].ToString()));
+                sb.AppendFormat("'roomname':'{0}'", HttpUtility.JavaScriptStringEncode(dr["roomname"].ToString()));
                 sb.Append("}");
 
             }
