@@ -118,6 +118,7 @@ namespace Site.Tests
             string right = me.Substring(me.IndexOf("玫瑰榜16-30"), me.IndexOf("玫瑰巧克力榜") - me.IndexOf("玫瑰榜16-30"));
             Assert.StartsWith("玫瑰榜16-30</h3><p>16 ", right);
             Assert.Equal(3, Regex.Matches(right, "<p>").Count);                                  // rows 16-18
+            Assert.Contains(". 玫&lt;b&gt;友 (", right);
             Assert.Contains(Row(1, "板乙", c, 5), site.Browser().Get("/interactive/zt/writeValentinesDay2011/default.aspx"));
             string women = site.Browser().Get("/interactive/zt/womensday2011/default.aspx");
             Assert.Contains($"板乙 ({c}) 2</p>", women);

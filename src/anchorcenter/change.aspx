@@ -13,6 +13,6 @@
 <input type="submit" value="兑换" />
 </form>
 <asp:Repeater ID="rptItemLog" runat="server"><HeaderTemplate><table class="log"></HeaderTemplate>
-<ItemTemplate><tr><td><%# Eval("nickname") %></td><td><%# Eval("itemnames") %></td><td><%# Eval("coins") %></td><td><%# Eval("applytime") %></td></tr></ItemTemplate>
+<ItemTemplate><tr><td><%# HttpUtility.HtmlEncode(Eval("nickname")) %></td><td><%# Eval("itemnames") %></td><td><%# Eval("coins") %></td><td><%# Eval("applytime") %></td></tr></ItemTemplate>
 <FooterTemplate></table></FooterTemplate></asp:Repeater>
 </body></html>

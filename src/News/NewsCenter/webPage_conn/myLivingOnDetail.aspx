@@ -10,7 +10,7 @@
 <asp:Button ID="Button_Search" runat="server" Text="查询" OnClick="Button1_Click1" />
 <asp:Button ID="Button_returon" runat="server" Text="返回" OnClick="Button2_Click1" />
 <asp:Repeater ID="Repeater1" runat="server"><HeaderTemplate><table></HeaderTemplate>
-<ItemTemplate><tr><td><%# Eval("liveid") %></td><td><%# Eval("liveTitle") %></td><td><%# Eval("starttime") %></td><td><%# Eval("endtime") %></td><td><%# Eval("LiveMinute") %>分钟</td></tr></ItemTemplate>
+<ItemTemplate><tr><td><%# Eval("liveid") %></td><td><%# HttpUtility.HtmlEncode(Eval("liveTitle")) %></td><td><%# Eval("starttime") %></td><td><%# Eval("endtime") %></td><td><%# Eval("LiveMinute") %>分钟</td></tr></ItemTemplate>
 <FooterTemplate></table></FooterTemplate></asp:Repeater>
 <asp:Label ID="Label_Msg" runat="server" />
 <webdiyer:AspNetPager ID="AspNetPager1" runat="server" OnPageChanged="AspNetPager1_PageChanged" />

@@ -3,7 +3,7 @@
 <html><head><title>我收藏的房间</title></head><body>
 <uc:TopMyCenter ID="TopMyCenter1" runat="server" />
 <asp:Repeater ID="rptRoomFavorite" runat="server"><HeaderTemplate><table></HeaderTemplate>
-<ItemTemplate><tr class="room"><td><%# Eval("roomidx") %></td><td><%# Eval("roomname") %></td><td><%# Eval("nickname") %>(<%# Eval("memberidx") %>)</td>
+<ItemTemplate><tr class="room"><td><%# Eval("roomidx") %></td><td><%# HttpUtility.HtmlEncode(Eval("roomname")) %></td><td><%# HttpUtility.HtmlEncode(Eval("nickname")) %>(<%# Eval("memberidx") %>)</td>
 <td><a href="/web_deploy/tg/group/myFavorite_Ajax.aspx?idxfav=<%# Eval("roomidx") %>">删除</a></td></tr></ItemTemplate>
 <FooterTemplate></table></FooterTemplate></asp:Repeater>
 <div class="pager"><%= PageCode %></div>
