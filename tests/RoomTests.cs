@@ -15,7 +15,7 @@ namespace Site.Tests
         /// <summary>A new member with a room (the room's idx is the member's), logged in on b; gives the idx.</summary>
         int Host(Browser b, string prefix, int roomtype = 1, string nickname = "测试昵称")
         {
-            int idx = Named(b, prefix, nickname);
+            int idx = b.NewMember(SiteFixture.NewUserid(prefix), nickname: nickname);
             site.Sql($"INSERT INTO room (idx, memberidx, roomname, roomtype, chatServer) VALUES ({idx}, {idx}, '{prefix}房', {roomtype}, '127.0.0.1:5000;127.0.0.2:5000')");
             return idx;
         }
@@ -23,14 +23,6 @@ namespace Site.Tests
         /// <summary>The host goes live through Ajax_CreatRoom; gives the new show's id.</summary>
         static string GoLive(Browser b, int idx, string title, int liveType = 1) =>
             System.Text.RegularExpressions.Regex.Match(b.Get($"/web_deploy/Ajax/Ajax_CreatRoom.aspx?memberIdx={idx}&liveTitle={Uri.EscapeDataString(title)}&description=hi&liveType={liveType}"), "'liveidx':'(\\d+)'").Groups[1].Value;
-
-        /// <summary>A new member, registered through Reg.aspx with the nickname given and logged in on b; gives the idx.</summary>
-        int Named(Browser b, string prefix, string nickname)
-        {
-            string userid = SiteFixture.NewUserid(prefix);
-            Assert.Contains("注册成功", b.Register(userid, "secret1", nickname));
-            return int.Parse(site.Sql($"SELECT idx FROM member WHERE userid='{userid}'"));
-        }
 
         void Gift(int from, int to, int giftId, int num) =>
             site.Sql($"INSERT INTO giftlog (fromidx, toidx, roomidx, gift_id, num, coins) SELECT {from}, {to}, {to}, id, {num}, price * {num} FROM gift WHERE id = {giftId}");
@@ -43,7 +35,7 @@ namespace Site.Tests
             GoLive(h, host, "首页直播");
             int fan = site.Browser().NewMember(SiteFixture.NewUserid("hof"));
             Gift(fan, host, 1, 9);
-            int named = Named(site.Browser(), "hon", "小'明");
+            int named = site.Browser().NewMember(SiteFixture.NewUserid("hon"), nickname: "小'明");
             Gift(named, host, 1, 2);
             site.Sql("INSERT INTO bulletin (title, url) VALUES ('新春公告', '/news/1'); INSERT INTO topphoto (img_info, img_path) VALUES ('/ad/1', '/images/top1.jpg')");
             string page = site.Browser().Get("/_________/Web/ASPX/webSrc/default.aspx?type=2");
@@ -238,7 +230,7 @@ namespace Site.Tests
         {
             var h = site.Browser();
             int host = Host(h, "fan");
-            int a = Named(site.Browser(), "fna", "小'明"), c = site.Browser().NewMember(SiteFixture.NewUserid("fnc"));
+            int a = site.Browser().NewMember(SiteFixture.NewUserid("fna"), nickname: "小'明"), c = site.Browser().NewMember(SiteFixture.NewUserid("fnc"));
             Gift(a, host, 3, 2);
             Gift(c, host, 4, 1);
             site.Sql($"UPDATE giftlog SET sendtime = NOW() - INTERVAL 9 DAY WHERE fromidx = {c}");
@@ -254,7 +246,7 @@ namespace Site.Tests
             var h = site.Browser();
             int host = Host(h, "rec");
             string liveid = GoLive(h, host, "回看秀");
-            int fan = Named(site.Browser(), "rcf", "小'明");
+            int fan = site.Browser().NewMember(SiteFixture.NewUserid("rcf"), nickname: "小'明");
             Gift(fan, host, 2, 3);
             h.Get($"/web_deploy/Ajax/SaveLive.aspx?liveid={liveid}");
 
@@ -300,7 +292,7 @@ namespace Site.Tests
             site.Sql($"UPDATE member SET ownbill = 77 WHERE idx = {idx}");
             Assert.Contains($"var fishing = [{{state:'0',useridx:'{idx}',username:' 测试昵称',coin:'77',gamecoin:'100'}}];", b.Get("/fish/fish.aspx"));
             var n = site.Browser();
-            Assert.Contains($"useridx:'{Named(n, "fsn", "小'明")}',username:' 小\\u0027明',", n.Get("/fish/fish.aspx"));
+            Assert.Contains($"useridx:'{n.NewMember(SiteFixture.NewUserid("fsn"), nickname: "小'明")}',username:' 小\\u0027明',", n.Get("/fish/fish.aspx"));
         }
 
         /// <summary>Runs tests/mono/PagerAlbum.cs under Mono with the site library; gives its lines.</summary>

@@ -118,9 +118,9 @@ namespace Site.Tests
             Post("/web_deploy/Login.aspx", ("userid", userid), ("password", password));
 
         /// <summary>A new member, registered and logged in; gives the member's idx.</summary>
-        public int NewMember(string userid, string password = "secret1")
+        public int NewMember(string userid, string password = "secret1", string nickname = "测试昵称")
         {
-            Assert.Contains("注册成功", Register(userid, password));
+            Assert.Contains("注册成功", Register(userid, password, nickname));
             return int.Parse(site.Sql($"SELECT idx FROM member WHERE userid='{userid}'"));
         }
 
