@@ -1,4 +1,4 @@
--- Payments (issue 8): the orders of every channel live in payorder (01_core.sql); here the payer's area and the procedures.
+-- Payments: the orders of every channel live in payorder (01_core.sql); here the payer's area and the procedures.
 -- A recharge gives 800 coins a yuan; a VIP upgrade, or the SMS monthly VIP, gives VIP by the amount (the offers of Pay_Bill_Mobile01):
 -- 30 a month, 50 half a year, 100 a year, 300 for life. Those offers give both: a recharge of 30, 50, 100 or 300 also that VIP,
 -- a VIP upgrade of 50, 100 or 300 also 800 coins a yuan. A paid order gives them once.
