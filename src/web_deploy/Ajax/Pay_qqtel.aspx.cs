@@ -13,12 +13,12 @@ public partial class Ajax_Pay_qqtel : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         string mIp = Request.Form["mip"].ToString();
-        string ntrance = Request.Form["umserid"].ToString();
+        string userId = Request.Form["umserid"].ToString();
         int mPid = Convert.ToInt32(Request.Form["mpid"].ToString());
         string mproName = Request.Form["mpro"].ToString();
         string mqq = Request.Form["mqq"].ToString();      
         string mtel = Request.Form["mtel"].ToString();
         string msgtraceID = Request.Form["mbillno"].ToString();
-        OrderSystem.Insert_UserArea2(mIp, ntrance, mPid, mproName, msgtraceID, mqq, mtel);
+        OrderSystem.Insert_UserArea2(mIp, userId, mPid, mproName, msgtraceID, mqq, mtel);
     }
 }
