@@ -12,7 +12,7 @@ public partial class Ajax_myModify_PWD : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        int intaa = 0;
+        int result = 0;
         string str_ip = System.Web.HttpContext.Current.Request.UserHostAddress;
 
         string userID = Common.MediaUtil.ReturnUserID();
@@ -29,8 +29,8 @@ public partial class Ajax_myModify_PWD : System.Web.UI.Page
             strNewPWD = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(strNewPWD, "md5");
             strOldPWD = strOldPWD.ToLower();
             strNewPWD = strNewPWD.ToLower();
-            intaa = MemeberSystem.UpdatePWD(memberID, strOldPWD, strNewPWD, str_ip);
-            switch (intaa)
+            result = MemeberSystem.UpdatePWD(memberID, strOldPWD, strNewPWD, str_ip);
+            switch (result)
             {
                 case 0:
                     Response.Write("成功修改");
