@@ -22,8 +22,7 @@ public partial class Ajax_AddFavorite : System.Web.UI.Page
         if (userId != "" && userIdx != 0)
         {
             int msg = MemeberSystem.AddRoomFavorite(userIdx, roomId);
-            bool retbool = Convert.ToBoolean(msg);
-            if (retbool)
+            if (Convert.ToBoolean(msg))
                 Response.Write("收藏成功");
             else
                 Response.Write("没有被收藏");
