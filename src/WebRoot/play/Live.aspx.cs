@@ -45,8 +45,7 @@ public class play_Live : System.Web.UI.Page
         }
         if (Cache["live_dtRoomInfo_" + roomidx] == null)
         {
-            string cacheName = "live_dtRoomInfo_" + roomidx;
-            Cache.Insert(cacheName, Facade.RoomSystem.GetRoomInfoByIdx(roomidx), null, DateTime.Now.AddMinutes(1), System.Web.Caching.Cache.NoSlidingExpiration);
+            Cache.Insert("live_dtRoomInfo_" + roomidx, Facade.RoomSystem.GetRoomInfoByIdx(roomidx), null, DateTime.Now.AddMinutes(1), System.Web.Caching.Cache.NoSlidingExpiration);
         }
         this.dtRoomInfo = (DataTable)Cache["live_dtRoomInfo_" + roomidx];
         if (dtRoomInfo.Rows.Count < 1)

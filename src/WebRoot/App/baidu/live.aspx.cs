@@ -39,8 +39,7 @@ public class App_baidu_live : System.Web.UI.Page
 
         if (Cache["live_dtRoomInfo_" + roomidx] == null)
         {
-            string cacheName = "live_dtRoomInfo_" + roomidx;
-            Cache.Insert(cacheName, Facade.RoomSystem.GetRoomInfoByIdx(roomidx), null, DateTime.Now.AddMinutes(1), System.Web.Caching.Cache.NoSlidingExpiration);
+            Cache.Insert("live_dtRoomInfo_" + roomidx, Facade.RoomSystem.GetRoomInfoByIdx(roomidx), null, DateTime.Now.AddMinutes(1), System.Web.Caching.Cache.NoSlidingExpiration);
         }
         GetCookie();
 

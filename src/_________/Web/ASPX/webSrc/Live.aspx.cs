@@ -48,8 +48,7 @@ public partial class Live : System.Web.UI.Page, IRequiresSessionState
 
         if (Cache["live_dtRoomInfo_" + roomidx] == null)
         {
-            string cacheName = "live_dtRoomInfo_" + roomidx;
-            Cache.Insert(cacheName, RoomSystem.GetRoomInfoByIdx(roomidx), null, DateTime.Now.AddMinutes(1), System.Web.Caching.Cache.NoSlidingExpiration);
+            Cache.Insert("live_dtRoomInfo_" + roomidx, RoomSystem.GetRoomInfoByIdx(roomidx), null, DateTime.Now.AddMinutes(1), System.Web.Caching.Cache.NoSlidingExpiration);
         }
 
         dtRoomInfo = (DataTable)Cache["live_dtRoomInfo_" + roomidx];
@@ -72,8 +71,7 @@ public partial class Live : System.Web.UI.Page, IRequiresSessionState
             //直播房间系统 2012年9月14日14:22:00
             chatServer = row["chatServer"].ToString();
 
-            string url = chatServer;
-            string[] chatservs = url.Split(';');
+            string[] chatservs = chatServer.Split(';');
             string main = ConfigurationSettings.AppSettings.Get("chatserv");
             if (main == "0")
             {
