@@ -21,9 +21,9 @@ public partial class Ajax_mySend_list : System.Web.UI.Page
         DataTable dt = new System.Data.DataTable();
        
         string userID = Common.MediaUtil.ReturnUserID();
-        int   nType = Common.MediaUtil.ReturnMemberId();
+        int   usermemberid = Common.MediaUtil.ReturnMemberId();
 
-        if (userID != "" && nType != 0)
+        if (userID != "" && usermemberid != 0)
         {
             string classify = "all";
 
@@ -41,16 +41,16 @@ public partial class Ajax_mySend_list : System.Web.UI.Page
             switch (classify)
             {
                 case "Today":
-                    dt = Facade.InteractiveSystem.MySentToday(nType, PageIndex, PageSize, out ReCount);
+                    dt = Facade.InteractiveSystem.MySentToday(usermemberid, PageIndex, PageSize, out ReCount);
                     break;
                 case "Week":
-                    dt = Facade.InteractiveSystem.MySentTheWeek(nType, PageIndex, PageSize, out ReCount);
+                    dt = Facade.InteractiveSystem.MySentTheWeek(usermemberid, PageIndex, PageSize, out ReCount);
                     break;
                 case "Month":
-                    dt = Facade.InteractiveSystem.MySentTheMonth(nType, PageIndex, PageSize, out ReCount);
+                    dt = Facade.InteractiveSystem.MySentTheMonth(usermemberid, PageIndex, PageSize, out ReCount);
                     break;
                 default:
-                    dt = Facade.InteractiveSystem.MySentAll(nType, PageIndex, PageSize, out ReCount);
+                    dt = Facade.InteractiveSystem.MySentAll(usermemberid, PageIndex, PageSize, out ReCount);
                     break;
             }
             
