@@ -21,16 +21,16 @@ public partial class myFavorite : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         TopMyCenter1.Attributes.Add("TabIndex", "2");
-        int tabindex = 0;
+        int pageIndex = 0;
         short index;
-        if (Request.QueryString["pageindex"] != null && short.TryParse(Request.QueryString["pageindex"], out index)) tabindex = index;
+        if (Request.QueryString["pageindex"] != null && short.TryParse(Request.QueryString["pageindex"], out index)) pageIndex = index;
 
         string userid = Common.MediaUtil.ReturnUserID();
         int usermemberid = Common.MediaUtil.ReturnMemberId();
         if (userid != "" && usermemberid != 0)
         {
             int recordCount =  0;
-            rptRoomFavorite.DataSource = MemeberSystem.RoomFavoriteList(usermemberid, tabindex, PageSize, out recordCount);
+            rptRoomFavorite.DataSource = MemeberSystem.RoomFavoriteList(usermemberid, pageIndex, PageSize, out recordCount);
             rptRoomFavorite.DataBind();
             int pageCount;
             if (recordCount % PageSize == 0)
@@ -41,7 +41,7 @@ public partial class myFavorite : System.Web.UI.Page
             {
                 pageCount = (recordCount / PageSize) + 1;
             }
-            PageCode = GetButtonStatus(pageCount, recordCount, ( tabindex + 1 ));       
+            PageCode = GetButtonStatus(pageCount, recordCount, ( pageIndex + 1 ));       
         }
         else
         {
