@@ -62,36 +62,36 @@ public class Mob_PostInfo : System.Web.UI.Page
              
 
 
-        string url = "102";
+        string goodsid = "102";
         string serviceid = "0";
         string stype = "0";
 
 
         if (amount == 10)
         {
-            url = "102";
+            goodsid = "102";
             serviceid="0";
             stype = "0"; 
         }
         if (amount == 20)
         {
-            url = "202";
+            goodsid = "202";
             serviceid = "100001";
             stype = "0";
         }
         if (amount == 30)
         {
-            url = "302";
+            goodsid = "302";
             serviceid = "100002";
             stype = "0";
         }
         if (amount == 99)
         {
-            url = "550012";
+            goodsid = "550012";
             serviceid = "0";
             stype = "1";
         }
-        AddUserMoney(url, cardno, id.ToString(), serviceid, stype);
+        AddUserMoney(goodsid, cardno, id.ToString(), serviceid, stype);
                     
 
 
@@ -99,7 +99,7 @@ public class Mob_PostInfo : System.Web.UI.Page
     }
 
 
-    public int AddUserMoney(string ntype, string mobile, string sidx, string servers, string stype)
+    public int AddUserMoney(string goodsid, string mobile, string sidx, string servers, string stype)
     {
         string  key = "YOUR_SIGN_KEY";          
         string v_strvar = mobile + sidx + key;
@@ -107,7 +107,7 @@ public class Mob_PostInfo : System.Web.UI.Page
         try
         {
 
-            HttpWebRequest wr = (HttpWebRequest)HttpWebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["smsgateway"] + "?SPID=YOUR_SPID&goodsid=" + ntype + "&mobile=" + mobile + "&ORDERID="+sidx+"&IS_SUB=" + stype + "&serviceid=" + servers + "");
+            HttpWebRequest wr = (HttpWebRequest)HttpWebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["smsgateway"] + "?SPID=YOUR_SPID&goodsid=" + goodsid + "&mobile=" + mobile + "&ORDERID="+sidx+"&IS_SUB=" + stype + "&serviceid=" + servers + "");
             HttpWebResponse httpResponse = (HttpWebResponse)wr.GetResponse();
 
             Stream receiveStream = httpResponse.GetResponseStream();
@@ -127,7 +127,7 @@ public class Mob_PostInfo : System.Web.UI.Page
             {
                return 1;
             }
-            wr = (HttpWebRequest)HttpWebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["smsgateway"] + "?SPID=YOUR_SPID&goodsid=" + ntype + "&mobile=" + mobile + "&ORDERID=" + sidx + "&IS_SUB=" + stype + "&serviceid=" + servers + "");
+            wr = (HttpWebRequest)HttpWebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["smsgateway"] + "?SPID=YOUR_SPID&goodsid=" + goodsid + "&mobile=" + mobile + "&ORDERID=" + sidx + "&IS_SUB=" + stype + "&serviceid=" + servers + "");
             httpResponse = (HttpWebResponse)wr.GetResponse();
 
             receiveStream = httpResponse.GetResponseStream();
