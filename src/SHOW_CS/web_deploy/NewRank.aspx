@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Src="NewRank.aspx.cs" Inherits="valsania.NewRank" %>
+<%@ Page Language="C#" Src="NewRank.aspx.cs" Inherits="SHOW_CS.NewRank" %>
 <%@ Register Src="~/web/___/zt/Bar_Header.ascx" TagPrefix="uc" TagName="Header" %>
 <%@ Register Src="~/web/___/zt/Bar_CopyRight.ascx" TagPrefix="uc" TagName="CopyRight" %>
 <html><head><title>排行榜</title></head><body>

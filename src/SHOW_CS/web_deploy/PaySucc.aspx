@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Src="PaySucc.aspx.cs" Inherits="valsania.PaySucc" %>
+<%@ Page Language="C#" Src="PaySucc.aspx.cs" Inherits="SHOW_CS.PaySucc" %>
 <%@ Register Src="~/web/___/zt/Bar_TopMyCenter.ascx" TagPrefix="uc" TagName="TopMyCenter" %>
 <%@ Register Src="~/web/___/zt/Bar_CopyRight.ascx" TagPrefix="uc" TagName="CopyRight" %>
 <html><head><title>支付成功</title></head><body>

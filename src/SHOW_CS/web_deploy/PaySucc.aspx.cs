@@ -1,4 +1,4 @@
-namespace valsania
+namespace SHOW_CS
 {
     using Common;
     using Facade;

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Src="myReceive.aspx.cs" Inherits="valsania.myReceive" %>
+<%@ Page Language="C#" Src="myReceive.aspx.cs" Inherits="SHOW_CS.myReceive" %>
 <%@ Register Src="~/web/___/zt/Bar_TopMyCenter.ascx" TagPrefix="uc" TagName="TopMyCenter" %>
 <%@ Register Src="~/web/___/zt/Bar_CopyRight.ascx" TagPrefix="uc" TagName="CopyRight" %>
 <html><head><title>我收到的礼物</title></head><body>
