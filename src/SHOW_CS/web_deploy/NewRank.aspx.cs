@@ -282,8 +282,8 @@ namespace SHOW_CS
             string gift = "1,2,3,4,5,8,9,21,35,37";
             DataTable first = new DataTable();
             DataTable dt = new DataTable();
-            int day = System.Convert.ToInt32(System.DateTime.Now.Day.ToString());
-            int hour = System.Convert.ToInt32(System.DateTime.Now.Hour.ToString());
+            int day = System.DateTime.Now.Day;
+            int hour = System.DateTime.Now.Hour;
             if (!((day == 1) || (day == 11) || (day == 21) || (day == 31)) && (hour == 10) && (base.Cache["rank_top1byitem"] == null))
             {
                 this.setCache("top1byitem", dt);
@@ -308,7 +308,7 @@ namespace SHOW_CS
         public int Selecttop(string uid, int giftid)
         {
             DateTime time = DateTime.Now;
-            int day = System.Convert.ToInt32(time.Day);
+            int day = time.Day;
             DateTime now = DateTime.Now;
             if ((day >= 1) && (day <= 10))
             {

@@ -25,7 +25,7 @@ public partial class Rank : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        (header1 as Bar_Header).Attributes.Add("TabIndex", "4");
+        header1.Attributes.Add("TabIndex", "4");
         GetRank();
     }
     #region----set cache
@@ -454,7 +454,7 @@ public partial class Rank : System.Web.UI.Page
     public string Shows(string idx, string giftid)
     {
         string html = string.Empty;
-        DataTable resultStat = Mail.Select_MemberStateOfStar(int.Parse(idx.ToString()), int.Parse(giftid.ToString()));
+        DataTable resultStat = Mail.Select_MemberStateOfStar(int.Parse(idx), int.Parse(giftid));
         int countConWeekStar = 1;
         string giftCountStr = string.Empty;
         if (resultStat != null && resultStat.Rows.Count > 0)
