@@ -119,11 +119,9 @@ namespace SHOW_CS
             if ((dtItemTop1Rank != null) && (dtItemTop1Rank.Rows.Count > 0))
             {
                 String tmpidx = "";
-                String tmpgift_id = "";
                 for (int count = 0; count < dtItemTop1Rank.Rows.Count; count++)
                 {
                     tmpidx = dtItemTop1Rank.Rows[count]["toidx"].ToString();
-                    tmpgift_id = dtItemTop1Rank.Rows[count]["gift_id"].ToString();
                     switch (System.Convert.ToInt32(dtItemTop1Rank.Rows[count]["gift_id"].ToString()))
                     {
                         case 1:
@@ -325,27 +323,14 @@ namespace SHOW_CS
                 time = DateTime.Now;
                 now = time.AddDays((double)((-System.DateTime.Now.Day + 21)));
             }
-            DateTime time3 = now;
             time = DateTime.Now;
-            DataTable first = Mail.SelectTop(time3.ToString("yyyy-MM-dd"), time.ToString("yyyy-MM-dd") + " 23:59:59");
-            DateTime date = now.AddDays(-10.0);
-            DateTime time5 = now.AddDays(-1.0);
-            DateTime d = now.AddDays(-20.0);
-            DateTime time7 = now.AddDays(-11.0);
-            DateTime time9 = now.AddDays(-30.0);
-            DateTime time11 = now.AddDays(-21.0);
-            DateTime time13 = now.AddDays(-40.0);
-            DateTime time15 = now.AddDays(-31.0);
-            DateTime time17 = now.AddDays(-50.0);
-            DateTime time19 = now.AddDays(-41.0);
-            DateTime time21 = now.AddDays(-60.0);
-            DateTime time23 = now.AddDays(-51.0);
-            DataTable dt1 = Mail.SelectTop(date.ToString("yyyy-MM-dd"), time5.ToString("yyyy-MM-dd") + " 23:59:59");
-            DataTable dt2 = Mail.SelectTop(d.ToString("yyyy-MM-dd"), time7.ToString("yyyy-MM-dd") + " 23:59:59");
-            DataTable dt3 = Mail.SelectTop(time9.ToString("yyyy-MM-dd"), time11.ToString("yyyy-MM-dd") + " 23:59:59");
-            DataTable dt4 = Mail.SelectTop(time13.ToString("yyyy-MM-dd"), time15.ToString("yyyy-MM-dd") + " 23:59:59");
-            DataTable dt5 = Mail.SelectTop(time17.ToString("yyyy-MM-dd"), time19.ToString("yyyy-MM-dd") + " 23:59:59");
-            DataTable dt6 = Mail.SelectTop(time21.ToString("yyyy-MM-dd"), time23.ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable first = Mail.SelectTop(now.ToString("yyyy-MM-dd"), time.ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable dt1 = Mail.SelectTop(now.AddDays(-10.0).ToString("yyyy-MM-dd"), now.AddDays(-1.0).ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable dt2 = Mail.SelectTop(now.AddDays(-20.0).ToString("yyyy-MM-dd"), now.AddDays(-11.0).ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable dt3 = Mail.SelectTop(now.AddDays(-30.0).ToString("yyyy-MM-dd"), now.AddDays(-21.0).ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable dt4 = Mail.SelectTop(now.AddDays(-40.0).ToString("yyyy-MM-dd"), now.AddDays(-31.0).ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable dt5 = Mail.SelectTop(now.AddDays(-50.0).ToString("yyyy-MM-dd"), now.AddDays(-41.0).ToString("yyyy-MM-dd") + " 23:59:59");
+            DataTable dt6 = Mail.SelectTop(now.AddDays(-60.0).ToString("yyyy-MM-dd"), now.AddDays(-51.0).ToString("yyyy-MM-dd") + " 23:59:59");
             return this.Selecttop2(uid, giftid, dt1, dt2, dt3, first, dt4, dt5, dt6);
         }
 
@@ -361,9 +346,7 @@ namespace SHOW_CS
             int num8 = 0;
             if ((dtfirst != null) && (dtfirst.Rows.Count > 0))
             {
-                string input = dtfirst.Rows[0]["name"].ToString();
-                char[] separator = new char[] { System.Convert.ToChar(",") };
-                string[] strArray = input.Split(separator);
+                string[] strArray = dtfirst.Rows[0]["name"].ToString().Split(',');
                 int index = 0;
                 int num10 = 1;
                 for (int i = 0; i < (strArray.Length / 2); i++)
@@ -382,9 +365,7 @@ namespace SHOW_CS
             }
             if ((dt1 != null) && (dt1.Rows.Count > 0))
             {
-                string str2 = dt1.Rows[0]["name"].ToString();
-                char[] chArray2 = new char[] { System.Convert.ToChar(",") };
-                string[] strArray2 = str2.Split(chArray2);
+                string[] strArray2 = dt1.Rows[0]["name"].ToString().Split(',');
                 int num13 = 0;
                 int num14 = 1;
                 for (int j = 0; j < (strArray2.Length / 2); j++)
@@ -403,9 +384,7 @@ namespace SHOW_CS
             }
             if ((dt2 != null) && (dt2.Rows.Count > 0))
             {
-                string str3 = dt2.Rows[0]["name"].ToString();
-                char[] chArray3 = new char[] { System.Convert.ToChar(",") };
-                string[] strArray3 = str3.Split(chArray3);
+                string[] strArray3 = dt2.Rows[0]["name"].ToString().Split(',');
                 int num16 = 0;
                 int num17 = 1;
                 for (int k = 0; k < (strArray3.Length / 2); k++)
@@ -424,9 +403,7 @@ namespace SHOW_CS
             }
             if ((dt3 != null) && (dt3.Rows.Count > 0))
             {
-                string str4 = dt3.Rows[0]["name"].ToString();
-                char[] chArray4 = new char[] { System.Convert.ToChar(",") };
-                string[] strArray4 = str4.Split(chArray4);
+                string[] strArray4 = dt3.Rows[0]["name"].ToString().Split(',');
                 int num19 = 0;
                 int num20 = 1;
                 for (int m = 0; m < (strArray4.Length / 2); m++)
@@ -445,9 +422,7 @@ namespace SHOW_CS
             }
             if ((dt4 != null) && (dt4.Rows.Count > 0))
             {
-                string str5 = dt4.Rows[0]["name"].ToString();
-                char[] chArray5 = new char[] { System.Convert.ToChar(",") };
-                string[] strArray5 = str5.Split(chArray5);
+                string[] strArray5 = dt4.Rows[0]["name"].ToString().Split(',');
                 int num22 = 0;
                 int num23 = 1;
                 for (int n = 0; n < (strArray5.Length / 2); n++)
@@ -466,9 +441,7 @@ namespace SHOW_CS
             }
             if ((dt5 != null) && (dt5.Rows.Count > 0))
             {
-                string str7 = dt5.Rows[0]["name"].ToString();
-                char[] chArray6 = new char[] { System.Convert.ToChar(",") };
-                string[] strArray6 = str7.Split(chArray6);
+                string[] strArray6 = dt5.Rows[0]["name"].ToString().Split(',');
                 int num25 = 0;
                 int num26 = 1;
                 for (int num27 = 0; num27 < (strArray6.Length / 2); num27++)
@@ -487,9 +460,7 @@ namespace SHOW_CS
             }
             if ((dt6 != null) && (dt6.Rows.Count > 0))
             {
-                string str9 = dt6.Rows[0]["name"].ToString();
-                char[] chArray7 = new char[] { System.Convert.ToChar(",") };
-                string[] strArray7 = str9.Split(chArray7);
+                string[] strArray7 = dt6.Rows[0]["name"].ToString().Split(',');
                 int num28 = 0;
                 int num29 = 1;
                 for (int num30 = 0; num30 < (strArray7.Length / 2); num30++)
@@ -539,8 +510,7 @@ namespace SHOW_CS
 
         private string Show(int i)
         {
-            string str = "";
-            str = "<div class='jiangbei'>";
+            string str = "<div class='jiangbei'>";
             for (int j = 0; j < i; j++)
             {
                 str = str + "<img src='http://sr.show.example/images/rank/jiangbei.gif' />";
@@ -556,8 +526,7 @@ namespace SHOW_CS
             {
                 num = System.Convert.ToInt32(table.Rows[0]["idxstate"].ToString());
             }
-            string str = "";
-            str = "<div class='jiangbei'>";
+            string str = "<div class='jiangbei'>";
             for (int i = 0; i < num; i++)
             {
                 str = str + "<img src='http://sr.show.example/images/rank/jiangbei.gif' />";
@@ -568,8 +537,7 @@ namespace SHOW_CS
         public string RoomName(object obj)
         {
             string str = obj.ToString();
-            int length = str.Length;
-            if (length <= 6)
+            if (str.Length <= 6)
             {
                 return str;
             }

@@ -31,10 +31,7 @@ namespace SHOW_CS
 
         protected void Button_Search_Click(object sender, EventArgs e)
         {
-            string safeWString = this.TextBox_from.Text;
-            string str2 = this.TextBox_to.Text + " 23:59:59";
-            DataTable userGiftInfo = MemeberSystem.getUserGiftInfo(this.userToIdx, safeWString, str2);
-            this.Repeater1.DataSource = userGiftInfo;
+            this.Repeater1.DataSource = MemeberSystem.getUserGiftInfo(this.userToIdx, this.TextBox_from.Text, this.TextBox_to.Text + " 23:59:59");
             this.Repeater1.DataBind();
         }
 
@@ -60,8 +57,7 @@ namespace SHOW_CS
             this.GetData();
             if (!base.Page.IsPostBack)
             {
-                DateTime now = DateTime.Now;
-                string text = now.ToString("yyyy-MM-dd");
+                string text = DateTime.Now.ToString("yyyy-MM-dd");
                 this.TextBox_from.Text = text;
                 this.TextBox_to.Text = text;
             }
