@@ -14,29 +14,24 @@ public partial class zt_Christmas2010 : System.Web.UI.Page
             string endDate = "2010-12-30 23:59:59";
 
             //  礼物周星排行（所有平台）
-            DataTable DTReceieve1 = objC2010.Select_TopReceiveGift(5, 31, startDate, endDate);
-            Repeater1.DataSource = DTReceieve1;
+            Repeater1.DataSource = objC2010.Select_TopReceiveGift(5, 31, startDate, endDate);
             Repeater1.DataBind();
 
             //  礼物周星排行（qq平台）
-            DataTable DTReceieve2 = objC2010.Select_TopReceiveGift(5, 7, startDate, endDate);
-            Repeater2.DataSource = DTReceieve2;
+            Repeater2.DataSource = objC2010.Select_TopReceiveGift(5, 7, startDate, endDate);
             Repeater2.DataBind();
 
             //  礼物周星排行（配配平台）
-            DataTable DTReceieve3 = objC2010.Select_TopReceiveGift(5, 6, startDate, endDate);
-            Repeater3.DataSource = DTReceieve3;
+            Repeater3.DataSource = objC2010.Select_TopReceiveGift(5, 6, startDate, endDate);
             Repeater3.DataBind();
 
 
             //  礼物赠送排行（所有平台）
-            DataTable DTSend1 = objC2010.Select_TopSendGift(5, 31, startDate, endDate);
-            Repeater4.DataSource = DTSend1;
+            Repeater4.DataSource = objC2010.Select_TopSendGift(5, 31, startDate, endDate);
             Repeater4.DataBind();
 
             //  礼物赠送排行（qq平台）
-            DataTable DTSend2 = objC2010.Select_TopSendGift(5, 7, startDate, endDate);
-            Repeater5.DataSource = DTSend2;
+            Repeater5.DataSource = objC2010.Select_TopSendGift(5, 7, startDate, endDate);
             Repeater5.DataBind();
 
             //  礼物赠送排行（配配平台）

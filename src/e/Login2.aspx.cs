@@ -58,8 +58,7 @@ public class Tg_singcompition_Login2 : System.Web.UI.Page
                     Facade.MemeberSystem.WriteLoginInfo(Response, Request);
 
                     passport = Common.MediaUtil.ReturnUserID();
-                    int id = Common.MediaUtil.ReturnMemberId();
-                    string memberid = id.ToString();
+                    string memberid = Common.MediaUtil.ReturnMemberId().ToString();
                    
 
                     if (passport != "" && memberid != "")
@@ -78,8 +77,7 @@ public class Tg_singcompition_Login2 : System.Web.UI.Page
         else
         {
             string passport = Common.MediaUtil.ReturnUserID();
-            int id = Common.MediaUtil.ReturnMemberId();
-            string memberid = id.ToString();
+            string memberid = Common.MediaUtil.ReturnMemberId().ToString();
             if(passport!="" && memberid!="")
             {
                 IsVisibel("info");

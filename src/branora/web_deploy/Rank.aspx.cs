@@ -87,8 +87,6 @@ public partial class Rank : System.Web.UI.Page
         {
             for (int j = 0; j < upresult.Rows.Count; j++)
             {
-                String idname = upresult.Rows[j]["toidx"].ToString();
-                string strsid = upresult.Rows[j]["id"].ToString();
                 int sid = Convert.ToInt32(upresult.Rows[j]["id"].ToString());
                 switch (sid)
                 {
@@ -150,8 +148,6 @@ public partial class Rank : System.Web.UI.Page
         {
             for (int j = 0; j < upresult2.Rows.Count; j++)
             {
-                String idname = upresult2.Rows[j]["idx"].ToString();
-                string strsid = upresult2.Rows[j]["id"].ToString();
                 int sid = Convert.ToInt32(upresult2.Rows[j]["id"].ToString());
                 switch (sid)
                 {
@@ -213,8 +209,6 @@ public partial class Rank : System.Web.UI.Page
         {
             for (int j = 0; j < upresult3.Rows.Count; j++)
             {
-                String idname = upresult3.Rows[j]["fromIDX"].ToString();
-                string strsid = upresult3.Rows[j]["id"].ToString();
                 int sid = Convert.ToInt32(upresult3.Rows[j]["id"].ToString());
                 switch (sid)
                 {
@@ -285,8 +279,6 @@ public partial class Rank : System.Web.UI.Page
         {
             for (int j = 0; j < upresult4.Rows.Count; j++)
             {
-                String idname = upresult4.Rows[j]["toidx"].ToString();
-                string strsid = upresult4.Rows[j]["gift_id"].ToString();
                 int sid = Convert.ToInt32(upresult4.Rows[j]["gift_id"].ToString());
                 switch (sid)
                 {

@@ -48,8 +48,7 @@ public partial class Ajax_RecordVideo_GiftList:System.Web.UI.Page
         string whereFilter = "rowNo>={0} and rowNo<={1}";
         pageStart = pageIndex * pageSize;
         string filter = string.Format(whereFilter, pageStart.ToString(), pageEnd.ToString());
-        DataTable dtDous = new DataTable();
-        dtDous=dtGift.Clone();
+        DataTable dtDous = dtGift.Clone();
 
         DataRow[] dr= dtGift.Select(filter);
         foreach(DataRow drDus in dr)

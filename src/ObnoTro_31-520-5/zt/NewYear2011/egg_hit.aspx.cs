@@ -131,7 +131,6 @@ public partial class zt_NewYear2011_egg_hit : System.Web.UI.Page
         {
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                double d = dt.Rows[i]["gailu"]==DBNull.Value ? 0 : Convert.ToDouble(dt.Rows[i]["gailu"]);
                 if (num > GetBeforeGL(dt, i) * size && num <= GetBeforeGL(dt, i + 1) * size)
                 {
                     result = Convert.ToInt32(dt.Rows[i]["ZhongjiangDengJi"]);

@@ -23,8 +23,7 @@ public partial class ActionCenter_ActionCenterList : System.Web.UI.Page
         {
             Session["type"] = "stop";
         }
-        DateTime dt = DateTime.Now;
-        string sys_date = dt.ToString("yyyy-MM-dd");
+        string sys_date = DateTime.Now.ToString("yyyy-MM-dd");
         System.Data.DataSet ds = new System.Data.DataSet();
         if (Request.QueryString["pageindex"] != null)
         {
@@ -78,7 +77,6 @@ public partial class ActionCenter_ActionCenterList : System.Web.UI.Page
     // 显示按钮状态
     public static string GetButtonStatus(int pageCount, int recordCount, int Curpage)
     {
-        string _PagerHtmlCodeStr = string.Empty;
         StringBuilder sbHTMLCode = new StringBuilder();
 
         if (Curpage == 1)

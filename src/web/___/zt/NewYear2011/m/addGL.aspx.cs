@@ -11,8 +11,7 @@ public partial class zt_NewYear2011_m_addGL : System.Web.UI.Page
     {
         if (!Page.IsPostBack)
         {
-            DataTable dt = ny2011.GetJiangPin();
-            DropDownList1.DataSource = dt;
+            DropDownList1.DataSource = ny2011.GetJiangPin();
             DropDownList1.DataValueField = "id";
             DropDownList1.DataTextField = "miaoshu";
             DropDownList1.DataBind();
