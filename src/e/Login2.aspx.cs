@@ -31,12 +31,12 @@ public class Tg_singcompition_Login2 : System.Web.UI.Page
             }
             else
             {
-                if (Session["validateNum"] == null || Request.Form["vcode"].ToString().ToLower() != Session["validateNum"].ToString().ToLower())
+                if (Session["validateNum"] == null || Request.Form["vcode"].ToLower() != Session["validateNum"].ToString().ToLower())
                 {
                     Response.Write("<script language = 'javascript'>alert('验证码错误！');window.history.back(-1);</script>");
                     return;
                 }
-                string passport = Request.Form["userid"].ToString();
+                string passport = Request.Form["userid"];
 
                 string ip = System.Web.HttpContext.Current.Request.UserHostAddress;
                 int minnum = 0;
@@ -65,7 +65,7 @@ public class Tg_singcompition_Login2 : System.Web.UI.Page
                     {
 
                         IsVisibel("info");
-                        lalname.Text = passport.ToString();
+                        lalname.Text = passport;
                     }
                     else
                         Response.Write("<script>alert('用户名或密码错误！');</script>");
@@ -81,7 +81,7 @@ public class Tg_singcompition_Login2 : System.Web.UI.Page
             if(passport!="" && memberid!="")
             {
                 IsVisibel("info");
-                lalname.Text = passport.ToString();
+                lalname.Text = passport;
             }
             else
             {

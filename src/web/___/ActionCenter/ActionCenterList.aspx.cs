@@ -27,11 +27,11 @@ public partial class ActionCenter_ActionCenterList : System.Web.UI.Page
         System.Data.DataSet ds = new System.Data.DataSet();
         if (Request.QueryString["pageindex"] != null)
         {
-            queryStatus = int.Parse(Request.QueryString["pageindex"].ToString());
+            queryStatus = int.Parse(Request.QueryString["pageindex"]);
         }
         if (Request.QueryString["type"] != null)
         {
-            Session["type"] = Request.QueryString["type"].ToString();
+            Session["type"] = Request.QueryString["type"];
         }
 
         if (Session["type"].ToString().Equals("start"))
@@ -71,7 +71,7 @@ public partial class ActionCenter_ActionCenterList : System.Web.UI.Page
 
     protected String MysubStr(string str)
     {
-        return Convert.ToDateTime(str).ToShortDateString().ToString();
+        return Convert.ToDateTime(str).ToShortDateString();
     }
 
     // 显示按钮状态
