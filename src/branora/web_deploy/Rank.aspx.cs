@@ -25,7 +25,7 @@ public partial class Rank : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        (header1 as Bar_Header).Attributes.Add("TabIndex", "4");
+        header1.Attributes.Add("TabIndex", "4");
         GetRank();
     }
     #region----set cache
@@ -87,8 +87,6 @@ public partial class Rank : System.Web.UI.Page
         {
             for (int j = 0; j < upresult.Rows.Count; j++)
             {
-                String idname = upresult.Rows[j]["toidx"].ToString();
-                string strsid = upresult.Rows[j]["id"].ToString();
                 int sid = Convert.ToInt32(upresult.Rows[j]["id"].ToString());
                 switch (sid)
                 {
@@ -150,8 +148,6 @@ public partial class Rank : System.Web.UI.Page
         {
             for (int j = 0; j < upresult2.Rows.Count; j++)
             {
-                String idname = upresult2.Rows[j]["idx"].ToString();
-                string strsid = upresult2.Rows[j]["id"].ToString();
                 int sid = Convert.ToInt32(upresult2.Rows[j]["id"].ToString());
                 switch (sid)
                 {
@@ -213,8 +209,6 @@ public partial class Rank : System.Web.UI.Page
         {
             for (int j = 0; j < upresult3.Rows.Count; j++)
             {
-                String idname = upresult3.Rows[j]["fromIDX"].ToString();
-                string strsid = upresult3.Rows[j]["id"].ToString();
                 int sid = Convert.ToInt32(upresult3.Rows[j]["id"].ToString());
                 switch (sid)
                 {
@@ -285,8 +279,6 @@ public partial class Rank : System.Web.UI.Page
         {
             for (int j = 0; j < upresult4.Rows.Count; j++)
             {
-                String idname = upresult4.Rows[j]["toidx"].ToString();
-                string strsid = upresult4.Rows[j]["gift_id"].ToString();
                 int sid = Convert.ToInt32(upresult4.Rows[j]["gift_id"].ToString());
                 switch (sid)
                 {
@@ -454,7 +446,7 @@ public partial class Rank : System.Web.UI.Page
     public string Shows(string idx, string giftid)
     {
         string html = string.Empty;
-        DataTable resultStat = Mail.Select_MemberStateOfStar(int.Parse(idx.ToString()), int.Parse(giftid.ToString()));
+        DataTable resultStat = Mail.Select_MemberStateOfStar(int.Parse(idx), int.Parse(giftid));
         int countConWeekStar = 1;
         string giftCountStr = string.Empty;
         if (resultStat != null && resultStat.Rows.Count > 0)

@@ -23,16 +23,15 @@ public partial class ActionCenter_ActionCenterList : System.Web.UI.Page
         {
             Session["type"] = "stop";
         }
-        DateTime dt = DateTime.Now;
-        string sys_date = dt.ToString("yyyy-MM-dd");
+        string sys_date = DateTime.Now.ToString("yyyy-MM-dd");
         System.Data.DataSet ds = new System.Data.DataSet();
         if (Request.QueryString["pageindex"] != null)
         {
-            queryStatus = int.Parse(Request.QueryString["pageindex"].ToString());
+            queryStatus = int.Parse(Request.QueryString["pageindex"]);
         }
         if (Request.QueryString["type"] != null)
         {
-            Session["type"] = Request.QueryString["type"].ToString();
+            Session["type"] = Request.QueryString["type"];
         }
 
         if (Session["type"].ToString().Equals("start"))
@@ -72,13 +71,12 @@ public partial class ActionCenter_ActionCenterList : System.Web.UI.Page
 
     protected String MysubStr(string str)
     {
-        return Convert.ToDateTime(str).ToShortDateString().ToString();
+        return Convert.ToDateTime(str).ToShortDateString();
     }
 
     // 显示按钮状态
     public static string GetButtonStatus(int pageCount, int recordCount, int Curpage)
     {
-        string _PagerHtmlCodeStr = string.Empty;
         StringBuilder sbHTMLCode = new StringBuilder();
 
         if (Curpage == 1)
