@@ -51,13 +51,13 @@ public partial class ValidateNum : System.Web.UI.Page
         byte[] myPic = new byte[Height * Width * 3];   //3是24位位图每个像素的字节数
         GetPic(strValidCode, myPic, Width, Height);//调用外部函数
         //生成位图流文件
-        Bitmap outputandoffline = new Bitmap(Width, Height, PixelFormat.Format24bppRgb);//实例化一个位图文件
-        BitmapData bmpT = outputandoffline.LockBits(new Rectangle(0, 0, outputandoffline.Width, outputandoffline.Height), ImageLockMode.ReadWrite, outputandoffline.PixelFormat);
+        Bitmap bitmap = new Bitmap(Width, Height, PixelFormat.Format24bppRgb);//实例化一个位图文件
+        BitmapData bmpT = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadWrite, bitmap.PixelFormat);
         System.Runtime.InteropServices.Marshal.Copy(myPic, 0, bmpT.Scan0, myPic.Length);
-        outputandoffline.UnlockBits(bmpT);
+        bitmap.UnlockBits(bmpT);
         //生成图片
         MemoryStream MStream2 = new MemoryStream();
-        outputandoffline.Save(MStream2, ImageFormat.Jpeg);
+        bitmap.Save(MStream2, ImageFormat.Jpeg);
         Response.Clear();
         Response.ContentType = "image/jpeg";
         Response.BinaryWrite(MStream2.ToArray());
