@@ -88,10 +88,9 @@ namespace ASP
 				if (fileName != "") 
 				{
 					string fileExtension = System.IO.Path.GetExtension(fileName);
-					DateTime temp=DateTime.Now;
-					string d002name =temp.ToString("hhmmssff")+fileExtension;
+					string newFileName =DateTime.Now.ToString("hhmmssff")+fileExtension;
 					string photoPath = MediaUtil.CreatePhotoUpDir();//获得图片的存放目录地址「以日期格式创建）
-					string fileServPath =MediaUtil.CreatePhotoPath(photoPath,d002name);
+					string fileServPath =MediaUtil.CreatePhotoPath(photoPath,newFileName);
 					string path_file="headpic"+fileServPath;
 					photoPath = "d:/webchat/headpic/" + photoPath;
 
