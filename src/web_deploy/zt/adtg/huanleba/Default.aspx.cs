@@ -29,7 +29,7 @@ public partial class zt_adtg_huanleba_Default : System.Web.UI.Page
             }
         }
     }
-    protected string AA(int i)
+    protected string LiveTimeText(int i)
     {
         if (i >= 300)
         {
@@ -44,7 +44,7 @@ public partial class zt_adtg_huanleba_Default : System.Web.UI.Page
             return i.ToString() + "分钟";
         }
     }
-    protected string BB(int i, int j)
+    protected string PopularityText(int i, int j)
     {
         return Convert.ToString(i > j ? i : j);
     }
