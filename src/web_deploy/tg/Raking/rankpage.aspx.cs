@@ -60,10 +60,7 @@ public partial class Tg_Raking_rankpage : System.Web.UI.Page
         {
             for (int i = 0; i < updt.Rows.Count; i++)
             {
-                string x = updt.Rows[i]["toidx"].ToString();
-                string y = updt.Rows[i]["id"].ToString();
-                int temp = Convert.ToInt32(updt.Rows[i]["id"].ToString());
-                switch (temp)
+                switch (Convert.ToInt32(updt.Rows[i]["id"].ToString()))
                 {
                     case 1:
                         uponesb.AppendFormat("<div class=\"popBox1\"><a href=\"http://live.example/{0}\" title=\"{0}\" target=\"_blank\">", updt.Rows[i]["toidx"]);
@@ -116,10 +113,7 @@ public partial class Tg_Raking_rankpage : System.Web.UI.Page
         {
             for (int i = 0; i < updt1.Rows.Count; i++)
             {
-                string x = updt1.Rows[i]["idx"].ToString();
-                string y = updt1.Rows[i]["id"].ToString();
-                int temp = Convert.ToInt32(updt1.Rows[i]["id"].ToString());
-                switch (temp)
+                switch (Convert.ToInt32(updt1.Rows[i]["id"].ToString()))
                 {
                     case 1:
                         onesb.AppendFormat("<div class=\"popBox1\"><a href=\"http://live.example/{0}\" title=\"{0}\" target=\"_blank\">", updt1.Rows[i]["idx"]);
@@ -171,10 +165,7 @@ public partial class Tg_Raking_rankpage : System.Web.UI.Page
         {
             for (int i = 0; i < updt2.Rows.Count; i++)
             {
-                string x = updt2.Rows[i]["fromIDX"].ToString();
-                string y = updt2.Rows[i]["id"].ToString();
-                int temp = Convert.ToInt32(updt2.Rows[i]["id"].ToString());
-                switch (temp)
+                switch (Convert.ToInt32(updt2.Rows[i]["id"].ToString()))
                 {
                     case 1:
                         upconesb.AppendFormat("<div class=\"popBox1\"><a href=\"http://live.example/{0}\" title=\"{0}\" target=\"_blank\">", updt2.Rows[i]["fromIDX"]);
@@ -235,8 +226,6 @@ public partial class Tg_Raking_rankpage : System.Web.UI.Page
         {
             for (int i = 0; i < updt3.Rows.Count; i++)
             {
-                string x = updt3.Rows[i]["toidx"].ToString();
-                string y = updt3.Rows[i]["gift_id"].ToString();
                 int temp = Convert.ToInt32(updt3.Rows[i]["gift_id"].ToString());
                 if (temp <= 21)
                     switch (temp)
@@ -393,7 +382,7 @@ public partial class Tg_Raking_rankpage : System.Web.UI.Page
     public string Shows(string idx, string giftid)
     {
         String jb = string.Empty;
-        DataTable dt = Mail.Select_MemberStateOfStar(int.Parse(idx.ToString()), int.Parse(giftid.ToString()));
+        DataTable dt = Mail.Select_MemberStateOfStar(int.Parse(idx), int.Parse(giftid));
 
         int numState = 1;
         String strgiftCount = string.Empty;
