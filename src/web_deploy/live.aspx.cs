@@ -56,8 +56,8 @@ public partial class liveD : System.Web.UI.Page
         Regex r = new Regex(@"[\d+|\.]+");
         chatServer = dtRoomInfo.Rows[0]["chatServer"].ToString();
         videoServer = dtRoomInfo.Rows[0]["videoServer"].ToString();
-        videoServer = r.Match(videoServer).Value.ToString();
-        chatServer = r.Match(chatServer).Value.ToString();
+        videoServer = r.Match(videoServer).Value;
+        chatServer = r.Match(chatServer).Value;
 
 
 
@@ -173,15 +173,13 @@ public partial class liveD : System.Web.UI.Page
     private DataTable setCache(string cacheName, DataTable sourceData)
     {
         string strKey = "live_";
-        DataTable return_dt = new DataTable();
         strKey += cacheName;
         strKey = strKey + "_" + roomidx.ToString();
         if (Cache[strKey] == null)
         {
             Cache.Insert(strKey, sourceData, null, DateTime.Now.AddMinutes(10), System.Web.Caching.Cache.NoSlidingExpiration);
         }
-        return_dt = (DataTable)Cache[strKey];
-        return return_dt;
+        return (DataTable)Cache[strKey];
     }
 
     #endregion
