@@ -48,8 +48,7 @@ public partial class Ajax_RecordVideo_CommentList : System.Web.UI.Page
         DataRow[] drs = dtComment.Select(sel);
         for (int i = 0; i < drs.Length; i++)
         {
-            DataRow dr = drs[i];
-            dt.ImportRow(dr);
+            dt.ImportRow(drs[i]);
         }
         StringBuilder sbU = new StringBuilder();
         sbU.Append("[");

@@ -135,8 +135,7 @@ public partial class Reg : System.Web.UI.Page
         {
             i += Convert.ToInt16(s).ToString("x2");
         }
-        long rest = long.Parse(i, System.Globalization.NumberStyles.HexNumber);
-        return rest;
+        return long.Parse(i, System.Globalization.NumberStyles.HexNumber);
     }
     #endregion
 }

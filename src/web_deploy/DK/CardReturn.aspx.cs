@@ -30,9 +30,7 @@ public partial class DK_CardReturn : System.Web.UI.Page
                 }
                 else if (status == "1")
                 {
-                    string jb = "1|充值成功!";
-
-                    Response.Write(jb);
+                    Response.Write("1|充值成功!");
 
                 }
                 else
