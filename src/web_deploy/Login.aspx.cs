@@ -18,7 +18,7 @@ public partial class _Login : System.Web.UI.Page
                 return;
             }
             //防刷：同一用户名及IP5分钟之内尝试登陆的次数大于5次，即限制
-            string userid = Request.Form["userid"].ToString();
+            string userid = Request.Form["userid"];
             string ip = System.Web.HttpContext.Current.Request.UserHostAddress;
             int num = 0;
             if (Cache[userid + ip] != null)

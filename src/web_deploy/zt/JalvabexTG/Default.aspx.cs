@@ -15,7 +15,7 @@ public partial class zt_JalvabexTG_Default : System.Web.UI.Page
     {
         if (Request.QueryString["from"] != null)
         {
-            strFrom = "from="+Request.QueryString["from"].ToString().Trim();
+            strFrom = "from="+Request.QueryString["from"].Trim();
         }
         if (!this.Page.IsPostBack)
         {

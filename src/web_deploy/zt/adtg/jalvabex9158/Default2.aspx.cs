@@ -16,7 +16,7 @@ public partial class zt_adtg_jalvabex9158_Default2 : System.Web.UI.Page
     {
         if (Request.QueryString["from"] != null)
         {
-            strFrom = "from=" + Request.QueryString["from"].ToString().Trim();
+            strFrom = "from=" + Request.QueryString["from"].Trim();
         }
         if (!this.Page.IsPostBack)
         {
