@@ -336,176 +336,176 @@ namespace SHOW_CS
 
         private int Selecttop2(string uid, int giftid, DataTable dt1, DataTable dt2, DataTable dt3, DataTable dtfirst, DataTable dt4, DataTable dt5, DataTable dt6)
         {
-            int num = 0;
-            int num2 = 0;
-            int num3 = 0;
-            int num4 = 0;
-            int num5 = 0;
-            int num6 = 0;
-            int num7 = 0;
-            int num8 = 0;
+            int trophies = 0;
+            int won1Ago = 0;
+            int won2Ago = 0;
+            int won3Ago = 0;
+            int wonNow = 0;
+            int won5Ago = 0;
+            int won6Ago = 0;
+            int won4Ago = 0;
             if ((dtfirst != null) && (dtfirst.Rows.Count > 0))
             {
-                string[] strArray = dtfirst.Rows[0]["name"].ToString().Split(',');
-                int index = 0;
-                int num10 = 1;
-                for (int i = 0; i < (strArray.Length / 2); i++)
+                string[] pairs = dtfirst.Rows[0]["name"].ToString().Split(',');
+                int userAt = 0;
+                int giftAt = 1;
+                for (int i = 0; i < (pairs.Length / 2); i++)
                 {
-                    if (System.Convert.ToInt32(strArray[num10].ToString()) == giftid)
+                    if (System.Convert.ToInt32(pairs[giftAt].ToString()) == giftid)
                     {
-                        if (uid == strArray[index].ToString())
+                        if (uid == pairs[userAt].ToString())
                         {
-                            num5++;
+                            wonNow++;
                         }
                         break;
                     }
-                    index += 2;
-                    num10 += 2;
+                    userAt += 2;
+                    giftAt += 2;
                 }
             }
             if ((dt1 != null) && (dt1.Rows.Count > 0))
             {
-                string[] strArray2 = dt1.Rows[0]["name"].ToString().Split(',');
-                int num13 = 0;
-                int num14 = 1;
-                for (int j = 0; j < (strArray2.Length / 2); j++)
+                string[] pairs = dt1.Rows[0]["name"].ToString().Split(',');
+                int userAt = 0;
+                int giftAt = 1;
+                for (int j = 0; j < (pairs.Length / 2); j++)
                 {
-                    if (System.Convert.ToInt32(strArray2[num14].ToString()) == giftid)
+                    if (System.Convert.ToInt32(pairs[giftAt].ToString()) == giftid)
                     {
-                        if (uid == strArray2[num13].ToString())
+                        if (uid == pairs[userAt].ToString())
                         {
-                            num2++;
+                            won1Ago++;
                         }
                         break;
                     }
-                    num13 += 2;
-                    num14 += 2;
+                    userAt += 2;
+                    giftAt += 2;
                 }
             }
             if ((dt2 != null) && (dt2.Rows.Count > 0))
             {
-                string[] strArray3 = dt2.Rows[0]["name"].ToString().Split(',');
-                int num16 = 0;
-                int num17 = 1;
-                for (int k = 0; k < (strArray3.Length / 2); k++)
+                string[] pairs = dt2.Rows[0]["name"].ToString().Split(',');
+                int userAt = 0;
+                int giftAt = 1;
+                for (int k = 0; k < (pairs.Length / 2); k++)
                 {
-                    if (System.Convert.ToInt32(strArray3[num17].ToString()) == giftid)
+                    if (System.Convert.ToInt32(pairs[giftAt].ToString()) == giftid)
                     {
-                        if (uid == strArray3[num16].ToString())
+                        if (uid == pairs[userAt].ToString())
                         {
-                            num3++;
+                            won2Ago++;
                         }
                         break;
                     }
-                    num16 += 2;
-                    num17 += 2;
+                    userAt += 2;
+                    giftAt += 2;
                 }
             }
             if ((dt3 != null) && (dt3.Rows.Count > 0))
             {
-                string[] strArray4 = dt3.Rows[0]["name"].ToString().Split(',');
-                int num19 = 0;
-                int num20 = 1;
-                for (int m = 0; m < (strArray4.Length / 2); m++)
+                string[] pairs = dt3.Rows[0]["name"].ToString().Split(',');
+                int userAt = 0;
+                int giftAt = 1;
+                for (int m = 0; m < (pairs.Length / 2); m++)
                 {
-                    if (System.Convert.ToInt32(strArray4[num20].ToString()) == giftid)
+                    if (System.Convert.ToInt32(pairs[giftAt].ToString()) == giftid)
                     {
-                        if (uid == strArray4[num19].ToString())
+                        if (uid == pairs[userAt].ToString())
                         {
-                            num4++;
+                            won3Ago++;
                         }
                         break;
                     }
-                    num19 += 2;
-                    num20 += 2;
+                    userAt += 2;
+                    giftAt += 2;
                 }
             }
             if ((dt4 != null) && (dt4.Rows.Count > 0))
             {
-                string[] strArray5 = dt4.Rows[0]["name"].ToString().Split(',');
-                int num22 = 0;
-                int num23 = 1;
-                for (int n = 0; n < (strArray5.Length / 2); n++)
+                string[] pairs = dt4.Rows[0]["name"].ToString().Split(',');
+                int userAt = 0;
+                int giftAt = 1;
+                for (int n = 0; n < (pairs.Length / 2); n++)
                 {
-                    if (System.Convert.ToInt32(strArray5[num23].ToString()) == giftid)
+                    if (System.Convert.ToInt32(pairs[giftAt].ToString()) == giftid)
                     {
-                        if (uid == strArray5[num22].ToString())
+                        if (uid == pairs[userAt].ToString())
                         {
-                            num8++;
+                            won4Ago++;
                         }
                         break;
                     }
-                    num22 += 2;
-                    num23 += 2;
+                    userAt += 2;
+                    giftAt += 2;
                 }
             }
             if ((dt5 != null) && (dt5.Rows.Count > 0))
             {
-                string[] strArray6 = dt5.Rows[0]["name"].ToString().Split(',');
-                int num25 = 0;
-                int num26 = 1;
-                for (int num27 = 0; num27 < (strArray6.Length / 2); num27++)
+                string[] pairs = dt5.Rows[0]["name"].ToString().Split(',');
+                int userAt = 0;
+                int giftAt = 1;
+                for (int p = 0; p < (pairs.Length / 2); p++)
                 {
-                    if (System.Convert.ToInt32(strArray6[num26].ToString()) == giftid)
+                    if (System.Convert.ToInt32(pairs[giftAt].ToString()) == giftid)
                     {
-                        if (uid == strArray6[num25].ToString())
+                        if (uid == pairs[userAt].ToString())
                         {
-                            num6++;
+                            won5Ago++;
                         }
                         break;
                     }
-                    num25 += 2;
-                    num26 += 2;
+                    userAt += 2;
+                    giftAt += 2;
                 }
             }
             if ((dt6 != null) && (dt6.Rows.Count > 0))
             {
-                string[] strArray7 = dt6.Rows[0]["name"].ToString().Split(',');
-                int num28 = 0;
-                int num29 = 1;
-                for (int num30 = 0; num30 < (strArray7.Length / 2); num30++)
+                string[] pairs = dt6.Rows[0]["name"].ToString().Split(',');
+                int userAt = 0;
+                int giftAt = 1;
+                for (int q = 0; q < (pairs.Length / 2); q++)
                 {
-                    if (System.Convert.ToInt32(strArray7[num29].ToString()) == giftid)
+                    if (System.Convert.ToInt32(pairs[giftAt].ToString()) == giftid)
                     {
-                        if (uid == strArray7[num28].ToString())
+                        if (uid == pairs[userAt].ToString())
                         {
-                            num7++;
+                            won6Ago++;
                         }
                         break;
                     }
-                    num28 += 2;
-                    num29 += 2;
+                    userAt += 2;
+                    giftAt += 2;
                 }
             }
-            if (num5 > 0)
+            if (wonNow > 0)
             {
-                num = 1;
+                trophies = 1;
             }
-            if ((num2 > 0) && (num5 > 0))
+            if ((won1Ago > 0) && (wonNow > 0))
             {
-                num = 2;
+                trophies = 2;
             }
-            if (((num2 > 0) && (num3 > 0)) && (num5 > 0))
+            if (((won1Ago > 0) && (won2Ago > 0)) && (wonNow > 0))
             {
-                num = 3;
+                trophies = 3;
             }
-            if (((num2 > 0) && (num3 > 0)) && ((num4 > 0) && (num5 > 0)))
+            if (((won1Ago > 0) && (won2Ago > 0)) && ((won3Ago > 0) && (wonNow > 0)))
             {
-                num = 1;
+                trophies = 1;
             }
-            if ((((num2 > 0) && (num3 > 0)) && ((num4 > 0) && (num5 > 0))) && (num6 > 0))
+            if ((((won1Ago > 0) && (won2Ago > 0)) && ((won3Ago > 0) && (wonNow > 0))) && (won5Ago > 0))
             {
-                num = 2;
+                trophies = 2;
             }
-            if (((((num2 > 0) && (num3 > 0)) && ((num4 > 0) && (num5 > 0))) && (num6 > 0)) && (num8 > 0))
+            if (((((won1Ago > 0) && (won2Ago > 0)) && ((won3Ago > 0) && (wonNow > 0))) && (won5Ago > 0)) && (won4Ago > 0))
             {
-                num = 3;
+                trophies = 3;
             }
-            if (((((num2 > 0) && (num3 > 0)) && (((num4 > 0) && (num5 > 0)) && ((num6 > 0) && (num8 > 0)))) && (num7 > 0)) && (num8 > 0))
+            if (((((won1Ago > 0) && (won2Ago > 0)) && (((won3Ago > 0) && (wonNow > 0)) && ((won5Ago > 0) && (won4Ago > 0)))) && (won6Ago > 0)) && (won4Ago > 0))
             {
-                num = 1;
+                trophies = 1;
             }
-            return num;
+            return trophies;
         }
 
         private string Show(int i)
